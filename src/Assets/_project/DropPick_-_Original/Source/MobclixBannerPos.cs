@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MobclixBannerPos : MonoBehaviour {
+
+  public void OnDisable () {
+  }
+  
+  public void OnEnable () {
+  }
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TotalVolume : MonoBehaviour {
+
+	public float value;
+	public void Start ()
+	{
+	}
+}

@@ -1,0 +1,1 @@
+public delegate bool ClickDelegate( IF_ACTION action, int value );

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class IF_Container : IF_ElementSized
+{
+}

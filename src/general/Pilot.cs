@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class Pilot : PilotBase
+{
+
+	public override void Init()
+	{
+		base.Init();
+		_healthMax = _health = 5f;
+
+		_speed = 1f * (1f + (Random.value*2f - 1f) * 0.2f) * CONST.FLY_SPEED_MUL[APvDZ_Progress.complexity+2];
+	}
+	
+	protected override TorreNor.IntersectResult IsCollisionCircleEnemy(TorreNor.Circle collider)
+	{
+		var ret1 = TorreNor.IntersectResult.noExist;
+		return ret1;
+	}
+
+}
