@@ -291,7 +291,7 @@ public class PlantControl : InputElementBase
 		}
 	}
 	
-	public override InputElementBase.PRIORITY priority { get { return PRIORITY.PLANT; } }
+	public override PRIORITY priority { get { return PRIORITY.PLANT; } }
 	
 	public override InputElementBase Press(Vector2 position)
 	{

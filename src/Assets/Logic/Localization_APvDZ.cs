@@ -3,7 +3,7 @@ using UnityEngine;
 public class Localization_APvDZ
 {
 
-	private static LANGUAGE _language = LANGUAGE.GERMAN;
+	private static LANGUAGE _language = LANGUAGE.UNKNOWN;
 	public static LANGUAGE language
 	{
 		get

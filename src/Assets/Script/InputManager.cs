@@ -74,7 +74,7 @@ public class InputManager : MonoBehaviour
 			return;
 		}
 
-		InterfaceAPvDZ.isAsia = Localization_APvDZ.language >= LANGUAGE_APvDZ.CH;
+		InterfaceAPvDZ.isAsia = Localization_APvDZ.language >= LANGUAGE.CHINESE;
 
 		retinaResource.Init();
 

@@ -61,7 +61,7 @@ public class BriefingCamera : InputElementBase
 
 	private bool _Click(IF_ACTION action, int value)
 	{
-		InputManager.Interface.ClickSound();
+		InputManager.Interface.ClickSound(0);
 		
 		switch (action)
 		{
@@ -103,7 +103,7 @@ public class BriefingCamera : InputElementBase
 				ShopLogic.BuyPlant(value);
 				break;
 			case IF_ACTION.BUY_SPEC:
-				ShopLogic.BuySpec(value);
+				ShopLogic.BuySpec(value, true);
 				break;
 			case IF_ACTION.BUY_SUPER:
 				ShopLogic.BuySuper(value);

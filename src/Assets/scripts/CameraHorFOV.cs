@@ -69,7 +69,7 @@ public class CameraHorFOV : MonoBehaviour
 	
 	private bool _Click(IF_ACTION action, int value)
 	{
-		InputManager.Interface.ClickSound();
+		InputManager.Interface.ClickSound(0);
 		
 		switch (action)
 		{

@@ -25,6 +25,10 @@ public class IF_Char
 	
 	public IF_Char() : this('\0', 0, 0, 0, 0, 0, 0, 0, 0, false){}
 	
+	public IF_Char(char symbol, int chr, int x, int y, int width, int height) :
+		this(symbol, chr, x, y, width, height, 0, 0, 0, false)
+	{}
+	
 	public IF_Char(char symbol, int chr, int x, int y, int width, int height, int dx, int dy, int dw) :
 		this(symbol, chr, x, y, width, height, dx, dy, dw, false)
 	{}

@@ -14,7 +14,8 @@ internal enum FILE_MODE : byte
     FOG,
     FROG,
     BOX_POINTS,
-    TOTAL
+    TOTAL,
+    MAX = TOTAL
 }
 
 public enum GAME_PHASE
@@ -31,24 +32,6 @@ public enum ROCKET_PHASE
     NO = -1,
     STAY = 0,
     FLY = 1
-}
-
-public enum ZOMBOPOLEON_PHASE
-{
-	NO = -1,
-	RELOAD_START = 0,
-	RELOAD_LOOP = 1,
-	RELOAD_END = 2,
-	SPECIAL_1 = 3,
-	SPECIAL_2 = 4,
-	ATTACK_MISS_START = 5,
-	ATTACK_MISS_END = 6,
-	ATTACK_1_START = 7,
-	ATTACK_1_END = 8,
-	ATTACK_2_START = 9,
-	ATTACK_2_END = 10,
-	DEATH = 11,
-	ALL = 12
 }
 
 public enum GORILLA_PHASE
@@ -112,7 +95,8 @@ public enum STAT_COIN
     Heap = 4,
     Donate_3 = 5,
     Donate_5 = 6,
-    Upgrade = 7
+    Upgrade = 7,
+    PAID = 8
 }
 
 public enum STAT_START
@@ -120,7 +104,8 @@ public enum STAT_START
     UNDEFINED = -1,
     SHOP_1_2 = 0,
     MORE_CHARGES = 1,
-    SHOP_3 = 2
+    SHOP_3 = 2,
+    INGAME = MORE_CHARGES
 }
 
 public enum STAT_ITEM
@@ -307,7 +292,8 @@ public enum PLANT_PHASE
 {
     NO = -1,
     IDLE, AIM_START, AIM_LOOP, ATTACK, ATTACK_LOOP, ATTACK_END, RELOAD_START, RELOAD_LOOP, RELOAD_END,
-    VICTORY, ALL
+    VICTORY, ALL,
+    ATTACK_START = ATTACK, ATTACKING = ATTACK_LOOP
 }
 
 internal enum WIN_LOSE_PHASE
@@ -336,13 +322,6 @@ public enum FLY_ENEMY_PHASE
     MOVE, ATTACK
 }
 
-public enum KING_PHASE
-{
-    NO = -1,
-    IDLE, CRY, JUMP, WOUND, SPECIAL, AIM_START, AIM_LOOP, 
-    ATTACK_START, ATTACK_END, MISS, DEATH_START, DEATH_END, ALL
-}
-
 public enum UPGRADE_ENTITY
 {
     SUNFLOWER,
@@ -363,7 +342,8 @@ public enum PRIORITY
 	BONUS = 1,
 	EMENY = 2,
 	PLANT = 3,	
-    ALL
+    ALL,
+    YES = ALL
 }
 
 
@@ -416,4 +396,140 @@ public enum IN_GAME_TRACK
     MAIN,
     VICTORY,
     LOSE
+}
+
+public enum PLATFORM
+{
+    EDITOR = 0,
+    IOS = 1,
+    IOS_RU = 2,
+    AMAZON = 3,
+    STEAM = 4,
+    android = 5,
+    winStoreMetro = 6,
+    ANDROID_GOOGLE_PLAY = 7,
+    ANDROID_AMAZON = 8,
+    ANDROID_SAMSUNG = 9,
+    ANDROID_YANDEX = 10,
+    ANDROID_RU = 11,
+    GooglePlay_RUS = 12,
+    AmazonShop_RUS = 13,
+    Samsung_RUS = 14,
+    SamsungGalaxyShop = 15,
+    WebRU = 16
+}
+
+public enum SCORE_TYPE
+{
+    COINS = 0,
+    POINTS = 1
+}
+
+public enum SPEC_TYPE
+{
+    ARMAGEDDON = 0,
+    STREAM = 1,
+    FERTILIZER = 2
+}
+
+// one menu can have several names: the same value
+public enum IF_MENU_ID
+{
+    NO = -1,
+    NONE = NO,
+    NULL = NO,
+    BLOCK = 0,
+    LOADING_GAME = 1,
+    MAIN_MENU = 2,
+    MENU_2 = MAIN_MENU,
+    ID_MAIN_MENU = MAIN_MENU,
+    HOME = MAIN_MENU,
+    MAIN_UPGRADE = 3,
+    MENU_INTERFACE = 4,
+    MENU_4 = MENU_INTERFACE,
+    MENU_PAUSE = 5,
+    MENU_5 = MENU_PAUSE,
+    MENU_START_WIN = 6,
+    MENU_6 = MENU_START_WIN,
+    MENU_START_LOSSE = 7,
+    MENU_BUY = 8,
+    INGAME_CONTINUE = 9,
+    BRIEFING = 10,
+    SECRET = 11,
+    SECRET_LEVELS = SECRET,
+    DONATE = 12,
+    DONAT = DONATE,
+    SHOP = 13,
+    SHOP_DAMAGED = 14,
+    SHOP_CONSUMABLE = 15,
+    SHOP_COINS = 16,
+    SETINGS = 17,
+    MAIN_GIFT = 18,
+    CHOICE_UPGRADE_MENU = 19,
+    BUY_COINS_WAIT = 20,
+    BUY_SUCCESS = 21,
+    NOT_ENOUGH_COINS = 22,
+    FAIL = 23,
+    DEBUG = 24,
+    // menus reached only through their buttons
+    MAP = 25,
+    ACHIEVEMENTS = 26,
+    CREDITS = 27,
+    HINT = 28,
+    GOT_ACHIEVEMENT = 29,
+    MENU_START_WIN_SECRET = 35,
+    ID_MAX_COUNT = 36
+}
+
+// one button can have several names: the same value
+public enum IF_ACTION
+{
+    NONE = -1,
+    NULL = NONE,
+    START = 0,
+    STOP = 1,
+    BACK_TO_MAIN_MENU = 2,
+    PLAY_LEVEL_BUTTON = 3,
+    MAPSCREEN_PRESS = 4,
+    MENU_SELECT = 5,
+    MENU_BGRND = 6,
+    SOUND_BUTTON = 7,
+    SHOW_SETTINGS = 8,
+    SHOP_BUTTON = 9,
+    BUY_PLANT = 10,
+    BUY_SPECS = 11,
+    BUY_SPEC = BUY_SPECS,
+    BUY_SUPERSPEC = 12,
+    BUY_SUPER = BUY_SUPERSPEC,
+    BUY_COINS = 13,
+    BUY_COIN = BUY_COINS,
+    BUY_CONSUMABLE = 14,
+    BUY_BACK = 15,
+    NOT_ENOUGH_BUY = 16,
+    CLOSE_NOT_ENOUGH_BUTTON = 17,
+    BUY_NOT_ENOUGH_CONTINUE = CLOSE_NOT_ENOUGH_BUTTON,
+    CONTINUE_IN_GAME = 18,
+    UPGRADE_PLUS_BUTTON = 19,
+    REVERT_UPGRADE = 20,
+    SELECT_BUY_OR_RESTORE = 21,
+    HNS = 22,
+    BACK_FROM_SECRET_SUCCESS = 23,
+    CHOICE_BUY = 24,
+    CHOICE_SUPER = CHOICE_BUY,
+    CHOICE_UPGRADE = 25,
+    CHOICE_COINS = CHOICE_UPGRADE,
+    CHOICE_CANCEL = 26,
+    FACEBOOK_BUTTON = 27,
+    TWITTER_BUTTON = 28,
+    LEAVE_GAME_REVIEW = 29,
+    BRIEFING_HOLDPOST = 30,
+    BRIEFING_BUY = 31,
+    SECRET_BUTTON_DOWN = 32,
+    DONATE_SKIP = 33,
+    DONATE_BACK = 34,
+    GOTO_FINAL = 35,
+    EXIT = 36,
+    DEBUG_MONEY = 37,
+    SPEC_BUTTON = 38,       // value: special id (SPEC_TYPE)
+    EARTHQUAKE_BUTTON = 39
 }

@@ -26,6 +26,7 @@ public class AM_Purchase {
 		}
 		
 		_initResultCallback += callback;
+		AppStore.Init( _items, delegate(bool res) { _wasInit = res; _initResultCallback = null; callback(res); } );
 		
         return AM_INIT_ERROR.OK;
     }
@@ -59,6 +60,7 @@ public class AM_Purchase {
 		_purchaseResultCallback += callback;
 
 		string param = _items[item];
+		AppStore.Purchase( param, delegate(bool res) { _purchaseResultCallback = null; callback(res, res ? item : -1); } );
 
         return AM_BUY_ERROR.OK;
     }

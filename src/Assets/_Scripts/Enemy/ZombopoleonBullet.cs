@@ -47,7 +47,7 @@ public class ZombopoleonBullet : BaseEnemy {
 			
 			if (_target >= 0) {
 				Fertilizer.MakeDamage((byte)_target);
-				Boom.Show(transform.position, 2f * CONST.CELL_RADIUS, 5.1f, false, 0);
+				Boom.Show(transform.position, 2f * CONST.CELL_RADIUS, 5.1f, false, 0, false);
 			}
 		}
 	}

@@ -158,6 +158,8 @@ public enum CARROT_BOX_TYPE {
   GADGET_CUCUMBER   = 8,
   GADGET_PUMPKIN    = 9,
   GADGET_PEPPER     = 10,
+  UPGRADE_SUNFLOWER = GADGET_SUNFLOWER,
+  UPGRADE_PEPPER    = GADGET_PEPPER,
 }
 
 public enum COMICS_TEXT {
@@ -262,6 +264,7 @@ public enum ENEMY_TYPE {
   SENIOR_GRAVEDIGGER  = 15,
   CARROT_BOMB         = 16,
   JACKSON             = 17,
+  BOSS_DYSON          = 18,
   GORILLA             = 19,
   GORILLA_BIG         = 20,
   BOX_PEPPER          = 21,
@@ -271,4 +274,20 @@ public enum ENEMY_TYPE {
   BOX_PEAS            = 25,
   BOX_CORN            = 26,
   CARROT_BOMBER       = 27,
+  DESANT              = 28,
+  BIRD_ROSE           = 29,
+  BIRD_ORANGE         = 30,
+  BIRD_YELLOW         = 31,
+  BIRD_GREEN          = 32,
+  BIRD_BLUE           = 33,
+  BIRD_VIOLET         = 34,
+  BIRD_RED            = 35,
+}
+
+public class PathBrain {
+  public enum PATH_TYPE {
+    SACK_0  = 0,
+    SACK_1  = 1,
+    BORDER  = 2,
+  }
 }

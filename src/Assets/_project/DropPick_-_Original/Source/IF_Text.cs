@@ -31,6 +31,7 @@ public class IF_Text : IF_ElementVisible {
   }
 
   public Vector2 SetText (string text) {
+    this.text = text;
     float myscale = Mathf.Pow (2, scale);
 
     if (InterfaceAPvDZ.isAsia) {

@@ -32,6 +32,8 @@ public class JumpEnemy : BaseEnemy
         "mov", "jump_start", "jump", "jump_end", "mov2", "jump_start2", "jump2", "jump_end2",
         "spc_start", "spc_end", "at", "at_loop", "at2", "at_loop2",
         "death", "death_loop", "death2", "death_loop2" };
+    public enum ANIM { LAND_LOOP, LAND_END, MOVE, JUMP_START, JUMP_LOOP, JUMP_END, MOVE2, JUMP_START2, JUMP_LOOP2, JUMP_END2,
+        SPECIAL_1, SPECIAL_END, ATTACK, ATTACK_LOOP, ATTACK2, ATTACK_LOOP2, DEATH, DEATH_LOOP, DEATH_SPECIAL, DEATH_SPECIAL_LOOP }  // indexes of _animName
 
     private float[] _animSpeed;
 

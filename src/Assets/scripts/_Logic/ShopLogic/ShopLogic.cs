@@ -259,6 +259,7 @@ public class ShopLogic
 
 
     IF_Menu.Activate( IF_MENU_ID.BUY_COINS_WAIT, true );
+    AppStore.Restore( APvDZ_Platform.prefix + ".unlock", delegate( bool res ) { BuyCallback( res, (int)APvDZ_ITEM.UPGRADE ); } );
   }
   
   static public void BuyCoins ( int value ) {

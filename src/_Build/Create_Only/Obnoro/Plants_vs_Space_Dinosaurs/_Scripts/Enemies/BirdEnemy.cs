@@ -23,6 +23,7 @@ public class BirdEnemy : BaseEnemy
         "at_loop",
         "death"
     };
+    public enum ANIM { WALK, WALK_LOOP, SPECIAL_START, SPECIAL_LOOP, SPECIAL_END, ATTACK, ATTACK_LOOP, DEATH }  // indexes of _animName
     protected override string[] animName
     {
         get

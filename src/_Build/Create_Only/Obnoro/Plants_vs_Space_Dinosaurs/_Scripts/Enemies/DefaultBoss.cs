@@ -69,7 +69,7 @@ public class DefaultBoss : BaseEnemy
         int num = -1;
         if (this is Captain || this is Zombopoleon || this is KingBoss)
         {
-            if (!(this is KingBoss) && Localization_APvDZ.language == SystemLanguage.Afrikaans)
+            if (!(this is KingBoss) && Localization_APvDZ.language == LANGUAGE.ENGLISH)
             {
                 num = (int)(UnityEngine.Random.value * 4f);
             }
