@@ -12,7 +12,7 @@ public class MenuTests : GameTest
 		Assert.Contains("button play MENU_SELECT 0", show);
 		Run("press credits");
 		Assert.Equal(IF_MENU_ID.CREDITS, IF_Menu.active.id);
-		Assert.Contains("text \"Credits\"", player.Show());
+		Assert.Contains("text \"About\"", player.Show());
 		Run("key esc");
 		Assert.Equal(IF_MENU_ID.MAIN_MENU, IF_Menu.active.id);
 		NoExceptions();
