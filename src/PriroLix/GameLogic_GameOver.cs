@@ -54,6 +54,9 @@ public partial class GameLogic : MonoBehaviour
 			// counts towards 25 levels with the sacks undamaged
 			if( !APvDZ_Progress.wasFertilizerDamage) APvDZ_Progress.IncParam( ACHIEVEMENT.INVINCIBLE);
 			APvDZ_Progress._loseCount = 0;
+			// the next level to play; after a location's last level, the next location (the final after the third)
+			if( curentLevelNumber < 14) curentLevelNumber++;
+			else curentLocationNumber++;
 		}else
 		{
 			_this.plants.Lose();

@@ -79,4 +79,17 @@ public static partial class Scenes
 		}
 		return res;
 	}
+
+	// the level texts of the three locations and their secret levels
+	public static AllLevels LevelTexts()
+	{
+		AllLevels levels = Make("AllLevels", null, typeof(AllLevels)).GetComponent<AllLevels>();
+		levels.location1 = Levels("location1", 15);
+		levels.location2 = Levels("location2", 15);
+		levels.location3 = Levels("location3", 15);
+		levels.secret_location1 = Levels("secret_location1", 15);
+		levels.secret_location2 = Levels("secret_location2", 15);
+		levels.secret_location3 = Levels("secret_location3", 15);
+		return levels;
+	}
 }

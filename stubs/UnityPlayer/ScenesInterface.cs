@@ -115,10 +115,10 @@ public static partial class Scenes
 		Button(secret, "skip", IF_ACTION.SECRET_BUTTON_DOWN, 2, IF_MENU_ID.BRIEFING, 0, 200).ESC = true;
 
 		IF_Menu donate = Menu(t, IF_MENU_ID.DONATE);
-		GameObject donateButtons = Make("donations", donate.transform);
-		iface.donateButton = donateButtons.transform;
-		Button(donate, "donate3", IF_ACTION.BUY_COIN, (int)APvDZ_ITEM.DONATE_3, IF_MENU_ID.DONATE, -150, 0);
-		Button(donate, "donate5", IF_ACTION.BUY_COIN, (int)APvDZ_ITEM.DONATE_5, IF_MENU_ID.DONATE, 150, 0);
+		IF_Container donations = Element<IF_Container>(donate, "donations", 0, 0, 600, 100);
+		iface.donateButton = donations.transform;
+		Button(donations, "donate3", IF_ACTION.BUY_COIN, (int)APvDZ_ITEM.DONATE_3, IF_MENU_ID.DONATE, -150, 0);
+		Button(donations, "donate5", IF_ACTION.BUY_COIN, (int)APvDZ_ITEM.DONATE_5, IF_MENU_ID.DONATE, 150, 0);
 		Button(donate, "skip", IF_ACTION.DONATE_SKIP, 0, IF_MENU_ID.BLOCK, 400, 300).ESC = true;
 
 		IF_Menu briefing = Menu(t, IF_MENU_ID.BRIEFING);
@@ -213,11 +213,28 @@ public static partial class Scenes
 		Button(iface.achievementMenu, "continue", IF_ACTION.START, 0, IF_MENU_ID.NO, 0, 200).ESC = true;
 	}
 
-	static void BuildBriefing()
+	static GameObject[] Placeholders(string name, int count)
 	{
+		GameObject[] res = new GameObject[count];
+		for (int i = 0; i < count; i++) res[i] = Make(name + i, null, typeof(MeshFilter), typeof(MeshRenderer));
+		return res;
 	}
 
+	static void BuildBriefing()
+	{
+		GameObject camera = Make("BriefingCamera", null, typeof(Camera));
+		BriefingCamera briefing = camera.AddComponent<BriefingCamera>();
+		briefing.environment = Placeholders("environment", 3);
+		briefing.lecturer = Placeholders("lecturer", (int)LECTURER.TOTAL);
+		briefing.listener_1 = Placeholders("listener_1_", (int)LISTENER_1.TOTAL);
+		briefing.listener_2 = Placeholders("listener_2_", (int)LISTENER_2.TOTAL);
+		briefing.deskObject = Placeholders("desk", (int)DESK_OBJECT.TOTAL);
+		briefing.allLevels = LevelTexts();
+	}
+
+	// the intro before the first level and the final after the last one: a film the camera plays
 	static void BuildMovie(bool final)
 	{
+		Make(final ? "FinalCamera" : "IntroCamera", null, typeof(Camera), typeof(CameraHorFOV));
 	}
 }
