@@ -268,7 +268,7 @@ public class BasePlant : MonoBehaviour {
 			}
 			break;
 		}
-		_phase = (PLANT_PHASE)(((byte)_phase) + 1);
+		_phase = (PLANT_PHASE)(((int)_phase) + 1);
 		if (_phase == PLANT_PHASE.VICTORY) {
 			_phase = PLANT_PHASE.IDLE;
 			_ammoCount = param.ammoCount;
