@@ -26,7 +26,7 @@ public static partial class Scenes
 			item.button = Element<IF_ButtonColor3x1>(item, "buy_" + names[i], 0, 80, 200, 50);
 			item.button.action = action;
 			item.button.value = values[i];
-			item.button.menuID = menu.id;
+			item.button.menuID = IF_MENU_ID.NO;
 			item.buttonText = Text(item.button, "text", TEXT_ID.BUY_BUTTON, "", 0, 0);
 			shop.list[i] = item;
 		}
