@@ -123,6 +123,7 @@ public static partial class Scenes
 
 		IF_Menu briefing = Menu(t, IF_MENU_ID.BRIEFING);
 		iface.briefingMenu = briefing;
+		briefing.mat = Mat("briefing_fade");
 		iface.caption = Text(briefing, "caption", TEXT_ID.NO, "", 0, 150);
 		iface.text = Text(briefing, "text", TEXT_ID.NO, "", 0, 200);
 		Button(briefing, "next", IF_ACTION.BRIEFING_HOLDPOST, 0, IF_MENU_ID.BRIEFING, 0, 0).size = new Vector2(1000, 250);
@@ -180,8 +181,10 @@ public static partial class Scenes
 			WinLoseAnimation result = end.gameObject.AddComponent<WinLoseAnimation>();
 			result.stamp = Element<IF_Image1x1>(end, "stamp", 0, -150, 200, 100);
 			result.levelResultText = Texts(end, "result", 2, 0, -60);
+			result.stamp.gameObject.AddComponent<AudioSource>().clip = Clip("stamp", 0.3f);
 			result.stampAnim = Anim(result.stamp.gameObject, 0.33f, "stamp");
-			result.hsAnim = Anim(Make("highscore", end.transform, typeof(AudioSource)), 0.5f, "highscore");
+			result.hsAnim = Anim(Make("highscore", end.transform, typeof(AudioSource)), 0.5f, "star");
+			result.hsAnim.audio.clip = Clip("highscore", 1f);
 			result.hsFx = Make("highscore_fx", end.transform, typeof(ParticleEmitter)).GetComponent<ParticleEmitter>();
 			if (i != 1) Button(end, "next", IF_ACTION.PLAY_LEVEL_BUTTON, -1, IF_MENU_ID.LOADING_GAME, 0, 60);
 			Button(end, "again", IF_ACTION.PLAY_LEVEL_BUTTON, -1, IF_MENU_ID.LOADING_GAME, 0, 120);

@@ -98,10 +98,10 @@ public static partial class Scenes
 
 		IF_Menu main = Menu(t, IF_MENU_ID.MAIN_MENU);
 		Button(main, "sunflower", IF_ACTION.MENU_BGRND, 0, IF_MENU_ID.MAIN_MENU, -350, 0).size = new Vector2(150, 150);
-		Button(main, "play", IF_ACTION.MENU_SELECT, 0, IF_MENU_ID.MAP, 0, -150);
-		Button(main, "achievements", IF_ACTION.MENU_SELECT, 1, IF_MENU_ID.ACHIEVEMENTS, 0, -90);
-		Button(main, "shop", IF_ACTION.SHOP_BUTTON, 0, IF_MENU_ID.SHOP, 0, -30);
-		Button(main, "credits", IF_ACTION.MENU_SELECT, 3, IF_MENU_ID.CREDITS, 0, 30);
+		Text(Button(main, "play", IF_ACTION.MENU_SELECT, 0, IF_MENU_ID.MAP, 0, -150), "label", TEXT_ID.PLAY_BUTTON, "", 0, 0);
+		Text(Button(main, "achievements", IF_ACTION.MENU_SELECT, 1, IF_MENU_ID.ACHIEVEMENTS, 0, -90), "label", TEXT_ID.ACHIEV_HEADER, "", 0, 0);
+		Text(Button(main, "shop", IF_ACTION.SHOP_BUTTON, 0, IF_MENU_ID.SHOP, 0, -30), "label", TEXT_ID.SHOP_HEADER, "", 0, 0);
+		Text(Button(main, "credits", IF_ACTION.MENU_SELECT, 3, IF_MENU_ID.CREDITS, 0, 30), "label", TEXT_ID.CREDITS_HEADER, "", 0, 0);
 		Button(main, "gift", IF_ACTION.MENU_SELECT, 4, IF_MENU_ID.MAIN_GIFT, 0, 90);
 		Button(main, "settings", IF_ACTION.SHOW_SETTINGS, 0, IF_MENU_ID.SETINGS, 300, 250);
 		soundIcons.Add(Element<IF_ImageMulti1x1>(Button(main, "sound", IF_ACTION.SOUND_BUTTON, 0, IF_MENU_ID.MAIN_MENU, -300, 250), "icon", 0, 0, 40, 40));
