@@ -186,8 +186,8 @@ public static partial class Scenes
 			result.hsAnim = Anim(Make("highscore", end.transform, typeof(AudioSource)), 0.5f, "star");
 			result.hsAnim.audio.clip = Clip("highscore", 1f);
 			result.hsFx = Make("highscore_fx", end.transform, typeof(ParticleEmitter)).GetComponent<ParticleEmitter>();
-			if (i != 1) Button(end, "next", IF_ACTION.PLAY_LEVEL_BUTTON, -1, IF_MENU_ID.LOADING_GAME, 0, 60);
-			Button(end, "again", IF_ACTION.PLAY_LEVEL_BUTTON, -1, IF_MENU_ID.LOADING_GAME, 0, 120);
+			// after a win the level to play is already the next one; after a loss it is the same again
+			Button(end, i != 1 ? "next" : "again", IF_ACTION.PLAY_LEVEL_BUTTON, -1, IF_MENU_ID.LOADING_GAME, 0, 120);
 			Button(end, "menu", IF_ACTION.BACK_TO_MAIN_MENU, 0, IF_MENU_ID.LOADING_GAME, 0, 180).ESC = true;
 			Button(end, "shop", IF_ACTION.SHOP_BUTTON, 0, IF_MENU_ID.SHOP, 0, 240);
 			coins.Add(Text(end, "coins", TEXT_ID.NO, "", 300, -300));
