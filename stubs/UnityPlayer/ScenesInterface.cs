@@ -110,15 +110,17 @@ public static partial class Scenes
 
 		IF_Menu secret = Menu(t, IF_MENU_ID.SECRET);
 		iface.secretTop = new GameObject[] { Element<IF_Image1x1>(secret, "top_locked", 0, -200, 300, 80).gameObject, Element<IF_Image1x1>(secret, "top_open", 0, -200, 300, 80).gameObject };
-		iface.secretButton = Button(secret, "secret", IF_ACTION.SECRET_BUTTON_DOWN, 1, IF_MENU_ID.SECRET, 0, 0);
+		// play loads the level, buy waits for the store's popup
+		iface.secretButton = Button(secret, "secret", IF_ACTION.SECRET_BUTTON_DOWN, 1, IF_MENU_ID.NO, 0, 0);
 		iface.secretButtonText = Text(iface.secretButton, "text", TEXT_ID.NO, "", 0, 0);
 		Button(secret, "skip", IF_ACTION.SECRET_BUTTON_DOWN, 2, IF_MENU_ID.BRIEFING, 0, 200).ESC = true;
 
 		IF_Menu donate = Menu(t, IF_MENU_ID.DONATE);
 		IF_Container donations = Element<IF_Container>(donate, "donations", 0, 0, 600, 100);
 		iface.donateButton = donations.transform;
-		Button(donations, "donate3", IF_ACTION.BUY_COIN, (int)APvDZ_ITEM.DONATE_3, IF_MENU_ID.DONATE, -150, 0);
-		Button(donations, "donate5", IF_ACTION.BUY_COIN, (int)APvDZ_ITEM.DONATE_5, IF_MENU_ID.DONATE, 150, 0);
+		// the store's answer opens its own popup
+		Button(donations, "donate3", IF_ACTION.BUY_COIN, (int)APvDZ_ITEM.DONATE_3, IF_MENU_ID.NO, -150, 0);
+		Button(donations, "donate5", IF_ACTION.BUY_COIN, (int)APvDZ_ITEM.DONATE_5, IF_MENU_ID.NO, 150, 0);
 		Button(donate, "skip", IF_ACTION.DONATE_SKIP, 0, IF_MENU_ID.BLOCK, 400, 300).ESC = true;
 
 		IF_Menu briefing = Menu(t, IF_MENU_ID.BRIEFING);

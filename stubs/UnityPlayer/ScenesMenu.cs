@@ -180,7 +180,8 @@ public static partial class Scenes
 		iface.soundIcon = soundIcons.ToArray();
 
 		// the menu scene's own objects
-		GameObject logic = Make("MenuLogic", null, typeof(InterfaceLogicMainMenu), typeof(Cheat), typeof(Magic));
+		GameObject logic = Make("MenuLogic", null, typeof(InterfaceLogicMainMenu), typeof(Cheat));
+		Make("Magic", null, typeof(Magic));
 		InterfaceLogicMainMenu ilmm = logic.GetComponent<InterfaceLogicMainMenu>();
 		ilmm.back = Make("back", null).transform;
 		ilmm.m_Codes = new List<string> { "debug", "erase", "money" };
