@@ -187,7 +187,7 @@ public class Enemies : MonoBehaviour
 
 		}else if(type == ENEMY_TYPE.CARROT_BOMBER)
 		{
-			enemy = (BaseEnemy)Instantiate(Prefabs.enemyPrefabs[(int)ENEMY_TYPE.RED_BARON]);
+			enemy = (BaseEnemy)Instantiate(Prefabs.enemyPrefabs[(int)ENEMY_TYPE.CARROT_BOMBER]);
 		}else
 		{
 			enemy = (BaseEnemy)Instantiate(Prefabs.enemyPrefabs[(int)type]);

@@ -13,6 +13,7 @@ public static partial class Scenes
 		{
 			IF_ButtonShop item = Element<IF_ButtonShop>(shop, names[i], 0, 0, 650, 220);
 			item.index = indexes[i];
+			item.menuID = IF_MENU_ID.NO;	// opening an item stays in its menu
 			item.inactiveRect = item.disabledRect = Cells()[2];
 			item.icon = Element<IF_ImageMulti1x1>(item, "icon", -280, -60, 60, 60);
 			item.caption = Text(item, "caption", TEXT_ID.NO, "", 0, -80);
@@ -30,7 +31,8 @@ public static partial class Scenes
 			item.buttonText = Text(item.button, "text", TEXT_ID.BUY_BUTTON, "", 0, 0);
 			shop.list[i] = item;
 		}
-		shop.pos = Element<IF_Image1x1>(menu, "scroller", 340, 0, 10, 40).transform;
+		// the scroll bar, right of the list
+		shop.pos = Element<IF_Image1x1>(menu, "scroller", 370, 0, 10, 40).transform;
 		return shop;
 	}
 
@@ -40,7 +42,8 @@ public static partial class Scenes
 		Button(shop, "plants", IF_ACTION.NONE, 0, IF_MENU_ID.SHOP_DAMAGED, 0, -100);
 		Button(shop, "specials", IF_ACTION.NONE, 0, IF_MENU_ID.SHOP_CONSUMABLE, 0, 0);
 		Button(shop, "coins", IF_ACTION.NONE, 0, IF_MENU_ID.SHOP_COINS, 0, 100);
-		Button(shop, "back", IF_ACTION.NONE, 0, IF_MENU_ID.MAIN_MENU, -400, 300).ESC = true;
+		// the main menu, or the briefing the shop was opened from
+		Button(shop, "back", IF_ACTION.BUY_BACK, 0, IF_MENU_ID.MAIN_MENU, -400, 300).ESC = true;
 		coins.Add(Text(shop, "coins", TEXT_ID.NO, "", 300, -300));
 		List<IF_ContainerShop> lists = new List<IF_ContainerShop>();
 
@@ -67,7 +70,7 @@ public static partial class Scenes
 		IF_Menu packsOfCoins = Menu(t, IF_MENU_ID.SHOP_COINS);
 		lists.Add(ShopList(packsOfCoins, new int[] { 14, 15, 16, 17, 18 },
 			new string[] { "handful", "pouch", "pot", "chest", "heap" }, IF_ACTION.BUY_COINS, new int[] { 0, 1, 2, 3, 4 }));
-		Button(packsOfCoins, "restore", IF_ACTION.SELECT_BUY_OR_RESTORE, 3, IF_MENU_ID.SHOP_COINS, 400, 250);
+		Button(packsOfCoins, "restore", IF_ACTION.SELECT_BUY_OR_RESTORE, 3, IF_MENU_ID.NO, 400, 250);
 		Button(packsOfCoins, "back", IF_ACTION.NONE, 0, IF_MENU_ID.SHOP, -400, 300).ESC = true;
 		coins.Add(Text(packsOfCoins, "coins", TEXT_ID.NO, "", 300, -300));
 		iface.shopContainer = lists.ToArray();
@@ -77,13 +80,14 @@ public static partial class Scenes
 	{
 		IF_Menu upgrade = Menu(t, IF_MENU_ID.MAIN_UPGRADE);
 		Text(upgrade, "header", TEXT_ID.PURCHASE_HEADER, "", 0, -200);
-		Button(upgrade, "buy", IF_ACTION.SELECT_BUY_OR_RESTORE, 10, IF_MENU_ID.MAIN_UPGRADE, 0, 0);
-		Button(upgrade, "restore", IF_ACTION.SELECT_BUY_OR_RESTORE, 1, IF_MENU_ID.MAIN_UPGRADE, 0, 80);
+		// the store's answer opens its own popup
+		Button(upgrade, "buy", IF_ACTION.SELECT_BUY_OR_RESTORE, 10, IF_MENU_ID.NO, 0, 0);
+		Button(upgrade, "restore", IF_ACTION.SELECT_BUY_OR_RESTORE, 1, IF_MENU_ID.NO, 0, 80);
 		Button(upgrade, "back", IF_ACTION.NONE, 0, IF_MENU_ID.MAIN_MENU, -400, 300).ESC = true;
 
 		IF_Menu choice = Menu(t, IF_MENU_ID.CHOICE_UPGRADE_MENU);
 		Text(choice, "header", TEXT_ID.PURCHASE_NOW_HEADER, "", 0, -150);
-		Button(choice, "full_version", IF_ACTION.SELECT_BUY_OR_RESTORE, 0, IF_MENU_ID.CHOICE_UPGRADE_MENU, 0, 0);
+		Button(choice, "full_version", IF_ACTION.SELECT_BUY_OR_RESTORE, 0, IF_MENU_ID.NO, 0, 0);
 		Button(choice, "later", IF_ACTION.MENU_SELECT, 2, IF_MENU_ID.MAIN_MENU, 0, 80).ESC = true;
 
 		Text(Menu(t, IF_MENU_ID.BUY_COINS_WAIT), "wait", TEXT_ID.PROC_REQUEST, "", 0, 0);
@@ -99,7 +103,7 @@ public static partial class Scenes
 		IF_Menu notEnough = Menu(t, IF_MENU_ID.NOT_ENOUGH_COINS);
 		Text(notEnough, "header", TEXT_ID.NOT_ENOUGH_CAPTION, "", 0, -200);
 		iface.notEnoughText = Text(notEnough, "text", TEXT_ID.NO, "", 0, -100);
-		iface.notEnoughBuy = Button(notEnough, "buy_coins", IF_ACTION.NOT_ENOUGH_BUY, 0, IF_MENU_ID.NOT_ENOUGH_COINS, 0, 50);
+		iface.notEnoughBuy = Button(notEnough, "buy_coins", IF_ACTION.NOT_ENOUGH_BUY, 0, IF_MENU_ID.NO, 0, 50);
 		iface.notEnoughClose = Button(notEnough, "close", IF_ACTION.CLOSE_NOT_ENOUGH_BUTTON, -1, IF_MENU_ID.SHOP, 0, 200);
 		iface.notEnoughClose.ESC = true;
 
@@ -139,7 +143,9 @@ public static partial class Scenes
 	static void BuildInGame(InterfaceAPvDZ iface, Transform t, List<IF_Text> coins, List<IF_ImageMulti1x1> soundIcons)
 	{
 		IF_Menu game = Menu(t, IF_MENU_ID.MENU_INTERFACE);
-		Button(game, "pause", IF_ACTION.STOP, 0, IF_MENU_ID.MENU_PAUSE, 450, -320).size = new Vector2(60, 60);
+		IF_ButtonColor1x1 pauseButton = Button(game, "pause", IF_ACTION.STOP, 0, IF_MENU_ID.MENU_PAUSE, 450, -320);
+		pauseButton.size = new Vector2(60, 60);
+		pauseButton.ESC = true;	// Escape (the device's back key) pauses
 		iface.levelNumber = Texts(game, "level", 1, -350, -320);
 		iface.specButton = new SpecialButton[3];
 		iface.specHint = new HintBack[5];
@@ -158,6 +164,9 @@ public static partial class Scenes
 		}
 		iface.specHint[3] = Hint(game, "hint_earthquake", -200, 150);
 		iface.specHint[4] = Hint(game, "hint_shop", 0, 0);
+		// the shop tutorial hint, shown by nothing: hidden as built
+		foreach (IF_ElementSized e in new IF_ElementSized[] { iface.specHint[4], iface.specHint[4].text, iface.specHint[4].arrow, iface.specHint[4].all, iface.specHint[4].hole }) e.gameObject.AddComponent<MeshRenderer>();
+		iface.specHint[4].SetVisible(false);
 		iface.earthQuake = Element<EarhtQuakeButton>(game, "earthquake", -350, 300, 80, 80);
 		iface.earthQuake.action = IF_ACTION.EARTHQUAKE_BUTTON;
 		iface.earthQuake.menuID = IF_MENU_ID.MENU_INTERFACE;
@@ -172,7 +181,7 @@ public static partial class Scenes
 		Text(pause, "header", TEXT_ID.PAUSE, "", 0, -200);
 		Button(pause, "resume", IF_ACTION.START, 0, IF_MENU_ID.MENU_INTERFACE, 0, -60).ESC = true;
 		Button(pause, "restart", IF_ACTION.PLAY_LEVEL_BUTTON, -1, IF_MENU_ID.LOADING_GAME, 0, 0);
-		Button(pause, "menu", IF_ACTION.BACK_TO_MAIN_MENU, 0, IF_MENU_ID.LOADING_GAME, 0, 60);
+		Button(pause, "menu", IF_ACTION.BACK_TO_MAIN_MENU, 0, IF_MENU_ID.MAIN_MENU, 0, 60);
 		soundIcons.Add(Element<IF_ImageMulti1x1>(Button(pause, "sound", IF_ACTION.SOUND_BUTTON, 0, IF_MENU_ID.MENU_PAUSE, 0, 120), "icon", 0, 0, 40, 40));
 
 		IF_MENU_ID[] ends = { IF_MENU_ID.MENU_START_WIN, IF_MENU_ID.MENU_START_LOSSE, IF_MENU_ID.MENU_START_WIN_SECRET };
@@ -190,7 +199,7 @@ public static partial class Scenes
 			result.hsFx = Make("highscore_fx", end.transform, typeof(ParticleEmitter)).GetComponent<ParticleEmitter>();
 			// after a win the level to play is already the next one; after a loss it is the same again
 			Button(end, i != 1 ? "next" : "again", IF_ACTION.PLAY_LEVEL_BUTTON, -1, IF_MENU_ID.LOADING_GAME, 0, 120);
-			Button(end, "menu", IF_ACTION.BACK_TO_MAIN_MENU, 0, IF_MENU_ID.LOADING_GAME, 0, 180).ESC = true;
+			Button(end, "menu", IF_ACTION.BACK_TO_MAIN_MENU, 0, IF_MENU_ID.MAIN_MENU, 0, 180).ESC = true;
 			Button(end, "shop", IF_ACTION.SHOP_BUTTON, 0, IF_MENU_ID.SHOP, 0, 240);
 			coins.Add(Text(end, "coins", TEXT_ID.NO, "", 300, -300));
 		}

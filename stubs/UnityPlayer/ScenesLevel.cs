@@ -32,14 +32,7 @@ public static partial class Scenes
 		shelf.GetComponent<MeshRenderer>().sharedMaterial = shelfMaterial;
 		pathObject.GetComponent<PathClass>().shelfPrefab = shelf;
 
-		GameObject levelsObject = Obj("AllLevels", null, typeof(AllLevels));
-		AllLevels allLevels = levelsObject.GetComponent<AllLevels>();
-		allLevels.location1 = Levels("location1", 15);
-		allLevels.location2 = Levels("location2", 15);
-		allLevels.location3 = Levels("location3", 15);
-		allLevels.secret_location1 = Levels("secret_location1", 15);
-		allLevels.secret_location2 = Levels("secret_location2", 15);
-		allLevels.secret_location3 = Levels("secret_location3", 15);
+		AllLevels allLevels = LevelTexts();
 
 		// PlantControl and Enemies clear their children at each start: the arrow, stones and banner sit apart
 		GameObject arrow = Obj("Arrow", null, typeof(MeshFilter), typeof(MeshRenderer));
@@ -287,6 +280,8 @@ public static partial class Scenes
 			pumpkin.meshes = new Mesh[] { skin.sharedMesh, Quad(64) };
 			pumpkin.jumpStart = Clip("pumpkin_jump_start", 0.5f);
 			pumpkin.jumpEnd = Clip("pumpkin_jump_end", 0.5f);
+			// the flight lasts this clip's length for each half cell radius of the way
+			plant.anim.AddClip("aim_loop", 1f / 15, WrapMode.Loop);
 		}
 		return plant;
 	}
@@ -363,8 +358,8 @@ public static partial class Scenes
 		return frog;
 	}
 
-	// enemies by ENEMY_TYPE; WAVE, the good pilots and CARROT_BOMBER (Enemies uses RED_BARON) have none,
-	// the birds all come from BIRD_ROSE
+	// enemies by ENEMY_TYPE; WAVE and RED_BARON_GOOD have none (the good pilots are apart), PILOT_GOOD holds
+	// the carrot bomb a CarrotBomber drops, the birds all come from BIRD_ROSE
 	static BaseEnemy[] EnemyPrefabs()
 	{
 		BaseEnemy[] res = new BaseEnemy[(int)ENEMY_TYPE.BIRD_RED + 1];
@@ -392,6 +387,8 @@ public static partial class Scenes
 		res[(int)ENEMY_TYPE.PILOT] = Enemy("Pilot", typeof(Pilot), true, "mov", "at", "death", "death_loop");
 		res[(int)ENEMY_TYPE.RED_BARON] = Enemy("RedBaron", typeof(RedBaron), true, "mov", "at", "death", "death_loop");
 		res[(int)ENEMY_TYPE.CARROT] = Enemy("Carrot", typeof(Carrot), true, Join(walk, "death"));
+		res[(int)ENEMY_TYPE.CARROT_BOMBER] = Enemy("CarrotBomber", typeof(CarrotBomber), true, "mov", "at", "death", "death_loop");
+		res[(int)ENEMY_TYPE.PILOT_GOOD] = Enemy("CarrotBombDrop", typeof(CarrotBombNew), true, Join(land, walk, "at"));
 
 		string[] carrier = Join(walk, "mov2", "jump_start2", "jump2", "jump_end2", "spc_start", "spc_end", "at", "at2", "death", "death2");
 		Gravedigger gravedigger = (Gravedigger)Enemy("Gravedigger", typeof(Gravedigger), true, carrier);

@@ -110,7 +110,7 @@ public static partial class Scenes
 
 		IF_Menu settings = Menu(t, IF_MENU_ID.SETINGS);
 		soundIcons.Add(Element<IF_ImageMulti1x1>(Button(settings, "sound", IF_ACTION.SOUND_BUTTON, 0, IF_MENU_ID.SETINGS, 0, -60), "icon", 0, 0, 40, 40));
-		Button(settings, "restore", IF_ACTION.SELECT_BUY_OR_RESTORE, 1, IF_MENU_ID.SETINGS, 0, 0);
+		Button(settings, "restore", IF_ACTION.SELECT_BUY_OR_RESTORE, 1, IF_MENU_ID.NO, 0, 0);
 		Button(settings, "back", IF_ACTION.NONE, 0, IF_MENU_ID.MAIN_MENU, 0, 250).ESC = true;
 
 		IF_Menu credits = Menu(t, IF_MENU_ID.CREDITS);
@@ -145,6 +145,7 @@ public static partial class Scenes
 		IF_Menu achievements = Menu(t, IF_MENU_ID.ACHIEVEMENTS);
 		IF_ContainerAchievement list = Element<IF_ContainerAchievement>(achievements, "list", 0, 0, 700, 500);
 		IF_ButtonAchievement template = Element<IF_ButtonAchievement>(list, "achievement", 0, 0, 650, 84);
+		template.menuID = IF_MENU_ID.NO;	// a tap expands it in the same menu
 		template.inactiveRect = Cells()[1];
 		template.progress = Element<IF_Circle>(template, "progress", -280, 0, 60, 60);
 		template.icon = Element<IF_ImageMulti1x1>(template, "icon", -280, 0, 60, 60);

@@ -108,11 +108,15 @@ public class BriefingCamera : InputElementBase
 			case IF_ACTION.BUY_SUPER:
 				ShopLogic.BuySuper(value);
 				break;
+			case IF_ACTION.NOT_ENOUGH_BUY:
 			case IF_ACTION.BUY_COIN:
 				ShopLogic.BuyCoin(value);
 				break;
 			case IF_ACTION.BUY_BACK:
 				IF_Menu.Activate(IF_MENU_ID.BRIEFING);
+				return false;
+			case IF_ACTION.BACK_FROM_SECRET_SUCCESS:	// bought: the secret popup offers to play
+				ShowSecret();
 				return false;
 			case IF_ACTION.BUY_NOT_ENOUGH_CONTINUE:
 				ShopLogic.CloseNotEnough();

@@ -116,6 +116,7 @@ public class IF_ContainerShop : IF_Container
 	{
 		if (_isScrolling)
 		{
+			base.Release(position, speed);
 			return;
 		}
 		if (!_wasMove)

@@ -3,6 +3,11 @@ using UnityEngine;
 public class AllLevels : MonoBehaviour
 {
 	private static AllLevels _this;
+	void Awake()
+	{
+		_this = this;
+	}
+
 	public TextAsset[] this[int index]
 	{
 		get

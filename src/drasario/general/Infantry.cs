@@ -31,7 +31,7 @@ public class Infantry : JumpEnemy
 	{
 		if (_health <= 0f || _isEating) return;
 
-		var isAlive = _health > 0f && !_isEating && _phase >= 0 && _phase < JUMP_ENEMY_PHASE.MOVE_TO_CELL;
+		var isAlive = _health > 0f && !_isEating && _phase >= 0 && _phase < JUMP_ENEMY_PHASE.MOVE_IN_CELL;
 		var isGrenade = _health > 0f && !_isEating && _phase == JUMP_ENEMY_PHASE.ATTACK_START;
 
 		base.ApplyDamage(value, burn);

@@ -7,7 +7,7 @@ public class PepperAmmo : BaseAmmo
 
 	protected override void Init ()
 	{
-		_damage = Upgrade.GetValue(UPGRADE_ENTITY.TOMATO) < 1 ? 2.51f : 4.01f;
+		_damage = Upgrade.GetValue(UPGRADE_ENTITY.PEPPER) < 1 ? 2.51f : 4.01f;
 		if(Upgrade.IsAddDamage()){
 			_damage += 1.01f;
 		}
@@ -34,5 +34,6 @@ public class PepperAmmo : BaseAmmo
         Fire f = (Fire)Instantiate(fire);
         f.transform.parent = transform.parent;
         f.transform.position = transform.position;
+        f.damage = _damage;
     }
 }

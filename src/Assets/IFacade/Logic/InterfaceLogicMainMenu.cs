@@ -89,6 +89,7 @@ public class InterfaceLogicMainMenu : MonoBehaviour
 		case IF_ACTION.BUY_SUPERSPEC:
 			ShopLogic.BuySuper(value);
 			break;
+		case IF_ACTION.NOT_ENOUGH_BUY:
 		case IF_ACTION.BUY_COINS:
 			ShopLogic.BuyCoin(value);
 			break;
@@ -222,6 +223,9 @@ public class InterfaceLogicMainMenu : MonoBehaviour
 			GameLogic.curentLocationNumber = 3;
 			Application.LoadLevelAsync("05_final");
 			break;
+		case IF_ACTION.HNS: // after the unlock: the menu set before the success popup
+			IF_Menu.Activate(IF_Interface.menuID);
+			break;
 		case IF_ACTION.LEAVE_GAME_REVIEW:
 			Review_APvDZ.Leave();
 			break;
@@ -251,11 +255,11 @@ public class InterfaceLogicMainMenu : MonoBehaviour
 		{
 			return;
 		}
-		fPosting = true;
 		if (APvDZ_Progress.WasPostedFacebook(id))
 		{
 			return;
 		}
+		fPosting = true;
 		
 		string[] strs = AchievementDesc.list[(int)id].description[(int)Localization_APvDZ.language].Split('\n');
 		string message = LocalizedTexts.values[64].values[(int)Localization_APvDZ.language];
@@ -313,11 +317,11 @@ public class InterfaceLogicMainMenu : MonoBehaviour
 		{
 			return;
 		}
-		tPosting = true;
 		if (APvDZ_Progress.WasPostedTwitter(id))
 		{
 			return;
 		}
+		tPosting = true;
 
 		string[] strs = AchievementDesc.list[(int)id].description[(int)Localization_APvDZ.language].Split('\n');
 		string message = LocalizedTexts.values[64].values[(int)Localization_APvDZ.language];
@@ -400,6 +404,7 @@ public class InterfaceLogicMainMenu : MonoBehaviour
 			{
 				Upgrade.AddCoins(500);
 			}
+			m_Keys = string.Empty;
 		}	
 	}
 }

@@ -74,7 +74,6 @@ public class Captain : DefaultBoss {
 	{
 		CameraDebug.Shake();
 		this._time_ = this.PlayAnim( 4, 0f );
-		this.StartDeath( false );
 	}
 	
 	protected override void PhaseUpdate ()

@@ -46,7 +46,7 @@ public class Pumpkin : BasePlant {
 		this._time += Time.deltaTime;
 		if (this._time >= param.phaseLength[(int)this._phase]) {
 			this._time -= param.phaseLength[(int)this._phase];
-			if ( (int)this._phase == (int)PLANT_PHASE.NO ) {
+			if ( this._phase == PLANT_PHASE.IDLE ) {
 				this._phase = PLANT_PHASE.NO;
 			}
 			else if (this._phase == PLANT_PHASE.ATTACK_LOOP) {
@@ -87,7 +87,7 @@ public class Pumpkin : BasePlant {
 	}
 	
 	public override void Aim( Vector2 position ) {
-		if (this._phase == PLANT_PHASE.NO) {
+		if (this._phase == PLANT_PHASE.IDLE) {
 			this._targetPosition = (Vector3)position;
 			bool canPlace = false;
 			float minLength = int.MaxValue;
@@ -121,7 +121,7 @@ public class Pumpkin : BasePlant {
 	}
 	
 	public override void Shot() {
-		if ( this._phase == PLANT_PHASE.NO && this._targetPosition != Vector3.zero) {
+		if ( this._phase == PLANT_PHASE.IDLE && this._targetPosition != Vector3.zero) {
 			this._time = 0;
 			param.phaseLength[2] = anim[_animName[2]].length *
 				(this._targetPosition - this._startPosition).magnitude / CONST.CELL_RADIUS * 2;

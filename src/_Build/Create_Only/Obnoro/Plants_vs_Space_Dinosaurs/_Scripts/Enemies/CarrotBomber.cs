@@ -43,7 +43,7 @@ public class CarrotBomber : BaseEnemy
                 this.animLength[(int)b] = 0f;
             }
         }
-        this._descentCount = GameLogic.descentParameter.count;
+        this._descentCount = Mathf.Min(GameLogic.descentParameter.count, 2);	// it drops only over cells 4 and 5
         for (int i = 0; i < this._descentCount; i++)
         {
             while (true)
