@@ -146,7 +146,7 @@ public static partial class Scenes
 		IF_ButtonColor1x1 pauseButton = Button(game, "pause", IF_ACTION.STOP, 0, IF_MENU_ID.MENU_PAUSE, 450, -320);
 		pauseButton.size = new Vector2(60, 60);
 		pauseButton.ESC = true;	// Escape (the device's back key) pauses
-		iface.levelNumber = Texts(game, "level", 1, -350, -320);
+		List<IF_Text> levelLabels = new List<IF_Text>(Texts(game, "level", 1, -350, -320));
 		iface.specButton = new SpecialButton[3];
 		iface.specHint = new HintBack[5];
 		string[] specNames = { "first_aid", "untouchable", "airstrike" };
@@ -188,7 +188,8 @@ public static partial class Scenes
 		for (int i = 0; i < 3; i++)
 		{
 			IF_Menu end = Menu(t, ends[i]);
-			Text(end, "header", TEXT_ID.WIN_LOSE_HEADER, "", 0, -250);
+			// the level's name, as on the in-game label
+			levelLabels.Add(Text(end, "header", TEXT_ID.NO, "", 0, -250));
 			WinLoseAnimation result = end.gameObject.AddComponent<WinLoseAnimation>();
 			result.stamp = Element<IF_Image1x1>(end, "stamp", 0, -150, 200, 100);
 			result.levelResultText = Texts(end, "result", 2, 0, -60);
@@ -203,6 +204,8 @@ public static partial class Scenes
 			Button(end, "shop", IF_ACTION.SHOP_BUTTON, 0, IF_MENU_ID.SHOP, 0, 240);
 			coins.Add(Text(end, "coins", TEXT_ID.NO, "", 300, -300));
 		}
+
+		iface.levelNumber = levelLabels.ToArray();
 
 		IF_Menu gift = Menu(t, IF_MENU_ID.MENU_BUY);
 		Text(gift, "header", TEXT_ID.HARD_POPUP_HEADER, "", 0, -200);
