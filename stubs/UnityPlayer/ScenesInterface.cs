@@ -180,7 +180,8 @@ public static partial class Scenes
 		IF_Menu pause = Menu(t, IF_MENU_ID.MENU_PAUSE);
 		Text(pause, "header", TEXT_ID.PAUSE, "", 0, -200);
 		Button(pause, "resume", IF_ACTION.START, 0, IF_MENU_ID.MENU_INTERFACE, 0, -60).ESC = true;
-		Button(pause, "restart", IF_ACTION.PLAY_LEVEL_BUTTON, -1, IF_MENU_ID.LOADING_GAME, 0, 0);
+		// no target of their own: the menu after the load is the one the game sets (the full version offer at the trial's end)
+		Button(pause, "restart", IF_ACTION.PLAY_LEVEL_BUTTON, -1, IF_MENU_ID.ID_MAX_COUNT, 0, 0);
 		Button(pause, "menu", IF_ACTION.BACK_TO_MAIN_MENU, 0, IF_MENU_ID.MAIN_MENU, 0, 60);
 		soundIcons.Add(Element<IF_ImageMulti1x1>(Button(pause, "sound", IF_ACTION.SOUND_BUTTON, 0, IF_MENU_ID.MENU_PAUSE, 0, 120), "icon", 0, 0, 40, 40));
 
@@ -199,7 +200,7 @@ public static partial class Scenes
 			result.hsAnim.audio.clip = Clip("highscore", 1f);
 			result.hsFx = Make("highscore_fx", end.transform, typeof(ParticleEmitter)).GetComponent<ParticleEmitter>();
 			// after a win the level to play is already the next one; after a loss it is the same again
-			Button(end, i != 1 ? "next" : "again", IF_ACTION.PLAY_LEVEL_BUTTON, -1, IF_MENU_ID.LOADING_GAME, 0, 120);
+			Button(end, i != 1 ? "next" : "again", IF_ACTION.PLAY_LEVEL_BUTTON, -1, IF_MENU_ID.ID_MAX_COUNT, 0, 120);
 			Button(end, "menu", IF_ACTION.BACK_TO_MAIN_MENU, 0, IF_MENU_ID.MAIN_MENU, 0, 180).ESC = true;
 			Button(end, "shop", IF_ACTION.SHOP_BUTTON, 0, IF_MENU_ID.SHOP, 0, 240);
 			coins.Add(Text(end, "coins", TEXT_ID.NO, "", 300, -300));

@@ -243,6 +243,8 @@ public static partial class Scenes
 		plant.anim = Anim(go, 0.5f, clips);
 		plant.upgradeEntity = entity;
 		plant.ammo = ammo;
+		// a bird's box scores when hit by the ammo of its colour: one colour a plant
+		if (ammo != null) ammo.ammoId = (int)entity;
 		plant.gadget = gadget;
 		plant.relSound = Clip(name + "_reload", 0.5f);
 		plant.deathSound = Clip(name + "_death", 0.5f);
