@@ -14,6 +14,8 @@ public class AchievementTests : GameTest
 			foreach (BaseEnemy e in new List<object>(BaseEnemy.all.ToArray()).ConvertAll(o => (BaseEnemy)o)) e.ApplyDamage(100);
 		}
 		Assert.False(GameLogic.isLose);
+		// walking infantry shot do not count as shot under the umbrella
+		Assert.Equal(0, APvDZ_Progress.counts[(int)ACHIEVEMENT.DESCENT]);
 	}
 
 	IF_ButtonAchievement Item(ACHIEVEMENT a)
