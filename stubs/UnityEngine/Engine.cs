@@ -365,12 +365,6 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Behaviours()) Send(b, "OnLevelWasLoaded", index);
 		}
 
-		// Application focus and pause messages, as a device sends them
-		public static void SendAll(string message, object arg)
-		{
-			foreach (MonoBehaviour b in Behaviours()) Send(b, message, arg);
-		}
-
 		// back to an empty world (the player does it before a new game)
 		public static void Reset()
 		{
