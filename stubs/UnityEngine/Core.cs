@@ -8,14 +8,11 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0 }
-
 	public class Object
 	{
 		internal bool _destroyed;
 		string _name = "";
 		public virtual string name { get { return _name; } set { _name = value; } }
-		public HideFlags hideFlags;
 
 		public int GetInstanceID() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
@@ -87,15 +84,12 @@ namespace UnityEngine
 
 		public Transform transform { get { return _transform; } }
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return _active; } }
-		public bool activeInHierarchy { get { return _active; } }
 		// Unity 3: the flag of this object alone
 		public bool active
 		{
 			get { return _active; }
 			set { Engine.SetActive(this, value); }
 		}
-		public void SetActive(bool value) { Engine.SetActive(this, value); }
 		public void SetActiveRecursively(bool value)
 		{
 			Engine.SetActive(this, value);
@@ -104,44 +98,18 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type) { return Engine.AddComponent(this, type); }
 		public T AddComponent<T>() where T : Component { return (T)Engine.AddComponent(this, typeof(T)); }
-		public Component AddComponent(string className)
-		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type t = a.GetType(className);
-				if (t != null) return AddComponent(t);
-			}
-			return null;
-		}
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in _components) if (type.IsInstanceOfType(c) && !c._destroyed) return c;
 			return null;
 		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in _components) if (c.GetType().Name == type && !c._destroyed) return c;
-			return null;
-		}
 		public Component[] GetComponents(Type type)
 		{
 			List<Component> res = new List<Component>();
 			foreach (Component c in _components) if (type.IsInstanceOfType(c) && !c._destroyed) res.Add(c);
 			return res.ToArray();
 		}
-		public Component GetComponentInChildren(Type type)
-		{
-			Component c = GetComponent(type);
-			if (c != null && _active) return c;
-			foreach (Transform child in transform._children)
-			{
-				c = child.gameObject.GetComponentInChildren(type);
-				if (c != null) return c;
-			}
-			return null;
-		}
-		public T GetComponentInChildren<T>() where T : Component { return (T)GetComponentInChildren(typeof(T)); }
 		public Component[] GetComponentsInChildren(Type type)
 		{
 			List<Component> res = new List<Component>();
@@ -166,13 +134,6 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-
-		public void SendMessage(string method) { foreach (Component c in _components.ToArray()) if (c is MonoBehaviour) Engine.Send((MonoBehaviour)c, method); }
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject go in Engine.Objects()) if (go.name == name && go._active && !go._prefab) return go;
-			return null;
-		}
 	}
 
 	public class Component : Object
@@ -190,13 +151,9 @@ namespace UnityEngine
 		public ParticleSystem particleSystem { get { return _gameObject.particleSystem; } }
 		public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return _gameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return _gameObject.GetComponent(type); }
 		public Component[] GetComponents(Type type) { return _gameObject.GetComponents(type); }
-		public Component GetComponentInChildren(Type type) { return _gameObject.GetComponentInChildren(type); }
-		public T GetComponentInChildren<T>() where T : Component { return _gameObject.GetComponentInChildren<T>(); }
 		public Component[] GetComponentsInChildren(Type type) { return _gameObject.GetComponentsInChildren(type); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return _gameObject.GetComponentsInChildren<T>(); }
-		public void SendMessage(string method) { _gameObject.SendMessage(method); }
 	}
 
 	public class Behaviour : Component
@@ -217,7 +174,6 @@ namespace UnityEngine
 		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
 		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -233,14 +189,6 @@ namespace UnityEngine
 		public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
 		public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { _localRotation = Quaternion.Euler(value); } }
 
-		public Matrix4x4 localToWorldMatrix
-		{
-			get
-			{
-				Matrix4x4 m = Matrix4x4.TRS(_localPosition, _localRotation, _localScale);
-				return _parent == null ? m : _parent.localToWorldMatrix * m;
-			}
-		}
 		public Vector3 position
 		{
 			get { return _parent == null ? _localPosition : _parent.TransformPoint(_localPosition); }
@@ -253,28 +201,16 @@ namespace UnityEngine
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); } }
-		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = FromTo(Vector3.right, value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = FromTo(Vector3.up, value); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = FromTo(Vector3.forward, value); } }
-		static Quaternion FromTo(Vector3 from, Vector3 to)
-		{
-			to = to.normalized;
-			Vector3 axis = Vector3.Cross(from, to);
-			float angle = Mathf.Atan2(axis.magnitude, Vector3.Dot(from, to)) * Mathf.Rad2Deg;
-			if (axis.sqrMagnitude < 1e-10f) axis = Mathf.Abs(from.x) < 0.9f ? Vector3.Cross(from, Vector3.right) : Vector3.Cross(from, Vector3.up);
-			return Quaternion.AngleAxis(angle, axis);
-		}
+		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 l = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
 			return new Vector3(s.x != 0 ? l.x / s.x : 0, s.y != 0 ? l.y / s.y : 0, s.z != 0 ? l.z / s.z : 0);
 		}
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-		public void Translate(Vector3 v) { position += rotation * v; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 euler) { _localRotation = _localRotation * Quaternion.Euler(euler); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 axis, float angle) { _localRotation = _localRotation * Quaternion.AngleAxis(angle, axis); }
@@ -294,21 +230,9 @@ namespace UnityEngine
 			}
 		}
 		public Transform root { get { return _parent == null ? this : _parent.root; } }
-		public int childCount { get { return _children.Count; } }
-		public Transform GetChild(int i) { return _children[i]; }
-		public Transform Find(string name)
-		{
-			foreach (Transform c in _children) if (c.name == name) return c;
-			return null;
-		}
-		public void DetachChildren() { foreach (Transform c in _children.ToArray()) c.parent = null; }
 		public IEnumerator GetEnumerator() { return new List<Transform>(_children).GetEnumerator(); }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public class HideInInspector : Attribute { }
 }

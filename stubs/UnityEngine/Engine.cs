@@ -171,7 +171,7 @@ namespace UnityEngine
 		{
 			if (f.IsStatic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
 			if (f.DeclaringType.Assembly == typeof(Engine).Assembly) return true;
-			return f.IsPublic || f.IsDefined(typeof(SerializeField), false);
+			return f.IsPublic;
 		}
 
 		static void CopyFields(object from, object to, Dictionary<Object, Object> map)

@@ -11,25 +11,18 @@ namespace UnityEngine
 		public static float deltaTime = 1f / 30f;
 		public static float time;
 		public static float fixedTime;
-		public static float timeScale = 1f;
 		public static int frameCount;
-		public static float realtimeSinceStartup { get { return time; } }
 	}
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, Mouse0 = 323
+		Escape = 27, Alpha1 = 49, Alpha2, Alpha3, Alpha4
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began }
 
 	public struct Touch
 	{
-		public int fingerId;
-		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
 	}
 
@@ -50,9 +43,7 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseHeld && !_mouseWasHeld; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && !mouseHeld && _mouseWasHeld; }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-		public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
 		public static bool anyKey { get { return keysDown.Count > 0 || mouseHeld || inputString.Length > 0; } }
-		public static bool anyKeyDown { get { return keysDown.Count > 0 || inputString.Length > 0; } }
 		public static float GetAxis(string axis) { return axis == "Mouse ScrollWheel" ? scrollWheel : 0f; }
 
 		internal static void EndFrame()
@@ -108,11 +99,8 @@ namespace UnityEngine
 			foreach (KeyValuePair<string, string> p in Values()) lines.Add(p.Key + "\t" + Uri.EscapeDataString(p.Value));
 			File.WriteAllLines(_path, lines);
 		}
-		public static bool HasKey(string key) { return Values().ContainsKey(key); }
-		public static void DeleteKey(string key) { Values().Remove(key); Save(); }
 		public static void DeleteAll() { Values().Clear(); Save(); }
 		public static void SetInt(string key, int value) { Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string key, float value) { Set(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue)
@@ -120,13 +108,6 @@ namespace UnityEngine
 			string v; int r;
 			return Values().TryGetValue(key, out v) && int.TryParse(v, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out r) ? r : defaultValue;
 		}
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue)
-		{
-			string v; float r;
-			return Values().TryGetValue(key, out v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out r) ? r : defaultValue;
-		}
-		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue)
 		{
 			string v;
@@ -142,8 +123,6 @@ namespace UnityEngine
 		Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, Hungarian, Unknown
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android }
-
 	public class AsyncOperation
 	{
 		public bool isDone;
@@ -153,11 +132,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static int targetFrameRate = -1;
-		public static RuntimePlatform platform = RuntimePlatform.WindowsEditor;
-		public static bool isPlaying = true;
 		public static bool quitRequested;
-		public static string loadedLevelName { get { return Engine.loadedScene; } }
-		public static int loadedLevel { get { return Array.IndexOf(Engine.sceneNames, Engine.loadedScene); } }
 
 		// from LANG, as a device reports its language
 		public static SystemLanguage systemLanguage
@@ -178,7 +153,6 @@ namespace UnityEngine
 			Engine._pendingScene = name;
 			return new AsyncOperation();
 		}
-		public static void LoadLevel(string name) { Engine._pendingScene = name; }
 		public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
 		public static void Quit() { quitRequested = true; Debug.Log("Application.Quit"); }
 	}
@@ -198,7 +172,6 @@ namespace UnityEngine
 	public static class Resources
 	{
 		public static Object Load(string path) { return new Texture2D(1, 1) { name = System.IO.Path.GetFileName(path) }; }
-		public static Object Load(string path, Type type) { return Load(path); }
 	}
 
 	public static class Debug
@@ -206,7 +179,6 @@ namespace UnityEngine
 		// where the game's log goes; the player prints it
 		public static Action<string> logger = Console.WriteLine;
 		public static void Log(object message) { logger(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { logger("Warning: " + message); }
 		public static void LogError(object message) { logger("Error: " + message); }
 	}
 }

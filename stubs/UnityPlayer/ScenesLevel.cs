@@ -637,7 +637,7 @@ public static partial class Scenes
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.GetValue(c) != null) continue;
+					if (f.IsInitOnly || !f.IsPublic || f.GetValue(c) != null) continue;
 					if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
 					else if (f.FieldType == typeof(string)) f.SetValue(c, "");
 				}
