@@ -202,7 +202,6 @@ public static partial class Scenes
 			// after a win the level to play is already the next one; after a loss it is the same again
 			Button(end, i != 1 ? "next" : "again", IF_ACTION.PLAY_LEVEL_BUTTON, -1, IF_MENU_ID.ID_MAX_COUNT, 0, 120);
 			Button(end, "menu", IF_ACTION.BACK_TO_MAIN_MENU, 0, IF_MENU_ID.MAIN_MENU, 0, 180).ESC = true;
-			Button(end, "shop", IF_ACTION.SHOP_BUTTON, 0, IF_MENU_ID.SHOP, 0, 240);
 			coins.Add(Text(end, "coins", TEXT_ID.NO, "", 300, -300));
 		}
 
