@@ -7,7 +7,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// scene objects wait inactive until their fields are set, then wake in order, as a loaded scene does
+	// scene objects that get Unity's defaults for the fields left empty (the engine wakes them once the scene is built)
 	static List<GameObject> _waiting = new List<GameObject>();
 
 	static void BuildLevel(int location)
@@ -90,7 +90,6 @@ public static partial class Scenes
 		BuildBackground(location, prefabs);
 
 		foreach (GameObject go in _waiting) Defaults(go);
-		foreach (GameObject go in _waiting) go.active = true;
 		_waiting.Clear();
 	}
 
@@ -616,13 +615,10 @@ public static partial class Scenes
 		return mesh;
 	}
 
-	// a scene object, inactive until BuildLevel has set its fields
+	// a scene object whose empty fields get Unity's defaults once BuildLevel has set the rest
 	static GameObject Obj(string name, Transform parent, params Type[] components)
 	{
-		GameObject go = new GameObject(name);
-		go.active = false;
-		if (parent != null) go.transform.parent = parent;
-		foreach (Type t in components) go.AddComponent(t);
+		GameObject go = Make(name, parent, components);
 		_waiting.Add(go);
 		return go;
 	}
