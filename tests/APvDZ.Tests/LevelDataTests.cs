@@ -63,6 +63,8 @@ public class LevelDataTests : GameTest
 			game.curentLevel = new GameLevel();
 			game.curentLevel.FromString(text.text);
 			Assert.DoesNotContain(game.curentLevel.plants, p => (int)p < 0);
+			// the Eggplant is a pilot with no shot: a board that fields it throws when it is aimed
+			Assert.DoesNotContain(PLANT_TYPE.EGGPLANT, game.curentLevel.plants);
 			Assert.True((int)game.curentLevel.bossType >= 0, text.name);
 			foreach (EnemyAppearance e in game.curentLevel.enemyAppearances) Assert.True(e.enemyType > ENEMY_TYPE.UNKNOWN, text.name);
 			foreach (EnemyAppearance e in game.curentLevel.enemyLoopAppearances) Assert.True(e.enemyType > ENEMY_TYPE.UNKNOWN, text.name);
