@@ -55,14 +55,15 @@ public partial class GameLogic : MonoBehaviour
 			// counts towards 25 levels with the sacks undamaged
 			if( !APvDZ_Progress.wasFertilizerDamage) APvDZ_Progress.IncParam( ACHIEVEMENT.INVINCIBLE);
 			APvDZ_Progress._loseCount = 0;
-			// the next level to play; after a location's last level, the next location (the final after the third);
+			// the next level to play; after a location's last level, the next location (the final after the third),
+			// and the finished location's level back to 0, so that the map reads 15/15;
 			// a won secret level leaves its own level to play, and the end screen finds the secret won there
 			if( !__secret)
 			{
 				// the lite trial ends at level 7: the map starts over (IF_ContainerLocation shows 7/15) until Upgrade.Unlock sets level 8
 				if( APvDZ_Platform.isLite && !Upgrade.WasUnlocked() && curentLocationNumber == 0 && curentLevelNumber == 6) curentLevelNumber = 0;
 				else if( curentLevelNumber < 14) curentLevelNumber++;
-				else curentLocationNumber++;
+				else { curentLevelNumber = 0; curentLocationNumber++; }
 			}
 		}else
 		{

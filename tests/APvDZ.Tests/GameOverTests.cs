@@ -33,6 +33,19 @@ public class GameOverTests : GameTest
 		Assert.Equal(score / 10, Upgrade.GetCoins());
 		Assert.Equal(0, APvDZ_Progress._loseCount);
 		Assert.Equal(next, GameLogic.curentLevelNumber);
+
+		// a location's last level won: the full version's map reads 15/15, and the next location opens at its first level
+		player = new Player(PlayerPrefs.path, 1, 1024, 768, log.Add);
+		AppStore.SetPaid(APvDZ_Platform.prefix + ".unlock");
+		Run("press full_version", "press back", "press back");
+		GameLogic.curentLevelNumber = 14;
+		Run("press play", "press location1", "wait 1");
+		for (int i = 0; i < 5 && Engine.loadedScene == "03_briefing"; i++) Run("press skip", "wait 1");
+		GameLogic.GameOver(true);
+		Run("wait 5", "press continue", "press menu", "wait 1", "press play");
+		Assert.Contains("text \"15/15\"", player.Show());
+		Assert.Equal(1, GameLogic.curentLocationNumber);
+		Assert.Equal(0, GameLogic.curentLevelNumber);
 		NoExceptions();
 	}
 
