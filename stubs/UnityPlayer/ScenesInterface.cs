@@ -7,11 +7,13 @@ public static partial class Scenes
 {
 	static IF_ContainerShop ShopList(IF_Menu menu, int[] indexes, string[] names, IF_ACTION action, int[] values)
 	{
-		IF_ContainerShop shop = Element<IF_ContainerShop>(menu, "list", 0, 0, 700, 500);
+		// the list scrolls its items, hung from its top, through a frame 3.34 high
+		IF_ContainerShop shop = Element<IF_ContainerShop>(menu, "list", 0, 0, 700, 334);
 		shop.list = new IF_ButtonShop[indexes.Length];
 		for (int i = 0; i < indexes.Length; i++)
 		{
 			IF_ButtonShop item = Element<IF_ButtonShop>(shop, names[i], 0, 0, 650, 220);
+			item.anchor = IF_ANCHOR.UpperCenter;
 			item.index = indexes[i];
 			item.menuID = IF_MENU_ID.NO;	// opening an item stays in its menu
 			item.inactiveRect = item.disabledRect = Cells()[2];
@@ -49,14 +51,12 @@ public static partial class Scenes
 
 		IF_Menu plants = Menu(t, IF_MENU_ID.SHOP_DAMAGED);
 		int[] entities = IF_ButtonShop.ue_list;
-		string[] plantNames = new string[7];
+		// the plants, then the two packs at the end of the same list
+		string[] plantNames = new string[] { "", "", "", "", "", "", "", "all_plants", "artifact" };
 		for (int i = 0; i < 7; i++) plantNames[i] = ((UPGRADE_ENTITY)entities[i]).ToString().ToLower();
-		lists.Add(ShopList(plants, new int[] { 0, 1, 2, 3, 4, 5, 6 }, plantNames, IF_ACTION.BUY_PLANT, entities));
-		IF_ContainerShop packs = ShopList(plants, new int[] { 26, 27 }, new string[] { "all_plants", "artifact" }, IF_ACTION.BUY_SUPERSPEC, new int[] { 0, 1 });
-		packs.name = "packs";
-		packs.position = new Vector2(0, 300);
-		packs.size = new Vector2(700, 100);
-		lists.Add(packs);
+		IF_ContainerShop plantList = ShopList(plants, new int[] { 0, 1, 2, 3, 4, 5, 6, 26, 27 }, plantNames, IF_ACTION.BUY_PLANT, new List<int>(entities) { 0, 1 }.ToArray());
+		plantList.list[7].button.action = plantList.list[8].button.action = IF_ACTION.BUY_SUPERSPEC;
+		lists.Add(plantList);
 		Button(plants, "back", IF_ACTION.NONE, 0, IF_MENU_ID.SHOP, -400, 300).ESC = true;
 		coins.Add(Text(plants, "coins", TEXT_ID.NO, "", 300, -300));
 
@@ -132,7 +132,6 @@ public static partial class Scenes
 		briefing.mat = Mat("briefing_fade");
 		iface.caption = Text(briefing, "caption", TEXT_ID.NO, "", 0, 150);
 		iface.text = Text(briefing, "text", TEXT_ID.NO, "", 0, 200);
-		Button(briefing, "next", IF_ACTION.BRIEFING_HOLDPOST, 0, IF_MENU_ID.BRIEFING, 0, 0).size = new Vector2(1000, 250);
 		iface.skipButton = Button(briefing, "skip", IF_ACTION.BRIEFING_HOLDPOST, 1, IF_MENU_ID.BRIEFING, 400, 300);
 		Button(briefing, "shop", IF_ACTION.BRIEFING_BUY, 0, IF_MENU_ID.SHOP, -400, 300);
 

@@ -143,8 +143,10 @@ public static partial class Scenes
 
 		// achievements: the list clones its template button in CONST.ACHIEVEMENT_ORDER
 		IF_Menu achievements = Menu(t, IF_MENU_ID.ACHIEVEMENTS);
-		IF_ContainerAchievement list = Element<IF_ContainerAchievement>(achievements, "list", 0, 0, 700, 500);
-		IF_ButtonAchievement template = Element<IF_ButtonAchievement>(list, "achievement", 0, 0, 650, 84);
+		// hung from the top of a frame 3.34 high, as the shop's lists
+		IF_ContainerAchievement list = Element<IF_ContainerAchievement>(achievements, "list", 0, 0, 700, 334);
+		IF_ButtonAchievement template = Element<IF_ButtonAchievement>(list, "achievement", 0, 0, 650, 140);
+		template.anchor = IF_ANCHOR.UpperCenter;
 		template.menuID = IF_MENU_ID.NO;	// a tap expands it in the same menu
 		template.inactiveRect = Cells()[1];
 		template.progress = Element<IF_Circle>(template, "progress", -280, 0, 60, 60);

@@ -39,7 +39,7 @@ public class AchievementTests : GameTest
 		Run("press menu", "wait 2", "press achievements", "wait 1");
 		Assert.Equal(IF_MENU_ID.ACHIEVEMENTS, IF_Menu.active.id);
 		Assert.Equal(100f, APvDZ_Progress.GetAchievementProgress((int)ACHIEVEMENT.TOMATO));
-		Run("tap 512 384");
+		Run("press achievement");
 		string show = player.Show();
 		Assert.Contains("text \"You saved private Tomato\\n\"", show);
 		Assert.Contains("button facebook FACEBOOK_BUTTON 0", show);
@@ -52,7 +52,7 @@ public class AchievementTests : GameTest
 	{
 		APvDZ_Progress.UnlockAchievement(ACHIEVEMENT.TOMATO);
 		APvDZ_Progress.UnlockAchievement(ACHIEVEMENT.PUMPKIN);
-		Run("press achievements", "wait 1", "tap 512 384", "press facebook", "press twitter");
+		Run("press achievements", "wait 1", "press achievement", "press facebook", "press twitter");
 		Assert.True(APvDZ_Progress.WasPostedFacebook(ACHIEVEMENT.TOMATO));
 		Assert.True(APvDZ_Progress.WasPostedTwitter(ACHIEVEMENT.TOMATO));
 		Assert.Contains(log, l => l.StartsWith("Facebook post: Done! Save private Tomato"));

@@ -61,7 +61,7 @@ public class BonusTests : GameTest
 	{
 		GameLogic.curentLevelNumber = 12;
 		Run("press play", "press location1", "wait 1");
-		for (int i = 0; i < 10 && Engine.loadedScene != "02_back_0"; i++) Run("press next", "wait 0.5");
+		for (int i = 0; i < 10 && Engine.loadedScene != "02_back_0"; i++) Run("press skip", "wait 0.5");
 		Run("wait 2");
 		Assert.False(GameLogic.isEnd);
 		Assert.True(Bonuses.count < GameLogic.bonusChanses.totalCount);

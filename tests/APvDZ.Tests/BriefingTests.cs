@@ -16,7 +16,7 @@ public class BriefingTests : GameTest
 		{
 			Assert.Equal("03_briefing", Engine.loadedScene);
 			captions.Add(iface.caption.text);
-			Run("press next", "wait 0.5");
+			Run("press skip", "wait 0.5");
 		}
 		Assert.Equal(briefing.lectures[0].caption, captions[0]);
 		Assert.Equal(briefing.lectures[briefing.lectures.Length - 1].caption, captions[captions.Count - 1]);

@@ -14,7 +14,7 @@ public class NavigationTests : GameTest
 		GameLogic.curentLevelNumber = 1;
 		Run("press play", "press location1", "wait 1");
 		Assert.Equal("03_briefing", Engine.loadedScene);
-		PressUntilScene("next", "02_back_0");
+		PressUntilScene("skip", "02_back_0");
 		Run("wait 1");
 		Assert.Equal("02_back_0", Engine.loadedScene);
 		Assert.Contains("level 1-2 phase", player.Show());

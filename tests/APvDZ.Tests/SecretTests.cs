@@ -80,7 +80,7 @@ public class SecretTests : GameTest
 		// a new game: the briefing goes on without it
 		Run("quit");
 		player = new Player(PlayerPrefs.path, 1, 1024, 768, log.Add);
-		Run("type debug", "press level1_5", "wait 3", "press next");
+		Run("type debug", "press level1_5", "wait 3", "press skip");
 		Assert.Equal(IF_MENU_ID.BRIEFING, IF_Menu.active.id);
 		Assert.Null(IF_Menu.activePopup);
 		Assert.False(AllLevels.WasBoughtSecret());

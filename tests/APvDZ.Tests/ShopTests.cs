@@ -26,6 +26,18 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void TheArtifactAtTheEndOfThePlantListIsBoughtWithCoinsAndAddsDamage()
+	{
+		OpenPlants(20000);
+		for (int i = 0; i < 4; i++) Run("drag 512 250 512 600", "wait 0.3");
+		Run("press artifact", "wait 0.5", "press buy_artifact");
+		Assert.True(Upgrade.IsAddDamage());
+		Assert.Equal(20000 - CONST.PRICE_PLANT[15], Upgrade.GetCoins());
+		Assert.Equal(IF_MENU_ID.BUY_SUCCESS, IF_Menu.activePopup.id);
+		NoExceptions();
+	}
+
+	[Fact]
 	public void ChargesBoughtWithCoinsAreAdded()
 	{
 		Upgrade.Reset();
