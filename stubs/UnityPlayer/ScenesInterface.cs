@@ -207,8 +207,8 @@ public static partial class Scenes
 		iface.levelNumber = levelLabels.ToArray();
 
 		IF_Menu gift = Menu(t, IF_MENU_ID.MENU_BUY);
-		Text(gift, "header", TEXT_ID.HARD_POPUP_HEADER, "", 0, -200);
-		Text(gift, "text", TEXT_ID.HARD_POPUP_TEXT, "", 0, -100);
+		Text(gift, "header", TEXT_ID.LOSER_CAPTION, "", 0, -200);
+		Text(gift, "text", TEXT_ID.LOSER_TEXT, "", 0, -100);
 		Button(gift, "continue", IF_ACTION.START, (int)IF_MENU_ID.MENU_START_LOSSE, IF_MENU_ID.MENU_START_LOSSE, 0, 200).ESC = true;
 
 		IF_Menu more = Menu(t, IF_MENU_ID.INGAME_CONTINUE);
