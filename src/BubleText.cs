@@ -4,6 +4,7 @@ using UnityEngine;
 public class BubleText : MonoBehaviour {
 	float _time;
 	float _life;
+	Mesh _mesh;
 	
 	public static BubleText Create( Vector3 position, string text, bool right ){
 		return Create( position, text, right, 2 );
@@ -38,7 +39,12 @@ public class BubleText : MonoBehaviour {
 		
 		BubleText buble = go.AddComponent<BubleText>();
 		buble._life = life;
+		buble._mesh = mesh;
 		return buble;
+	}
+	
+	public void OnDestroy(){
+		Destroy( _mesh );
 	}
 	
 	public void Hide(){

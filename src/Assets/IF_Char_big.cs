@@ -114,7 +114,7 @@ public class IF_Char_big: IF_Char {
 		new IF_Char((char)58, 58, 114, 56, 6, 11),
 		new IF_Char((char)59, 59, 234, 56, 7, 14, 0, -3),
 		new IF_Char((char)63, 63, 32, 53, 10, 14),
-		new IF_Char((char)64, 64, 43, 53, 14, 142),
+		new IF_Char((char)64, 64, 43, 53, 14, 14),
 		new IF_Char((char)65, 65, 1, 1, 14, 14),
 		new IF_Char((char)66, 66, 29, 1, 12, 14),
 		new IF_Char((char)67, 67, 220, 1, 11, 14),

@@ -143,7 +143,7 @@ public class Bonus : InputElementBase
     bool HitTest(Vector2 position)
     {
         Vector2 temp = new Vector2(transform.position.x, transform.position.y) - position;
-        return (temp.sqrMagnitude <= CONST.CHARACTER_SIZE_MULTIPLIER * 0.5f * Bonus.SIZE);
+        return (temp.magnitude <= CONST.CHARACTER_SIZE_MULTIPLIER * 0.5f * Bonus.SIZE);
     }
 
     public override PRIORITY priority

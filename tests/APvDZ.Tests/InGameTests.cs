@@ -31,6 +31,13 @@ public class InGameTests : GameTest
 		Assert.Equal(IF_MENU_ID.MENU_INTERFACE, IF_Menu.active.id);
 		Assert.False(GameLogic.isPause);
 		Assert.True(EnemyX() < x);
+
+		// a hint put away with all the menus opens again and resumes the level when closed
+		((InterfaceAPvDZ)InputManager.Interface).SetHint(0);
+		IF_Menu.DeactivateAll();
+		((InterfaceAPvDZ)InputManager.Interface).SetHint(0);
+		Run("press close");
+		Assert.False(GameLogic.isPause);
 		NoExceptions();
 	}
 

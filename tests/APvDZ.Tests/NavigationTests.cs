@@ -29,8 +29,12 @@ public class NavigationTests : GameTest
 		Run("press location2", "wait 1");
 		Assert.Equal(IF_MENU_ID.MAP, IF_Menu.active.id);
 		Assert.Equal("01_menu", Engine.loadedScene);
+		// the map opens again at the location it was moved to
+		Run("key esc", "press play", "wait 1");
+		Assert.Contains("button location2 MAPSCREEN_PRESS 1 at 512,384", player.Show());
 
 		// level 7 passed in the lite version: the next location offers the full version
+		GameLogic.curentLocationNumber = 0;
 		GameLogic.curentLevelNumber = 6;
 		APvDZ_Progress.SetLevelPoints(100);
 		Run("key esc", "press play", "tap 900 384", "wait 1", "press location2", "wait 1");

@@ -215,7 +215,7 @@ public class InputManager : MonoBehaviour
 	{
 		if( _latchedFingerId == fingerId && _processingElement)
 		{
-			_processingElement.Release( position, (position - _previousTouchPosition)/deltaTime );
+			_processingElement.Release( position, deltaTime > 0 ? (position - _previousTouchPosition)/deltaTime : Vector2.zero );
 		}
 	}
 

@@ -162,7 +162,6 @@ public class IF_ContainerLocation : IF_Container
 				if (x <= -_target)
 				{
 					x = -_target;
-					_target = -100f;
 				}
 			}
 			else if (distance < 0f)
@@ -171,7 +170,6 @@ public class IF_ContainerLocation : IF_Container
 				if (x >= -_target)
 				{
 					x = -_target;
-					_target = -100f;
 				}
 			}
 			else

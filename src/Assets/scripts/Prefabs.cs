@@ -81,7 +81,7 @@ public class Prefabs : MonoBehaviour {
 
 	static public Material matLine{
 		get{
-			return _this._matLine;
+			return (_this != null?_this._matLine:null);
 		}
 	}
 

@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class Rotate : MonoBehaviour {
 	public float speed = 1;
-	static int phase = 0;
-	static float _time = 0;
+	int phase = 0;
+	float _time = 0;
 
 	void Update () {
 		_time += Time.deltaTime * speed;

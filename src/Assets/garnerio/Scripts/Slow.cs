@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Slow : MonoBehaviour {
     public static Slow Show( Vector3 pos ){
-		return (Slow)Instantiate( Prefabs.slow );
+		return ((GameObject)Instantiate( Prefabs.slow, pos, Quaternion.identity )).GetComponent<Slow>();
 	}
 	
 	public void Start(){

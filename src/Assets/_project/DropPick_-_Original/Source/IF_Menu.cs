@@ -46,6 +46,7 @@ public class IF_Menu : MonoBehaviour {
       if (menu.gameObject.active) {
         menu.gameObject.SetActiveRecursively (false);
         _active = null;
+        _activePopup = null;
       }
     }
   }
