@@ -100,6 +100,7 @@ public class Enemies : MonoBehaviour
 		_this._appearanceTime = 0;
 		_this._currentAppearanceEnemy = 0;
 		_this._currentAppearanceLoopEnemy = 0;
+		_this._currentEnemyAppearance = null;
 		_this._carrotKillCount = GameLogic.carrotKillCount;
 		switch(GameLogic.bossType)
 		{

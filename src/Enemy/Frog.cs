@@ -209,7 +209,7 @@ public class Frog : InputElementBase
 				Destroy(gameObject);
 				return;
 			}
-			node = (Node)nodeList[(int)(UnityEngine.Random.value * nodeList.Count)];
+			node = (Node)nodeList[Mathf.Min((int)(UnityEngine.Random.value * nodeList.Count), nodeList.Count - 1)];
 			node.isBusy = true;
 			transform.position = PathClass.NodeToCellBottom(node) - Vector3.forward * 6.5f;
 			Debug.Log(node);
@@ -318,7 +318,7 @@ public class Frog : InputElementBase
 						_targetEnemy = enemy;
 					}
 				}else
-				if(d < dist)
+				if(d < dist && d > 2f * CONST.CELL_RADIUS)
 				{
 					dist = d;
 					_targetEnemy = enemy;

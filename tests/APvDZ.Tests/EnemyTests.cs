@@ -61,11 +61,22 @@ public class EnemyTests : GameTest
 			Assert.Equal(index < 0 ? 0 : (int)(CONST.KILL_ENEMY[index] * enemy.pointsMul), Points() - points);
 			// a carrot bomb blows up unscored
 			Assert.Equal(enemy is CarrotBombNew ? deaths : deaths + 1, Count("DeathEnemy " + name));
+			// a falling gorilla no longer stops a pumpkin on the shelf it hung by
+			if (enemy is GorillaEnemy) Assert.False(enemy.PumpkinCollide(new Node(2, 4, null)));
 			if (IF_Menu.activePopup != null) Run("press close");
 			dead.Add(enemy);
 		}
 		Run("wait 5");
 		foreach (BaseEnemy enemy in dead) Assert.True(enemy == null, enemy + " is still there");
+
+		// a baron shot as he drops a paratrooper falls past him instead of blowing up on him
+		BaseEnemy baron = Enemies.DescentEnemy(ENEMY_TYPE.RED_BARON);
+		baron.Appearance();
+		for (int i = 0; i < 300 && BaseEnemy.all.Count < 2; i++) Run("wait 0.05");
+		baron.ApplyDamage(baron.health);
+		Run("wait 0.3");
+		Assert.True(baron != null);
+		Assert.Equal(2, BaseEnemy.all.Count);
 		NoExceptions();
 	}
 

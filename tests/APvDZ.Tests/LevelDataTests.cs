@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -28,6 +29,19 @@ public class LevelDataTests : GameTest
 		Assert.Equal(6, GameLogic.enemyLoopAppearances.Length);
 		Assert.Equal(0, GameLogic.bonusChanses.totalCount);
 		Assert.Contains("enemy Captain", player.Show());
+
+		// a fraction in a level file reads the same where the locale writes a decimal comma
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			game.curentLevel.FromString("KAMIKAZE_PARAMETER\n0.5 5 20");
+			Assert.Equal(0.5f, game.curentLevel.kamikazeParameter.moveSpeed);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	// every start reaches the sack of each path, and only the sack ends a walk

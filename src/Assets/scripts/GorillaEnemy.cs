@@ -292,8 +292,8 @@ public class GorillaEnemy : BaseEnemy
 	
 	public override bool PumpkinCollide (Node node)
 	{
-		if ((_phase >= GORILLA_PHASE.SPECIAL_START && _phase >= GORILLA_PHASE.ATTACK_END) ||
-		    (_phase >= GORILLA_PHASE.JUMP_START && _phase >= GORILLA_PHASE.JUMP_END))
+		if ((_phase >= GORILLA_PHASE.SPECIAL_START && _phase <= GORILLA_PHASE.ATTACK_END) ||
+		    (_phase >= GORILLA_PHASE.JUMP_START && _phase <= GORILLA_PHASE.JUMP_END))
 		{
 			return node.x == 2 && node.y == 4 + _target * 2;
 		}

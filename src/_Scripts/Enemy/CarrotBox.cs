@@ -21,7 +21,7 @@ public class CarrotBox : JumpEnemy {
 		anim[_animName[2]].speed = anim[_animName[2]].length / animLength[2];
 
 		animLength[6] = (1f + (Random.value * 2f - 1f) * 0.15f) / 1.5f;
-		anim[_animName[6]].speed = anim[_animName[2]].length / animLength[6];
+		anim[_animName[6]].speed = anim[_animName[6]].length / animLength[6];
 
 		_back = true;
 

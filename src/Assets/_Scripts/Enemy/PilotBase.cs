@@ -30,7 +30,7 @@ public class PilotBase : BaseEnemy
 				this.animLength[i] = 0f;
 		this._descentCount = GameLogic.descentParameter.count;
 		for( int i=0; i<GameLogic.descentParameter.count; i++ ) {
-			int j = (int) (Random.value * this.d_num);
+			int j = Mathf.Min((int) (Random.value * this.d_num), this.d_num - 1);
 			if( !this.descentPosition[j] ) {
 				this.descentPosition[j] = true;
 			} else {
@@ -192,7 +192,7 @@ public class PilotBase : BaseEnemy
 			i = e.IsCollision( collider );
 			if( e.CanCollide() && i.isExist ) return i;
 		}
-		return i;
+		return TorreNor.IntersectResult.noExist;
 	}
 	
 	protected void SetRotation( Vector3 velocity )

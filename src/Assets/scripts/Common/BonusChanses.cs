@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 [Serializable]
 public class BonusChanses
@@ -53,39 +54,39 @@ public class BonusChanses
 	{
 		string[] s = data.Split ("//".ToCharArray ()) [0].Split (" ".ToCharArray ());
 		if (s.Length > 0)
-			aerobomb = float.Parse (s [0]);
+			aerobomb = float.Parse (s [0], CultureInfo.InvariantCulture);
 		else
 			aerobomb = 0.0f;
 		if (s.Length > 1)
-			reload = float.Parse (s [1]);
+			reload = float.Parse (s [1], CultureInfo.InvariantCulture);
 		else
 			reload = 0.0f;
 		if (s.Length > 2)
-			health = float.Parse (s [2]);
+			health = float.Parse (s [2], CultureInfo.InvariantCulture);
 		else
 			health = 0.0f;
 		if (s.Length > 3)
-			froze = float.Parse (s [3]);
+			froze = float.Parse (s [3], CultureInfo.InvariantCulture);
 		else
 			froze = 0.0f;
 		if (s.Length > 4)
-			slow = float.Parse (s [4]);
+			slow = float.Parse (s [4], CultureInfo.InvariantCulture);
 		else
 			slow = 0.0f;
 		if (s.Length > 5)
-			coinSilver = float.Parse (s [5]);
+			coinSilver = float.Parse (s [5], CultureInfo.InvariantCulture);
 		else
 			coinSilver = 0.0f;
 		if (s.Length > 6)
-			coinGold = float.Parse (s [6]);
+			coinGold = float.Parse (s [6], CultureInfo.InvariantCulture);
 		else
 			coinGold = 0.0f;
 		if (s.Length > 7)
-			minTime = float.Parse (s [7]);
+			minTime = float.Parse (s [7], CultureInfo.InvariantCulture);
 		else
 			minTime = 0.0f;
 		if (s.Length > 8)
-			maxTime = float.Parse (s [8]);
+			maxTime = float.Parse (s [8], CultureInfo.InvariantCulture);
 		else
 			maxTime = 0.0f;
 		if (s.Length > 9)
@@ -101,11 +102,11 @@ public class BonusChanses
 		else
 			coinGoldCount = 0;
 		if (s.Length > 12)
-			poision = float.Parse (s [12]);
+			poision = float.Parse (s [12], CultureInfo.InvariantCulture);
 		else
 			poision = 0.0f;
 		if (s.Length > 13)
-			earthquake = float.Parse (s [13]);
+			earthquake = float.Parse (s [13], CultureInfo.InvariantCulture);
 		else
 			earthquake = 0.0f;
 	}

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 [Serializable]
 public class DescentParameter
@@ -22,7 +23,7 @@ public class DescentParameter
 	{
 		string[] s = data.Split ("//".ToCharArray ()) [0].Split (" ".ToCharArray ());
 		count = s.Length > 0 ? Mathf.Clamp (int.Parse (s [0]), 1, 6) : 1;
-		infantryChanse = s.Length > 1 ? Mathf.Clamp (float.Parse (s [1]), 0.0f, 1.0f) : 1.0f;
+		infantryChanse = s.Length > 1 ? Mathf.Clamp (float.Parse (s [1], CultureInfo.InvariantCulture), 0.0f, 1.0f) : 1.0f;
 	}
 	
 	public override string ToString ()

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using SolriRix;
 
 [Serializable]
@@ -33,11 +34,11 @@ public class EnemyAppearance
 		else
 			enemyType = ENEMY_TYPE.UNKNOWN;
 		if (s.Length > 1) 
-			deltaTime = float.Parse (s [1]);
+			deltaTime = float.Parse (s [1], CultureInfo.InvariantCulture);
 		else			
 			deltaTime = 0.0f;
 		if (s.Length > 2) 
-			bossHealth = float.Parse (s [2]);
+			bossHealth = float.Parse (s [2], CultureInfo.InvariantCulture);
 		else			
 			bossHealth = 0.0f;
 		if (s.Length > 3) 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 public class FrogParameter
 {
 	public float	frogMinTime;	// время появления лягушки (min)
@@ -19,8 +20,8 @@ public class FrogParameter
 	public FrogParameter(string data)
 	{
 		string[] s = data.Split ("//".ToCharArray()) [0].Split(" ".ToCharArray());
-		frogMinTime = s.Length > 0 ? float.Parse(s[0]) : 0.0f;
-		frogMaxTime = s.Length > 1 ? float.Parse(s[1]) : 0.0f;
+		frogMinTime = s.Length > 0 ? float.Parse(s[0], CultureInfo.InvariantCulture) : 0.0f;
+		frogMaxTime = s.Length > 1 ? float.Parse(s[1], CultureInfo.InvariantCulture) : 0.0f;
 		frogCount = s.Length > 2 ? int.Parse(s[2]) : 0;
 	}
 	

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.Collections;
 using SolriRix;
 
@@ -187,7 +188,7 @@ public class GameLevel
 						fog = int.Parse (str);
 						break;
 					case FILE_MODE.BOX_POINTS:
-						boxPoints = float.Parse(str);
+						boxPoints = float.Parse(str, CultureInfo.InvariantCulture);
 						break;
 					} // end switch
 				}

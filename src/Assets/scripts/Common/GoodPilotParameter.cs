@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 public class GoodPilotParameter
 {
 	public float 	pilotMinTime;
@@ -21,10 +22,10 @@ public class GoodPilotParameter
 	public GoodPilotParameter(string data)
 	{
 		string[] s = data.Split ("//".ToCharArray()) [0].Split(" ".ToCharArray());
-		pilotMinTime = s.Length > 0 ? float.Parse(s[0]) : 0.0f;
-		pilotMaxTime = s.Length > 1 ? float.Parse(s[1]) : 0.0f;
-		baronMinTime = s.Length > 2 ? float.Parse(s[2]) : 0.0f;
-		baronMaxTime = s.Length > 3 ? float.Parse(s[3]) : 0.0f;
+		pilotMinTime = s.Length > 0 ? float.Parse(s[0], CultureInfo.InvariantCulture) : 0.0f;
+		pilotMaxTime = s.Length > 1 ? float.Parse(s[1], CultureInfo.InvariantCulture) : 0.0f;
+		baronMinTime = s.Length > 2 ? float.Parse(s[2], CultureInfo.InvariantCulture) : 0.0f;
+		baronMaxTime = s.Length > 3 ? float.Parse(s[3], CultureInfo.InvariantCulture) : 0.0f;
 	}
 	
 	public override string ToString()

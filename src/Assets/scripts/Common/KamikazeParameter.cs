@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 [Serializable]
@@ -22,9 +23,9 @@ public class KamikazeParameter
 	public KamikazeParameter(string data)
 	{
 		string[] s = data.Split ("//".ToCharArray()) [0].Split(" ".ToCharArray());
-		moveSpeed = s.Length > 0 ? float.Parse (s [0]) : 0.7f;
-		wickTimeMin = s.Length > 1 ? float.Parse (s [1]) : 5.0f;
-		wickTimeMax = s.Length > 2 ? float.Parse (s [2]) : 20.0f;		
+		moveSpeed = s.Length > 0 ? float.Parse (s [0], CultureInfo.InvariantCulture) : 0.7f;
+		wickTimeMin = s.Length > 1 ? float.Parse (s [1], CultureInfo.InvariantCulture) : 5.0f;
+		wickTimeMax = s.Length > 2 ? float.Parse (s [2], CultureInfo.InvariantCulture) : 20.0f;		
 	}
 	
 	public override string ToString()

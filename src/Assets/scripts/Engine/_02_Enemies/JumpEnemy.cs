@@ -103,6 +103,10 @@ public class JumpEnemy : BaseEnemy
         {
             _burnFX.emit = false;
         }
+        if (_burnMat != null)
+        {
+            Destroy(_burnMat);
+        }
     }
 
     private static void Sort()
@@ -403,7 +407,7 @@ public class JumpEnemy : BaseEnemy
 
                 if (array.Count > 0)
                 {
-                    StartMoveToCell((Node)array[(int)(Random.value * array.Count)]);
+                    StartMoveToCell((Node)array[Mathf.Min((int)(Random.value * array.Count), array.Count - 1)]);
                 }
                 else
                 {

@@ -236,7 +236,10 @@ public class BaseEnemy : MonoBehaviour
 		{
 			if (anim != null && _currentAnimPos >= 0)
 			{
-				PlayAnim(_currentAnim, _currentAnimPos);
+				if (_currentAnim >= 0)
+				{
+					PlayAnim(_currentAnim, _currentAnimPos);
+				}
 				_currentAnimPos = -1;
 			}
 
@@ -506,7 +509,7 @@ public class BaseEnemy : MonoBehaviour
 
 	public virtual bool CanEat()
 	{
-		return (!_isEating && _health >= 0);
+		return (!_isEating && _health > 0);
 	}
 
 	public virtual void StartEat()

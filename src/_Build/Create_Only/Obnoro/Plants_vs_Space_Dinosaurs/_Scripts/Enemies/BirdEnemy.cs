@@ -179,7 +179,7 @@ public class BirdEnemy : BaseEnemy
                 if (this._time >= this.animLength[(int)this._phase])
                 {
                     this._phase = BIRD_ENEMY_PHASE.ATTACK_LOOP;
-                    this.PlayAnim((int)this._phase, this._time - this.animLength[(int)this._phase]);
+                    this.PlayAnim((int)this._phase, this._time - this.animLength[(int)BIRD_ENEMY_PHASE.ATTACK_START]);
                 }
                 goto case BIRD_ENEMY_PHASE.ATTACK_LOOP;
 

@@ -48,7 +48,7 @@ public class CarrotBomber : BaseEnemy
         {
             while (true)
             {
-                int num = (int)(UnityEngine.Random.value * 6f);
+                int num = Mathf.Min((int)(UnityEngine.Random.value * 6f), 5);
                 if (!this.descentPosition[num] && num > 3)
                 {
                     this.descentPosition[num] = true;
@@ -99,7 +99,7 @@ public class CarrotBomber : BaseEnemy
                             this.StartDescent((byte)this.d_num);
                         }
                     }
-                    if (!this.wasView && base.transform.position.x < PathClass.XToCellCenterX(11f))
+                    if (!this.wasView && base.transform.position.x > PathClass.XToCellCenterX(0f))
                     {
                         this.wasView = true;
                         GameLogic.ViewEnemy(base.GetType());

@@ -71,11 +71,11 @@ public class DefaultBoss : BaseEnemy
         {
             if (!(this is KingBoss) && Localization_APvDZ.language == LANGUAGE.ENGLISH)
             {
-                num = (int)(UnityEngine.Random.value * 4f);
+                num = Mathf.Min((int)(UnityEngine.Random.value * 4f), 3);
             }
             else
             {
-                num = (int)(UnityEngine.Random.value * 3f);
+                num = Mathf.Min((int)(UnityEngine.Random.value * 3f), 2);
             }
         }
         if (num >= 0)
