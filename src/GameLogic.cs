@@ -72,10 +72,10 @@ public partial class GameLogic : MonoBehaviour
 				{
 					if(!_win && 
 						(curentLocationNumber > 0 || curentLevelNumber > 7) && 
-						APvDZ_Progress._loseCount >= 3 && APvDZ_Progress._loseCount % 2 == 1 && Upgrade.GetSpec(1) <= 0 && Upgrade.GetSpec(2) <= 0){
-						Upgrade.AddSpec(2, 1);
-						Upgrade.AddSpec(1, 1);
-						IF_Interface.Click(IF_ACTION.START, 7);
+						APvDZ_Progress._loseCount >= 3 && APvDZ_Progress._loseCount % 2 == 1 && Upgrade.GetSpec((int)SPEC_TYPE.STREAM) <= 0 && Upgrade.GetSpec((int)SPEC_TYPE.FERTILIZER) <= 0){
+						Upgrade.AddSpec((int)SPEC_TYPE.FERTILIZER, 1);
+						Upgrade.AddSpec((int)SPEC_TYPE.STREAM, 1);
+						IF_Interface.Click(IF_ACTION.START, (int)IF_MENU_ID.MENU_START_LOSSE);
 						IF_Menu.Activate(IF_MENU_ID.MENU_BUY, !_win);
 						FlurryBinding.LogEvent("Loser_window");
 						_wasLoser = true;
@@ -87,7 +87,7 @@ public partial class GameLogic : MonoBehaviour
 					}else
 					{
 						IF_Menu.DeactivateAll();
-						IF_Interface.Click(IF_ACTION.START, _win? AllLevels.WasWinSecret()?35:6:7);
+						IF_Interface.Click(IF_ACTION.START, _win? AllLevels.WasWinSecret()?(int)IF_MENU_ID.MENU_START_WIN_SECRET:(int)IF_MENU_ID.MENU_START_WIN:(int)IF_MENU_ID.MENU_START_LOSSE);
 						(InputManager.Interface as InterfaceAPvDZ).ShowGotAchievement();
 					}
 				}
@@ -144,7 +144,7 @@ public partial class GameLogic : MonoBehaviour
 		
 		IF_Menu.DeactivateAll();
 		
-		string __levelNumber = AllLevels.WasBoughtSecret() ? LocalizedTexts.values[69].values[(int)Localization_APvDZ.language]: LocalizedTexts.values[11].values[(int)Localization_APvDZ.language].Split( '\n')[0] + (curentLocationNumber + 1).ToString() + '-' + (curentLevelNumber + 1).ToString();
+		string __levelNumber = AllLevels.WasBoughtSecret() ? LocalizedTexts.values[(int)TEXT_ID.SECRET].values[(int)Localization_APvDZ.language]: LocalizedTexts.values[(int)TEXT_ID.WIN_LOSE_HEADER].values[(int)Localization_APvDZ.language].Split( '\n')[0] + (curentLocationNumber + 1).ToString() + '-' + (curentLevelNumber + 1).ToString();
 		APvDZ_Progress.CalculateСomplexity();
 		foreach( IF_Text __label in (InputManager.Interface as InterfaceAPvDZ).levelNumber)
 			__label.SetText( __levelNumber);
