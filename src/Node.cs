@@ -80,8 +80,8 @@ public class Node
 		for( int __i = 0; __i < all.Count; __i++)
 		{
 			Node __currentNode = (Node)all[__i];
-			bool[] __needNext = new bool[2];
-			for( int __j = 0; __j < 2; __j++) 
+			bool[] __needNext = new bool[END_COUNT];
+			for( int __j = 0; __j < END_COUNT; __j++) 
 				__needNext[__j] = __currentNode == endNodes[__j] || __currentNode.shelfNodes[__j].Count > 0;
 			ArrayList[] __shelfs = new ArrayList[]{new ArrayList(), new ArrayList(), new ArrayList()};
 			
@@ -90,7 +90,7 @@ public class Node
 				Node __nextNode = (Node)all[__j];
 				if(CanMoveFromNextNode(__currentNode, __nextNode))
 				{
-					for( int __path = 0; __path < 2; __path++) 
+					for( int __path = 0; __path < END_COUNT; __path++) 
 					{
 						if(__needNext[__path] && !__shelfs[__path].Contains(__nextNode.shelf))
 						{
