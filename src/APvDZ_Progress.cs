@@ -194,7 +194,7 @@ public class APvDZ_Progress
 	}
 
 	// Level start: easier after losses in a row (-1 from 2, -2 from 4), harder after wins in a row (+1 from 3, +2 from 6)
-	public static void CalculateСomplexity()
+	public static void CalculateComplexity()
 	{
 		complexity = (_loseCount > 0) ? -Mathf.Min(_loseCount / 2, 2) : Mathf.Min(_winCount / 3, 2);
 	}

@@ -145,7 +145,7 @@ public partial class GameLogic : MonoBehaviour
 		IF_Menu.DeactivateAll();
 		
 		string __levelNumber = AllLevels.WasBoughtSecret() ? LocalizedTexts.values[(int)TEXT_ID.SECRET].values[(int)Localization_APvDZ.language]: LocalizedTexts.values[(int)TEXT_ID.WIN_LOSE_HEADER].values[(int)Localization_APvDZ.language].Split( '\n')[0] + (curentLocationNumber + 1).ToString() + '-' + (curentLevelNumber + 1).ToString();
-		APvDZ_Progress.CalculateСomplexity();
+		APvDZ_Progress.CalculateComplexity();
 		foreach( IF_Text __label in (InputManager.Interface as InterfaceAPvDZ).levelNumber)
 			__label.SetText( __levelNumber);
 		
