@@ -13,36 +13,36 @@ public class Corn : BasePlant
 	}
 	
 	protected override void RotateHead() {
-		Vector3 _angle = this.head_.localRotation.eulerAngles;
+		Vector3 angle = this.head_.localRotation.eulerAngles;
 
-		Vector2 _aim = (this._aimPosition - (Vector2)this.mouth.transform.position);
-		Vector2 _normal = _aim.normalized;
+		Vector2 toAim = (this._aimPosition - (Vector2)this.mouth.transform.position);
+		Vector2 direction = toAim.normalized;
 
-		Single _angle1 = -Mathf.Atan2(_normal.y, _normal.x) * Mathf.Rad2Deg + 75.0f + 360.0f;
+		Single targetRot = -Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg + 75.0f + 360.0f;
 
 		if (this._phase == PLANT_PHASE.AIM_START && this.param.phaseLength[1] > 0) {
-			Single _TIME = this._time / this.param.phaseLength[1];
-			_angle.y = _TIME * _angle1 + (1.0f - _TIME) * _angle.y;
+			Single t = this._time / this.param.phaseLength[1];
+			angle.y = t * targetRot + (1.0f - t) * angle.y;
 		} else if (this._phase >= PLANT_PHASE.ATTACK_START && this._phase <= PLANT_PHASE.ATTACKING) {
-			_angle.y = _angle1;
+			angle.y = targetRot;
 		} else if (this._phase == PLANT_PHASE.ATTACK_END && this.param.phaseLength[5] > 0) {
-			Single _TIME = this._time / this.param.phaseLength[5];
-			_angle.y = (1.0f - _TIME) * _angle1 + _TIME * _angle.y;
+			Single t = this._time / this.param.phaseLength[5];
+			angle.y = (1.0f - t) * targetRot + t * angle.y;
 		}
 
-		this.head_.localRotation = Quaternion.Euler(_angle);
+		this.head_.localRotation = Quaternion.Euler(angle);
 	}
 	
 	public override BaseAmmo MakeShot() {
-		CornAmmo _ammo = (CornAmmo)base.MakeShot();
+		CornAmmo bullet = (CornAmmo)base.MakeShot();
 		
 		if (++this._ammoNumber >= 4) {
-			_ammo.isSuper = this._upgradeValue > 1;
+			bullet.isSuper = this._upgradeValue > 1;
 		}
 		
-		Vector3 _point =  (this._aimPosition - (Vector2)this.mouth.transform.position).normalized * 10;
-		_ammo.Throw(_point);
-		return _ammo;
+		Vector3 velocity =  (this._aimPosition - (Vector2)this.mouth.transform.position).normalized * 10;
+		bullet.Throw(velocity);
+		return bullet;
 	}
 	
 	public override void ShowAim() {
@@ -52,23 +52,23 @@ public class Corn : BasePlant
 		
 		Vector3 direction = (this._aimPosition - (Vector2)this.mouth.transform.position).normalized;
 		
-		Single ProgressTime = 0;
-		Single _W = 0.08f * CONST.CHARACTER_SIZE_MULTIPLIER;
+		Single timeFly = 0;
+		Single size = 0.08f * CONST.CHARACTER_SIZE_MULTIPLIER;
 
 		GL.Begin(GL.QUADS);
 		GL.Color(Color.white);
 		while (true) {
-			ProgressTime += 0.45f;
-			Vector3 point = PathClass.CalculatePositionLine(this.mouth.transform.position, direction, ProgressTime);
+			timeFly += 0.45f;
+			Vector3 point = PathClass.CalculatePositionLine(this.mouth.transform.position, direction, timeFly);
 			if (point.x > 5 || point.y < -4 || point.y > 4) break;
 			GL.TexCoord(new Vector3(0, 0, 0));
-			GL.Vertex3(point.x - _W, point.y - _W, 0);
+			GL.Vertex3(point.x - size, point.y - size, 0);
 			GL.TexCoord(new Vector3(0, 1, 0));
-			GL.Vertex3(point.x - _W, point.y + _W, 0);
+			GL.Vertex3(point.x - size, point.y + size, 0);
 			GL.TexCoord(new Vector3(1, 1, 0));
-			GL.Vertex3(point.x + _W, point.y + _W, 0);
+			GL.Vertex3(point.x + size, point.y + size, 0);
 			GL.TexCoord(new Vector3(1, 0, 0));
-			GL.Vertex3(point.x + _W, point.y - _W, 0);
+			GL.Vertex3(point.x + size, point.y - size, 0);
 		}
 		GL.End();
 	}
