@@ -140,12 +140,11 @@ public class BasePlant : MonoBehaviour {
 	}
 	
 	public virtual BaseAmmo MakeShot () {
-		BaseAmmo ret = null;
-		ret = (BaseAmmo)Instantiate(ammo);
-		ret.transform.position = mouth.position;
-		ret.transform.parent = transform.parent;
+		BaseAmmo bullet = (BaseAmmo)Instantiate(ammo);
+		bullet.transform.position = mouth.position;
+		bullet.transform.parent = transform.parent;
 		if (! (this is Peas)) APvDZ_Progress.ResetParam(ACHIEVEMENT.PEAS_AMMO);
-		return ret;
+		return bullet;
 	}
 	
 	protected virtual void RotateHead () {
@@ -209,55 +208,55 @@ public class BasePlant : MonoBehaviour {
 			if (param.reloadLoopCount > 0 && !Bonuses.isReload) {
 				_reloadLoopCount = param.reloadLoopCount;
 				if (Upgrade.IsAddDamage()) {
-					int kk = 0;
+					int addDamageCut = 0;
 					if (GetType() == typeof(SunflowerAG)) {
-						kk = 2;
+						addDamageCut = 2;
 					} else if (GetType() == typeof(Tomato)) {
-						kk = 2;
+						addDamageCut = 2;
 					} else if (GetType() == typeof(Corn)) {
-						kk = 3;
+						addDamageCut = 3;
 					} else if (GetType() == typeof(Peas)) {
-						kk = 1;
+						addDamageCut = 1;
 					} else if (GetType() == typeof(Cucumber)) {
-						kk = 2;
+						addDamageCut = 2;
 					} else if (GetType() == typeof(Pumpkin)) {
-						kk = 3;
+						addDamageCut = 3;
 					} else if (GetType() == typeof(Pepper)) {
-						kk = 3;
+						addDamageCut = 3;
 					}
-					_reloadLoopCount = (byte)Mathf.Max(1, _reloadLoopCount - kk);
+					_reloadLoopCount = (byte)Mathf.Max(1, _reloadLoopCount - addDamageCut);
 				}
-				int k = 0;
+				int gadgetCut = 0;
 				if (GetType() == typeof(SunflowerAG)) {
 					if (Upgrade.IsGadget(UPGRADE_ENTITY.SUNFLOWER)) {
-						k = 0;
+						gadgetCut = 0;
 					}
 				} else if (GetType() == typeof(Tomato)) {
 					if (Upgrade.IsGadget(UPGRADE_ENTITY.TOMATO)) {
-						k = 0;
+						gadgetCut = 0;
 					}
 				} else if (GetType() == typeof(Corn)) {
 					if (Upgrade.IsGadget(UPGRADE_ENTITY.CORN)) {
-						k = 3;
+						gadgetCut = 3;
 					}
 				} else if (GetType() == typeof(Peas)) {
 					if (Upgrade.IsGadget(UPGRADE_ENTITY.PEAS)) {
-						k = 0;
+						gadgetCut = 0;
 					}
 				} else if (GetType() == typeof(Cucumber)) {
 					if (Upgrade.IsGadget(UPGRADE_ENTITY.CUCUMBER)) {
-						k = 0;
+						gadgetCut = 0;
 					}
 				} else if (GetType() == typeof(Pumpkin)) {
 					if (Upgrade.IsGadget(UPGRADE_ENTITY.PUMPKIN)) {
-						k = 3;
+						gadgetCut = 3;
 					}
 				} else if (GetType() == typeof(Pepper)) {
 					if (Upgrade.IsGadget(UPGRADE_ENTITY.PEPPER)) {
-						k = 3;
+						gadgetCut = 3;
 					}
 				}
-				_reloadLoopCount = (byte)Mathf.Max(1, _reloadLoopCount - k);
+				_reloadLoopCount = (byte)Mathf.Max(1, _reloadLoopCount - gadgetCut);
 			} else _phase = PLANT_PHASE.RELOAD_LOOP;
 			break;
 		case PLANT_PHASE.RELOAD_LOOP:
@@ -313,37 +312,37 @@ public class BasePlant : MonoBehaviour {
 	}
 
 	public virtual void Awake () {
-		bool flag = false;
+		bool hasGadget = false;
 		if (GetType() == typeof(SunflowerAG)) {
 			if (Upgrade.IsGadget(UPGRADE_ENTITY.SUNFLOWER)) {
-				flag = true;
+				hasGadget = true;
 			}
 		} else if (GetType() == typeof(Tomato)) {
 			if (Upgrade.IsGadget(UPGRADE_ENTITY.TOMATO)) {
-				flag = true;
+				hasGadget = true;
 			}
 		} else if (GetType() == typeof(Corn)) {
 			if (Upgrade.IsGadget(UPGRADE_ENTITY.CORN)) {
-				flag = true;
+				hasGadget = true;
 			}
 		} else if (GetType() == typeof(Peas)) {
 			if (Upgrade.IsGadget(UPGRADE_ENTITY.PEAS)) {
-				flag = true;
+				hasGadget = true;
 			}
 		} else if (GetType() == typeof(Cucumber)) {
 			if (Upgrade.IsGadget(UPGRADE_ENTITY.CUCUMBER)) {
-				flag = true;
+				hasGadget = true;
 			}
 		} else if (GetType() == typeof(Pumpkin)) {
 			if (Upgrade.IsGadget(UPGRADE_ENTITY.PUMPKIN)) {
-				flag = true;
+				hasGadget = true;
 			}
 		} else if (GetType() == typeof(Pepper)) {
 			if (Upgrade.IsGadget(UPGRADE_ENTITY.PEPPER)) {
-				flag = true;
+				hasGadget = true;
 			}
 		}
-		if (flag) {
+		if (hasGadget) {
 			glow = (GameObject)Instantiate(gadget);
 			glow.transform.parent = transform;
 			glow.transform.localPosition = new Vector3(0, -0.4f, 0.2f);
@@ -379,9 +378,9 @@ public class BasePlant : MonoBehaviour {
 		go.transform.parent = transform;
 		go.transform.localPosition = Vector3.zero;
 		_audio = go.AddComponent(typeof(ZeroZed)) as ZeroZed;
-		AudioSource ant = go.AddComponent(typeof(AudioSource)) as AudioSource;
-		ant.maxDistance = 20f;
-		ant.rolloffMode = AudioRolloffMode.Linear;
+		AudioSource source = go.AddComponent(typeof(AudioSource)) as AudioSource;
+		source.maxDistance = 20f;
+		source.rolloffMode = AudioRolloffMode.Linear;
 	}
 	
 	protected void PlaySound (AudioClip clip) {
