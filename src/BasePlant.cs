@@ -71,7 +71,7 @@ public class BasePlant : MonoBehaviour {
 		} else if (GetType() == typeof(Pepper)) {
 			if (Upgrade.IsGadget(UPGRADE_ENTITY.PEPPER)) param.ammoCount = (byte) (param.ammoCount - 0);
 		}
-		for (byte i = 0; i < 10; i++) if (anim[_animName[i]]) {
+		for (byte i = 0; i < _animName.Length; i++) if (anim[_animName[i]]) {
 			if (i == (byte)PLANT_PHASE.ATTACK_LOOP || i == (byte)PLANT_PHASE.ATTACK) {
 				param.phaseLength[i] = param.attackLoopPeriod;
 				anim[_animName[i]].speed = anim[_animName[i]].length / param.phaseLength[i];

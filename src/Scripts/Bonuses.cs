@@ -86,20 +86,20 @@ public class Bonuses : MonoBehaviour
 
         if (Fertilizer.GetCount() == 6)
         {
-            nowChanses[1] = 0;
+            nowChanses[(int)BONUS_TYPE.HEALTH] = 0;
         }
         else if (Fertilizer.GetCount() <= 2)
         {
-            nowChanses[1] *= CONST.FERTILIZER_EXTRA_MUL;
+            nowChanses[(int)BONUS_TYPE.HEALTH] *= CONST.FERTILIZER_EXTRA_MUL;
         }
 
         if (nowChanses.coinSilverCount > 0 && silverCount >= nowChanses.coinSilverCount)
-            nowChanses[4] = 0;
+            nowChanses[(int)BONUS_TYPE.COIN_SILVER] = 0;
         if (nowChanses.coinGoldCount > 0 && goldCount >= nowChanses.coinGoldCount)
-            nowChanses[5] = 0;
+            nowChanses[(int)BONUS_TYPE.COIN_GOLD] = 0;
         if (canShake)
         {
-            nowChanses[7] = 0;
+            nowChanses[(int)BONUS_TYPE.EARTHQUAKE] = 0;
         }
 
         nowChanses.Normalize();
@@ -114,14 +114,14 @@ public class Bonuses : MonoBehaviour
 
         var nowChanses = GetChanses();
 
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < (int)BONUS_TYPE.TOTAL; i++)
         {
             sum += nowChanses[i];
             if (value <= sum)
             {
-                if (i == 4)
+                if (i == (int)BONUS_TYPE.COIN_SILVER)
                     silverCount++;
-                else if (i == 5)
+                else if (i == (int)BONUS_TYPE.COIN_GOLD)
                     goldCount++;
 
                 return (BONUS_TYPE)i;

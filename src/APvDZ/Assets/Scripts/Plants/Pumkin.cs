@@ -29,7 +29,7 @@ public class Pumpkin : BasePlant {
 	enum PUMPKIN_SOUND {JUMP_START, JUMP_END};
 	public override void Init() {
 		param = new PlantParameter( 0, 7, 1, 0, 0 );
-		for (byte i=0; i<10; ++i)
+		for (byte i=0; i<_animName.Length; ++i)
 			if ( anim[_animName[i]] ) {
 				param.phaseLength[i] = anim[_animName[i]].length;
 				if (i == (byte)PLANT_PHASE.RELOAD_START + 1) {
