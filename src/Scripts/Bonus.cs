@@ -18,14 +18,14 @@ public class Bonus : InputElementBase
 
     };
 
-    public static void Add(Bonus enemy)
+    public static void Add(Bonus bonus)
     {
-        all.Add(enemy);
+        all.Add(bonus);
     }
 
-    public static void Remove(Bonus enemy)
+    public static void Remove(Bonus bonus)
     {
-        all.Remove(enemy);
+        all.Remove(bonus);
     }
     #endregion static
 
@@ -142,8 +142,8 @@ public class Bonus : InputElementBase
 
     bool HitTest(Vector2 position)
     {
-        Vector2 temp = new Vector2(transform.position.x, transform.position.y) - position;
-        return (temp.magnitude <= CONST.CHARACTER_SIZE_MULTIPLIER * 0.5f * Bonus.SIZE);
+        Vector2 offset = new Vector2(transform.position.x, transform.position.y) - position;
+        return (offset.magnitude <= CONST.CHARACTER_SIZE_MULTIPLIER * 0.5f * Bonus.SIZE);
     }
 
     public override PRIORITY priority

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class UV2Offset : MonoBehaviour {
 	
-	private int i;
+	private int _frame;
 	public Material mat;
 	public Vector2 speed = Vector2.zero;
 	public int count = 10;
@@ -15,8 +15,8 @@ public class UV2Offset : MonoBehaviour {
 	
 	public void FixedUpdate ()
 	{
-		if( (i+=1) > count ) {
-				i = 0;
+		if( (_frame+=1) > count ) {
+				_frame = 0;
 				this._offset += this.speed;
 			if( this._offset.y < 0f )
 				this._offset.y = 0.66666f;
