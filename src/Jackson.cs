@@ -65,9 +65,7 @@ public class Jackson : JumpEnemy
 		}
 		else
 		{
-			ArrayList nextNodes = null;
-
-			nextNodes = _currentNode.shelfNodes[(int)_target];
+			ArrayList nextNodes = _currentNode.shelfNodes[_target];
 			if (nextNodes.Count <= 0) nextNodes = _currentNode.shelfNodes[1 - _target];
 
 			Node nextNode = null;

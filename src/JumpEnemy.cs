@@ -138,7 +138,7 @@ public class JumpEnemy : BaseEnemy
         base.Init();
 
         animLength = new float[animName.Length];
-        for (byte i = 0; i < 20; i++)
+        for (byte i = 0; i < animName.Length; i++)
         {
             if (anim[animName[i]])
             {
@@ -221,9 +221,9 @@ public class JumpEnemy : BaseEnemy
 
             _burnMat.mainTextureOffset = new Vector2(0, 0.666f * _burnTime);
 
-            TorreNor.Box shim = GetCollider();
+            TorreNor.Box box = GetCollider();
             _burnFX.transform.position =
-                0.5f * (Vector3)((1 - _burnTime) * (shim.topLeft + shim.topRight) + _burnTime * (shim.bottomLeft + shim.bottomRight)) + (transform.position.z - 0.05f) * Vector3.forward;
+                0.5f * (Vector3)((1 - _burnTime) * (box.topLeft + box.topRight) + _burnTime * (box.bottomLeft + box.bottomRight)) + (transform.position.z - 0.05f) * Vector3.forward;
 
             if (_burnTime <= 0)
             {
@@ -367,7 +367,7 @@ public class JumpEnemy : BaseEnemy
             case JUMP_ENEMY_PHASE.LAND_START:
                 transform.localScale = Vector3.one * CONST.CHARACTER_SIZE_MULTIPLIER;
                 _phase = JUMP_ENEMY_PHASE.LAND_LOOP;
-                PlayAnim(0, _time);
+                PlayAnim((int)ANIM.LAND_LOOP, _time);
 
                 _currentNode = _nextNode;
                 _nextNode = new Node(_currentNode.x, _currentNode.y + 1, _currentNode.shelf);
@@ -375,7 +375,7 @@ public class JumpEnemy : BaseEnemy
 
             case JUMP_ENEMY_PHASE.LAND_LOOP:
                 _phase = JUMP_ENEMY_PHASE.LAND_LOOP;
-                PlayAnim(0, _time);
+                PlayAnim((int)ANIM.LAND_LOOP, _time);
 
                 _currentNode = _nextNode;
                 foreach (Node node in Node.all)
@@ -385,7 +385,7 @@ public class JumpEnemy : BaseEnemy
                         _currentNode = node;
 
                         _phase = JUMP_ENEMY_PHASE.LAND_END;
-                        PlayAnim(1, _time);
+                        PlayAnim((int)ANIM.LAND_END, _time);
                         return;
                     }
                 }
@@ -398,16 +398,15 @@ public class JumpEnemy : BaseEnemy
                 break;
 
             case JUMP_ENEMY_PHASE.MOVE_IN_CELL:
-                ArrayList array = null;
-                array = _currentNode.shelfNodes[((_back) ? 2 : _target)];
-                if (array.Count <= 0)
+                ArrayList nodes = _currentNode.shelfNodes[((_back) ? 2 : _target)];
+                if (nodes.Count <= 0)
                 {
-                    array = _currentNode.shelfNodes[1 - _target];
+                    nodes = _currentNode.shelfNodes[1 - _target];
                 }
 
-                if (array.Count > 0)
+                if (nodes.Count > 0)
                 {
-                    StartMoveToCell((Node)array[Mathf.Min((int)(Random.value * array.Count), array.Count - 1)]);
+                    StartMoveToCell((Node)nodes[Mathf.Min((int)(Random.value * nodes.Count), nodes.Count - 1)]);
                 }
                 else
                 {
@@ -457,12 +456,12 @@ public class JumpEnemy : BaseEnemy
 
             case JUMP_ENEMY_PHASE.JUMP_START:
                 _phase = JUMP_ENEMY_PHASE.JUMP;
-                PlayAnim(4, _time);
+                PlayAnim((int)ANIM.JUMP_LOOP, _time);
                 break;
 
             case JUMP_ENEMY_PHASE.JUMP:
                 _phase = JUMP_ENEMY_PHASE.JUMP_END;
-                PlayAnim(5, _time);
+                PlayAnim((int)ANIM.JUMP_END, _time);
                 break;
 
             case JUMP_ENEMY_PHASE.JUMP_END:
@@ -505,12 +504,12 @@ public class JumpEnemy : BaseEnemy
 
             case JUMP_ENEMY_PHASE.CHANGE_START:
                 _phase = JUMP_ENEMY_PHASE.CHANGE;
-                PlayAnim(4, _time);
+                PlayAnim((int)ANIM.JUMP_LOOP, _time);
                 break;
 
             case JUMP_ENEMY_PHASE.CHANGE:
                 _phase = JUMP_ENEMY_PHASE.CHANGE_END;
-                PlayAnim(5, _time);
+                PlayAnim((int)ANIM.JUMP_END, _time);
                 break;
 
             case JUMP_ENEMY_PHASE.CHANGE_END:
@@ -528,7 +527,7 @@ public class JumpEnemy : BaseEnemy
             case JUMP_ENEMY_PHASE.ATTACK_START:
                 if (!_back)
                 {
-                    if (animLength[13] <= 0)
+                    if (animLength[(int)ANIM.ATTACK_LOOP] <= 0)
                     {
                         Fertilizer.MakeDamage(_target);
                         StartEscape();
@@ -538,7 +537,7 @@ public class JumpEnemy : BaseEnemy
                         if (Fertilizer.CanAttack(_target))
                         {
                             _phase = JUMP_ENEMY_PHASE.ATTACK_LOOP;
-                            PlayAnim(13, _time);
+                            PlayAnim((int)ANIM.ATTACK_LOOP, _time);
                         }
                         else
                         {
@@ -567,25 +566,25 @@ public class JumpEnemy : BaseEnemy
 
             case JUMP_ENEMY_PHASE.ESCAPE_START:
                 _phase = JUMP_ENEMY_PHASE.ESCAPE;
-                PlayAnim(4, _time);
+                PlayAnim((int)ANIM.JUMP_LOOP, _time);
                 break;
 
             case JUMP_ENEMY_PHASE.DEATH_START:
-                if (animLength[17] <= 0)
+                if (animLength[(int)ANIM.DEATH_LOOP] <= 0)
                 {
                     Destroy(gameObject);
                 }
                 else
                 {
                     _phase = JUMP_ENEMY_PHASE.DEATH_LOOP;
-                    PlayAnim(17, _time);
+                    PlayAnim((int)ANIM.DEATH_LOOP, _time);
                     _startDeathPosition = transform.position;
-                    _startDeathVelocity = CONST.GRAVITY * animLength[16];
+                    _startDeathVelocity = CONST.GRAVITY * animLength[(int)ANIM.DEATH];
                 }
                 break;
 
             case JUMP_ENEMY_PHASE.DEATH_LOOP:
-                PlayAnim(17, _time);
+                PlayAnim((int)ANIM.DEATH_LOOP, _time);
                 _startDeathPosition = transform.position;
                 break;
         }
@@ -603,7 +602,7 @@ public class JumpEnemy : BaseEnemy
         transform.localScale = Vector3.zero;
 
         _phase = JUMP_ENEMY_PHASE.LAND_START;
-        PlayAnim(0, _time);
+        PlayAnim((int)ANIM.LAND_LOOP, _time);
     }
 
     protected void StartMoveInCell(Node node)
@@ -616,12 +615,12 @@ public class JumpEnemy : BaseEnemy
             }
             if (GetType() == typeof(Kamikaze))
             {
-                ((Kamikaze)this).wick._MustFire();
+                ((Kamikaze)this).wick.MustFire();
             }
         }
         _currentNode = node;
         _phase = JUMP_ENEMY_PHASE.MOVE_IN_CELL;
-        PlayAnim(2, _time);
+        PlayAnim((int)ANIM.MOVE, _time);
 
         if (_mustSetFreezeEffectTime >= 0)
         {
@@ -636,12 +635,12 @@ public class JumpEnemy : BaseEnemy
         if (_currentNode.shelf == _nextNode.shelf)
         {
             _phase = JUMP_ENEMY_PHASE.MOVE_TO_CELL;
-            PlayAnim(2, _time);
+            PlayAnim((int)ANIM.MOVE, _time);
         }
         else
         {
             _phase = JUMP_ENEMY_PHASE.JUMP_START;
-            PlayAnim(3, _time);
+            PlayAnim((int)ANIM.JUMP_START, _time);
         }
     }
 
@@ -653,7 +652,7 @@ public class JumpEnemy : BaseEnemy
     protected virtual void StartSpecialEnd()
     {
         _phase = JUMP_ENEMY_PHASE.SPECIAL_END;
-        PlayAnim(11, _time);
+        PlayAnim((int)ANIM.SPECIAL_END, _time);
     }
 
     protected virtual void ChangeTarget(byte target)
@@ -664,7 +663,7 @@ public class JumpEnemy : BaseEnemy
         _nextNode = Node.endNodes[_target];
 
         _phase = JUMP_ENEMY_PHASE.CHANGE_START;
-        PlayAnim(3, _time);
+        PlayAnim((int)ANIM.JUMP_START, _time);
     }
 
     protected override void StartAttack()
@@ -672,21 +671,21 @@ public class JumpEnemy : BaseEnemy
         base.StartAttack();
 
         _phase = JUMP_ENEMY_PHASE.ATTACK_START;
-        PlayAnim(12, _time);
+        PlayAnim((int)ANIM.ATTACK, _time);
     }
 
     protected virtual void StartEscape()
     {
         _phase = JUMP_ENEMY_PHASE.ESCAPE_START;
         transform.localScale = new Vector3(-transform.localScale.x, transform.localScale.y, transform.localScale.z);
-        PlayAnim(3, _time);
+        PlayAnim((int)ANIM.JUMP_START, _time);
     }
 
     protected override void StartDeath(bool burn)
     {
         base.StartDeath(burn);
 
-        if ((byte)_phase == 0)
+        if (_phase == JUMP_ENEMY_PHASE.LAND_START)
         {
             transform.localScale = Vector3.one * CONST.CHARACTER_SIZE_MULTIPLIER;
         }
@@ -694,11 +693,11 @@ public class JumpEnemy : BaseEnemy
         if (burn)
         {
             _burnTime = 1;
-            PlayAnim(2, 0);
-            anim[animName[2]].speed = 0;
-            if (anim[animName[6]])
+            PlayAnim((int)ANIM.MOVE, 0);
+            anim[animName[(int)ANIM.MOVE]].speed = 0;
+            if (anim[animName[(int)ANIM.MOVE2]])
             {
-                anim[animName[6]].speed = 0;
+                anim[animName[(int)ANIM.MOVE2]].speed = 0;
             }
 
             _burnMat = new Material(Prefabs.burnShader);
@@ -725,7 +724,7 @@ public class JumpEnemy : BaseEnemy
             _time = 0;
 
             _phase = JUMP_ENEMY_PHASE.DEATH_START;
-            PlayAnim(16, _time);
+            PlayAnim((int)ANIM.DEATH, _time);
         }
     }
 
@@ -898,6 +897,6 @@ public class JumpEnemy : BaseEnemy
     {
         base.StartEat();
 
-        anim[animName[(int)_currentAnim]].speed = 0;
+        anim[animName[_currentAnim]].speed = 0;
     }
 }

@@ -29,9 +29,9 @@ public class KamikazeWick : InputElementBase
         {
             return false;
         }
-        Vector2 temp = new Vector2(center.position.x, center.position.y) - position;
+        Vector2 offset = new Vector2(center.position.x, center.position.y) - position;
 
-        return (temp.sqrMagnitude <= 0.4f * CONST.CELL_RADIUS);
+        return (offset.sqrMagnitude <= 0.4f * CONST.CELL_RADIUS);
     }
 
     public override InputElementBase Press(Vector2 position)
@@ -83,7 +83,7 @@ public class KamikazeWick : InputElementBase
         }
     }
 
-    public void _MustFire()
+    public void MustFire()
     {
         if (_time > 0)
         {

@@ -18,9 +18,9 @@ public class PyrotechnistWick : InputElementBase
         {
             return false;
         }
-        Vector2 temp = new Vector2(transform.position.x, transform.position.y) - position;
+        Vector2 offset = new Vector2(transform.position.x, transform.position.y) - position;
 
-        return (temp.sqrMagnitude <= 0.4f * CONST.CELL_RADIUS);
+        return (offset.sqrMagnitude <= 0.4f * CONST.CELL_RADIUS);
     }
 
     public override InputElementBase Press(Vector2 position)

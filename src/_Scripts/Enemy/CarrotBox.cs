@@ -75,7 +75,7 @@ public class CarrotBox : JumpEnemy {
 		NextPhase(false);
 
 
-		boxType = GetType();
+		boxType = ChooseBoxType();
 
 		Mesh mesh = box.mesh;
 		Vector2[] uv = mesh.uv;
@@ -164,7 +164,7 @@ public class CarrotBox : JumpEnemy {
 		_gadgetCount = Mathf.Min(2, Upgrade.CountGadgetNotTaken());
 	}
 
-	static CARROT_BOX_TYPE GetType() {
+	static CARROT_BOX_TYPE ChooseBoxType() {
 		CARROT_BOX_TYPE result = CARROT_BOX_TYPE.NO;
 
 		float gadgetChance = _gadgetChance;
@@ -206,7 +206,7 @@ public class CarrotBox : JumpEnemy {
 				CONST.CHANCE_GADGET_PEPPER[GameLogic.curentLocationNumber]
 			};
 				
-			for (int i = 0; i <= 6; i++)
+			for (int i = 0; i < chance.Length; i++)
 				if (Upgrade.IsGadget((UPGRADE_ENTITY)i))
 					chance[i] = 0f;
 				
@@ -217,7 +217,7 @@ public class CarrotBox : JumpEnemy {
 			float r3 = Random.value * chance.Sum();
 				
 			float s = 0f;
-			for (int i = 0; i < 7; i++) {
+			for (int i = 0; i < chance.Length; i++) {
 				s += chance[i];
 				if (r3 < s) {
 						result = (CARROT_BOX_TYPE)i + (int)CARROT_BOX_TYPE.UPGRADE_SUNFLOWER;

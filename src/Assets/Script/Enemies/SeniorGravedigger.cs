@@ -50,7 +50,7 @@ public class SeniorGravedigger : JumpEnemy
 	protected override void StartEscape()
 	{
 		_phase = JUMP_ENEMY_PHASE.ESCAPE_START;
-		PlayAnim(3, _time);
+		PlayAnim((int)ANIM.JUMP_START, _time);
 	}
 
 	protected override bool StartSpecial()
@@ -60,7 +60,7 @@ public class SeniorGravedigger : JumpEnemy
 			_isItem = false;
 
 			_phase = JUMP_ENEMY_PHASE.SPECIAL_START;
-			PlayAnim(10, _time);
+			PlayAnim((int)ANIM.SPECIAL_1, _time);
 			return true;
 		}
 
@@ -97,9 +97,9 @@ public class SeniorGravedigger : JumpEnemy
 			_time = t * animLength[_currentAnim];
 			PlayAnim(_currentAnim, _time, false);
 
-			GameObject ps = (GameObject)Instantiate(Prefabs.fertelizerEffect[5]);
-			ps.transform.parent = transform.parent;
-			ps.transform.position = transform.position + new Vector3(-0.3f * CONST.CELL_RADIUS, CONST.CELL_RADIUS, -1);
+			GameObject effect = (GameObject)Instantiate(Prefabs.fertelizerEffect[5]);
+			effect.transform.parent = transform.parent;
+			effect.transform.position = transform.position + new Vector3(-0.3f * CONST.CELL_RADIUS, CONST.CELL_RADIUS, -1);
 		}
 	}
 
