@@ -35,15 +35,15 @@ public class BirdEnemy : BaseEnemy
     {
         base.Init();
         this.animLength = new float[this.animName.Length];
-        for (byte b = 0; b < this.animName.Length; b += 1)
+        for (byte i = 0; i < this.animName.Length; i += 1)
         {
-            if (this.anim[this.animName[(int)b]])
+            if (this.anim[this.animName[i]])
             {
-                this.animLength[(int)b] = this.anim[this.animName[(int)b]].length;
+                this.animLength[i] = this.anim[this.animName[i]].length;
             }
             else
             {
-                this.animLength[(int)b] = 0f;
+                this.animLength[i] = 0f;
             }
         }
         this._specialNumber = ((UnityEngine.Random.value >= 0.5f) ? -1 : ((int)(UnityEngine.Random.value * 17f) + 4));
@@ -83,7 +83,7 @@ public class BirdEnemy : BaseEnemy
         base.StartDeath(false);
         this._time = 0f;
         this._phase = BIRD_ENEMY_PHASE.DEATH;
-        this.PlayAnim(7, this._time);
+        this.PlayAnim((int)ANIM.DEATH, this._time);
         base.transform.rotation = Quaternion.Euler(Vector3.zero);
         this.SetDefaultEffect();
         base.UnsetPoisonEffect();
@@ -96,19 +96,18 @@ public class BirdEnemy : BaseEnemy
                 if (this._time >= this.animLength[(int)this._phase])
                 {
                     this._time -= this.animLength[(int)this._phase];
-                    Vector3 position = base.transform.position;
-                    if (position.x < PathClass.XToCellCenterX(4.5f))
+                    if (base.transform.position.x < PathClass.XToCellCenterX(4.5f))
                     {
                         this.StartAttack();
                         return;
                     }
-                    bool flag = false;
+                    bool startSpecial = false;
                     if (this.animLength[2] > 0f)
                     {
-                        flag = (this._number == this._specialNumber);
+                        startSpecial = (this._number == this._specialNumber);
                     }
                     this._number++;
-                    if (!flag)
+                    if (!startSpecial)
                     {
                         this.PlayAnim(
 							(this.animLength[1] > 0 && UnityEngine.Random.value <= 0.2f) ? 1 : 0, 
@@ -126,8 +125,7 @@ public class BirdEnemy : BaseEnemy
                     _speed * Time.deltaTime * CONST.CELL_SIZE.x * Vector3.right * GetCoef();
                 if (!this.wasView)
                 {
-                    Vector3 position2 = base.transform.position;
-                    if (position2.x < PathClass.XToCellCenterX(11f))
+                    if (base.transform.position.x < PathClass.XToCellCenterX(11f))
                     {
                         this.wasView = true;
                         if (GameLogic.ViewEnemy(base.GetType()))
@@ -216,20 +214,20 @@ public class BirdEnemy : BaseEnemy
                 }
 
             case BIRD_ENEMY_PHASE.PREPEAR_FALL:
-                if (this._time >= this.animLength[4])
+                if (this._time >= this.animLength[(int)ANIM.SPECIAL_END])
                 {
                     this._phase = BIRD_ENEMY_PHASE.START_FALL;
                     this._time = 0f;
-                    this.PlayAnim(5, 0f);
+                    this.PlayAnim((int)ANIM.ATTACK, 0f);
                     this.PlaySound(ENEMY_SOUND.ATTACK);
                     return;
                 }
                 break;
             case BIRD_ENEMY_PHASE.START_FALL:
-                if (this._time >= this.animLength[5])
+                if (this._time >= this.animLength[(int)ANIM.ATTACK])
                 {
                     this._phase = BIRD_ENEMY_PHASE.FALL;
-                    this.PlayAnim(6, 0f);
+                    this.PlayAnim((int)ANIM.ATTACK_LOOP, 0f);
                 }
                 goto case BIRD_ENEMY_PHASE.FALL;
 
@@ -240,9 +238,9 @@ public class BirdEnemy : BaseEnemy
                         2f * this._time * this._time * this._time * CONST.CELL_SIZE.y * Vector3.up
 					);
                 {
-                    Vector3 eulerAngles2 = base.transform.rotation.eulerAngles;
-                    eulerAngles2.z = 60f * this._time;
-                    base.transform.rotation = Quaternion.Euler(eulerAngles2);
+                    Vector3 eulerAngles = base.transform.rotation.eulerAngles;
+                    eulerAngles.z = 60f * this._time;
+                    base.transform.rotation = Quaternion.Euler(eulerAngles);
                     if (base.transform.position.y <= PathClass.YToCellCenterY(9f))
                     {
                         UnityEngine.Object.Destroy(base.gameObject);
@@ -260,14 +258,14 @@ public class BirdEnemy : BaseEnemy
         }
         this._time = 0.26f;
         this._phase = BIRD_ENEMY_PHASE.DEATH;
-        this.PlayAnim(7, this._time);
+        this.PlayAnim((int)ANIM.DEATH, this._time);
         base.transform.rotation = Quaternion.Euler(Vector3.zero);
         Fertilizer.MakeDamage(target);
         this.PlaySound(ENEMY_SOUND.DEATH);
     }
     public override TorreNor.Box _GetCollider()
     {
-        if ((int)this._phase >= 8 && (int)this._phase <= 10)
+        if (this._phase >= BIRD_ENEMY_PHASE.PREPEAR_FALL && this._phase <= BIRD_ENEMY_PHASE.FALL)
         {
             return new TorreNor.Box(new Vector2((
 				base.transform.position.x - 0.4f * CONST.CELL_RADIUS), 
@@ -276,7 +274,7 @@ public class BirdEnemy : BaseEnemy
 				(base.transform.position.y + 0.4f * CONST.CELL_RADIUS)
 			));
         }
-        if ((int)this._phase >= 2 && (int)this._phase < 4)
+        if (this._phase >= BIRD_ENEMY_PHASE.SPECIAL_START && this._phase < BIRD_ENEMY_PHASE.SPECIAL_END)
         {
             return new TorreNor.Box(new Vector2((
 				base.transform.position.x - 0.8f * CONST.CELL_RADIUS), 
@@ -302,7 +300,7 @@ public class BirdEnemy : BaseEnemy
     }
     public override void Poison(float time)
     {
-        if ((int)this._phase >= 5)
+        if (this._phase >= BIRD_ENEMY_PHASE.ATTACK_START)
         {
             return;
         }
@@ -352,16 +350,16 @@ public class BirdEnemy : BaseEnemy
     }
     protected override float GetCoef()
     {
-        float num = base.GetCoef();
-        if (this._slowdownTime > 0f && (int)this._phase == 0)
+        float coef = base.GetCoef();
+        if (this._slowdownTime > 0f && this._phase == BIRD_ENEMY_PHASE.MOVE)
         {
-            num = 0.5f;
+            coef = 0.5f;
         }
-        return num;
+        return coef;
     }
     public override bool CanCollide()
     {
-        return base.CanCollide() && (int)this._phase < 7;
+        return base.CanCollide() && this._phase < BIRD_ENEMY_PHASE.DEATH;
     }
     public bool Click(Vector2 position)
     {
@@ -378,7 +376,7 @@ public class BirdEnemy : BaseEnemy
         this._phase = BIRD_ENEMY_PHASE.PREPEAR_FALL;
         this._time = 0f;
         this._startAttackPosition = base.transform.position;
-        this.PlayAnim(4, 0f);
+        this.PlayAnim((int)ANIM.SPECIAL_END, 0f);
         this.SetDefaultEffect();
         UnsetPoisonEffect();
     }
@@ -393,7 +391,7 @@ public class BirdEnemy : BaseEnemy
                 {
                     this._time = 0.26f;
                     this._phase = BIRD_ENEMY_PHASE.DEATH;
-                    this.PlayAnim(7, this._time);
+                    this.PlayAnim((int)ANIM.DEATH, this._time);
                     base.transform.rotation = Quaternion.Euler(Vector3.zero);
                     Boom.MakeDamage(base.transform.position, 1f * CONST.CELL_RADIUS, 5.1f, false);
                     this.PlaySound(ENEMY_SOUND.DEATH);
@@ -406,12 +404,12 @@ public class BirdEnemy : BaseEnemy
         {
             if (plateEnemy.CanCollide())
             {
-                TorreNor.IntersectResult intersect2 = TorreNor.CollisionClass.GetIntersect(this.GetCollider(), plateEnemy.GetCollider());
-                if (intersect2.isExist)
+                TorreNor.IntersectResult intersect = TorreNor.CollisionClass.GetIntersect(this.GetCollider(), plateEnemy.GetCollider());
+                if (intersect.isExist)
                 {
                     this._time = 0.26f;
                     this._phase = BIRD_ENEMY_PHASE.DEATH;
-                    this.PlayAnim(7, this._time);
+                    this.PlayAnim((int)ANIM.DEATH, this._time);
                     base.transform.rotation = Quaternion.Euler(Vector3.zero);
                     Boom.MakeDamage(base.transform.position, 1f * CONST.CELL_RADIUS, 5.1f, false);
                     this.PlaySound(ENEMY_SOUND.DEATH);
@@ -424,12 +422,12 @@ public class BirdEnemy : BaseEnemy
         {
             if (pyrotechnistRocket.CanCollide())
             {
-                TorreNor.IntersectResult intersect3 = TorreNor.CollisionClass.GetIntersect(this.GetCollider(), pyrotechnistRocket.GetCollider());
-                if (intersect3.isExist)
+                TorreNor.IntersectResult intersect = TorreNor.CollisionClass.GetIntersect(this.GetCollider(), pyrotechnistRocket.GetCollider());
+                if (intersect.isExist)
                 {
                     this._time = 0.26f;
                     this._phase = BIRD_ENEMY_PHASE.DEATH;
-                    this.PlayAnim(7, this._time);
+                    this.PlayAnim((int)ANIM.DEATH, this._time);
                     base.transform.rotation = Quaternion.Euler(Vector3.zero);
                     Boom.MakeDamage(base.transform.position, 1f * CONST.CELL_RADIUS, 5.1f, false);
                     this.PlaySound(ENEMY_SOUND.DEATH);
@@ -441,12 +439,12 @@ public class BirdEnemy : BaseEnemy
     }
     public override bool CanEat()
     {
-        return base.CanEat() && (int)this._phase < 5;
+        return base.CanEat() && this._phase < BIRD_ENEMY_PHASE.ATTACK_START;
     }
     public override void StartEat()
     {
         base.StartEat();
-        this.anim[this.animName[(int)this._currentAnim]].speed = 0f;
+        this.anim[this.animName[this._currentAnim]].speed = 0f;
     }
     public override void ApplyDamage(float value, bool burn)
     {
@@ -454,9 +452,9 @@ public class BirdEnemy : BaseEnemy
         {
             return;
         }
-        bool flag = this._health > 0f && !this._isEating && (int)this._phase >= 5 && (int)this._phase <= 6;
+        bool wasAttacking = this._health > 0f && !this._isEating && this._phase >= BIRD_ENEMY_PHASE.ATTACK_START && this._phase <= BIRD_ENEMY_PHASE.ATTACK_LOOP;
         base.ApplyDamage(value, burn);
-        if (flag && this._health <= 0f)
+        if (wasAttacking && this._health <= 0f)
         {
             APvDZ_Progress.IncParam(ACHIEVEMENT.NOSEDIVE);
         }

@@ -5,7 +5,7 @@ public class CarrotBomber : BaseEnemy
 {
     protected float _speed;
     protected BOMBER_PHASE _phase = BOMBER_PHASE.NO;
-    private int d_num = -1;
+    private int _descentIndex = -1;
     private bool[] descentPosition = new bool[6];
     private Vector3 _startEscapePosition = Vector3.zero;
     private Vector3 _startEscapeVelocity = Vector3.zero;
@@ -32,15 +32,15 @@ public class CarrotBomber : BaseEnemy
     {
         base.Init();
         this.animLength = new float[4];
-        for (byte b = 0; b < 4; b += 1)
+        for (byte i = 0; i < 4; i += 1)
         {
-            if (this.anim[CarrotBomber._animName[(int)b]])
+            if (this.anim[CarrotBomber._animName[i]])
             {
-                this.animLength[(int)b] = this.anim[CarrotBomber._animName[(int)b]].length;
+                this.animLength[i] = this.anim[CarrotBomber._animName[i]].length;
             }
             else
             {
-                this.animLength[(int)b] = 0f;
+                this.animLength[i] = 0f;
             }
         }
         this._descentCount = Mathf.Min(GameLogic.descentParameter.count, 2);	// it drops only over cells 4 and 5
@@ -48,10 +48,10 @@ public class CarrotBomber : BaseEnemy
         {
             while (true)
             {
-                int num = Mathf.Min((int)(UnityEngine.Random.value * 6f), 5);
-                if (!this.descentPosition[num] && num > 3)
+                int position = Mathf.Min((int)(UnityEngine.Random.value * 6f), 5);
+                if (!this.descentPosition[position] && position > 3)
                 {
-                    this.descentPosition[num] = true;
+                    this.descentPosition[position] = true;
                     break;
                 }
             }
@@ -85,18 +85,15 @@ public class CarrotBomber : BaseEnemy
             case BOMBER_PHASE.MOVE:
                 {
                     base.transform.position += _speed * Time.deltaTime * CONST.CELL_SIZE.x * Vector3.right * GetCoef();
-                    Vector3 position = base.transform.position;
-                    if (position.x > PathClass.XToCellCenterX(13f))
+                    if (base.transform.position.x > PathClass.XToCellCenterX(13f))
                     {
                         UnityEngine.Object.Destroy(base.gameObject);
                     }
-                    Vector3 position3 = base.transform.position;
-                    if (position3.x > PathClass.XToCellCenterX((float)(this.d_num + 4) + 0.25f))
+                    if (base.transform.position.x > PathClass.XToCellCenterX((this._descentIndex + 4) + 0.25f))
                     {
-                        Vector3 position4 = base.transform.position;
-                        if (position4.x < PathClass.XToCellCenterX((float)(this.d_num + 5) + 0.25f) && this.d_num < 5 && this.descentPosition[++this.d_num])
+                        if (base.transform.position.x < PathClass.XToCellCenterX((this._descentIndex + 5) + 0.25f) && this._descentIndex < 5 && this.descentPosition[++this._descentIndex])
                         {
-                            this.StartDescent((byte)this.d_num);
+                            this.StartDescent((byte)this._descentIndex);
                         }
                     }
                     if (!this.wasView && base.transform.position.x > PathClass.XToCellCenterX(0f))
@@ -108,9 +105,9 @@ public class CarrotBomber : BaseEnemy
                 }
             case BOMBER_PHASE.ESCAPE:
                 {
-                    Vector3 position5 = base.transform.position;
+                    Vector3 lastPosition = base.transform.position;
                     base.transform.position = this._startEscapePosition + this._startEscapeVelocity * this._time - 0.05f * CONST.GRAVITY * this._time * this._time * CONST.CELL_SIZE.y;
-                    this.SetRotation(base.transform.position - position5);
+                    this.SetRotation(base.transform.position - lastPosition);
                     if (base.transform.position.y >= PathClass.YToCellCenterY(-2f))
                     {
                         UnityEngine.Object.Destroy(base.gameObject);
@@ -119,7 +116,7 @@ public class CarrotBomber : BaseEnemy
                     break;
                 }
             case BOMBER_PHASE.DESCENT:
-                if (this._time > this.animLength[1])
+                if (this._time > this.animLength[(int)BOMBER_ANIM.ATTACK])
                 {
                     if (this._descentCount <= 0)
                     {
@@ -132,17 +129,17 @@ public class CarrotBomber : BaseEnemy
                 }
                 goto case BOMBER_PHASE.MOVE;
             case BOMBER_PHASE.DEATH_START:
-                if (this._time > this.animLength[2])
+                if (this._time > this.animLength[(int)BOMBER_ANIM.DEATH_START])
                 {
                     this._phase = BOMBER_PHASE.DEATH_LOOP;
-                    this.PlayAnim(3, 0f);                    
+                    this.PlayAnim((int)BOMBER_ANIM.DEATH_LOOP, 0f);                    
                 }
                 goto case BOMBER_PHASE.DEATH_LOOP;
             case BOMBER_PHASE.DEATH_LOOP:
                 {
-                    Vector3 position6 = base.transform.position;
+                    Vector3 lastPosition = base.transform.position;
                     base.transform.position = this._startDeathPosition + this._startDeathVelocity * this._time + 0.125f * CONST.GRAVITY * this._time * this._time * CONST.CELL_SIZE.y;
-                    this.SetRotation(base.transform.position - position6);
+                    this.SetRotation(base.transform.position - lastPosition);
                     if (base.transform.position.y <= PathClass.YToCellCenterY(9f))
                     {
                         UnityEngine.Object.Destroy(base.gameObject);
@@ -161,14 +158,14 @@ public class CarrotBomber : BaseEnemy
     {
         this._phase = BOMBER_PHASE.MOVE;
         this._time = 0f;
-        this.PlayAnim(0, this._time);
+        this.PlayAnim((int)BOMBER_ANIM.MOVE, this._time);
     }
     private void StartDescent(byte position)
     {
         JumpEnemy jumpEnemy = (JumpEnemy)Enemies.DescentEnemy(ENEMY_TYPE.PILOT_GOOD);
         jumpEnemy.Appearance(true, position);
         this._time = 0f;
-        this.PlayAnim(1, this._time);
+        this.PlayAnim((int)BOMBER_ANIM.ATTACK, this._time);
         this._phase = BOMBER_PHASE.DESCENT;
         this._descentCount--;
     }
@@ -177,7 +174,7 @@ public class CarrotBomber : BaseEnemy
         this._startEscapePosition = base.transform.position;
         this._startEscapeVelocity = 1.5f * Vector3.right * this._speed * CONST.CELL_SIZE.x;
         this._time = 0f;
-        this.PlayAnim(0, this._time);
+        this.PlayAnim((int)BOMBER_ANIM.MOVE, this._time);
         this._phase = BOMBER_PHASE.ESCAPE;
     }
     protected override void StartDeath(bool burn)
@@ -187,7 +184,7 @@ public class CarrotBomber : BaseEnemy
         this._startDeathVelocity = -Vector3.right * this._speed * CONST.CELL_SIZE.x;
         this._time = 0f;
         this._phase = BOMBER_PHASE.DEATH_START;
-        this.PlayAnim(2, this._time);
+        this.PlayAnim((int)BOMBER_ANIM.DEATH_START, this._time);
     }
     public override bool CanCollide()
     {
@@ -195,7 +192,7 @@ public class CarrotBomber : BaseEnemy
     }
     public override TorreNor.Box _GetCollider()
     {
-        if ((int)this._phase < 2)
+        if (this._phase < BOMBER_PHASE.DEATH_START)
         {
             return new TorreNor.Box
             (
@@ -227,8 +224,7 @@ public class CarrotBomber : BaseEnemy
     }
     protected virtual TorreNor.IntersectResult IsCollisionCircleEnemy(TorreNor.Circle collider)
     {
-        TorreNor.IntersectResult result = TorreNor.IntersectResult.noExist;
-        return result;
+        return TorreNor.IntersectResult.noExist;
     }
     protected void SetRotation(Vector3 velocity)
     {
@@ -240,7 +236,7 @@ public class CarrotBomber : BaseEnemy
     }
     public override void Slowdown(float time)
     {
-        if ((int)this._phase >= 2)
+        if (this._phase >= BOMBER_PHASE.DEATH_START)
         {
             return;
         }
@@ -266,7 +262,7 @@ public class CarrotBomber : BaseEnemy
     }
     public override void Poison(float time)
     {
-        if ((int)this._phase >= 2)
+        if (this._phase >= BOMBER_PHASE.DEATH_START)
         {
             return;
         }
@@ -283,14 +279,14 @@ public class CarrotBomber : BaseEnemy
     }
     protected override float GetCoef()
     {
-        float num = base.GetCoef();
+        float coef = base.GetCoef();
         if (this._slowdownTime > 0f && 
-			((int)this._phase == 0 || this._phase == BOMBER_PHASE.DESCENT)
+			(this._phase == BOMBER_PHASE.MOVE || this._phase == BOMBER_PHASE.DESCENT)
 		)
         {
-            num = 0.5f;
+            coef = 0.5f;
         }
-        return num;
+        return coef;
     }
     public override bool CanEat()
     {
@@ -299,7 +295,7 @@ public class CarrotBomber : BaseEnemy
     public override void StartEat()
     {
         base.StartEat();
-        this.anim[this.animName[(int)this._currentAnim]].speed = 0f;
+        this.anim[this.animName[this._currentAnim]].speed = 0f;
     }
     public override void ApplyDamage(float value, bool burn)
     {
@@ -307,9 +303,9 @@ public class CarrotBomber : BaseEnemy
         {
             return;
         }
-        bool flag = this._health > 0f && !this._isEating && this._slowdownTime > 0f;
+        bool wasSlow = this._health > 0f && !this._isEating && this._slowdownTime > 0f;
         base.ApplyDamage(value, burn);
-        if (flag && this._health <= 0f)
+        if (wasSlow && this._health <= 0f)
         {
             APvDZ_Progress.IncParam(ACHIEVEMENT.PILOT_SLOW);
         }

@@ -13,8 +13,7 @@ public class Pilot : PilotBase
 	
 	protected override TorreNor.IntersectResult IsCollisionCircleEnemy(TorreNor.Circle collider)
 	{
-		var ret1 = TorreNor.IntersectResult.noExist;
-		return ret1;
+		return TorreNor.IntersectResult.noExist;
 	}
 
 }

@@ -50,11 +50,11 @@ public class GoodPilotBase : MonoBehaviour
 		if (value)
 			_side = -1;
 
-		transform.position = new Vector3(_side * (float)PathClass.XToCellCenterX(12), PathClass.YToCellBottomY(0), 0.05f);
+		transform.position = new Vector3(_side * PathClass.XToCellCenterX(12), PathClass.YToCellBottomY(0), 0.05f);
 		transform.localScale = Vector3.one * CONST.CHARACTER_SIZE_MULTIPLIER;
-		Vector3 vcSC = transform.localScale;
-		vcSC.x *= _side;
-		transform.localScale = vcSC;
+		Vector3 scale = transform.localScale;
+		scale.x *= _side;
+		transform.localScale = scale;
 
 		StartMove();
 
@@ -100,7 +100,7 @@ public class GoodPilotBase : MonoBehaviour
 			}
 			break;
 		case GOOD_PILOT_PHASE.ATTACK:
-			if (_time > animLength[1]) {
+			if (_time > animLength[(int)GOOD_PILOT_ANIM.ATTACK]) {
 				StartEscape();
 			}
 			goto case GOOD_PILOT_PHASE.MOVE;
@@ -123,19 +123,18 @@ public class GoodPilotBase : MonoBehaviour
 		_phase = GOOD_PILOT_PHASE.MOVE;
 		_time = 0;
 		
-		PlayAnim(0, _time);
+		PlayAnim((int)GOOD_PILOT_ANIM.MOVE, _time);
 	}
 	
 	public void StartAttack () {
-		BaseAmmo ammoClone = null;
-		ammoClone = (BaseAmmo)Instantiate(ammo);
+		BaseAmmo ammoClone = (BaseAmmo)Instantiate(ammo);
 		ammoClone.transform.position = transform.position;
 		ammoClone.transform.parent = transform.parent;
 		ammoClone.Throw(-Vector3.right * _speed * CONST.CELL_SIZE.x * _side);
 		
 		_time = 0;
 		
-		PlayAnim(1, _time);
+		PlayAnim((int)GOOD_PILOT_ANIM.ATTACK, _time);
 		_phase = GOOD_PILOT_PHASE.ATTACK;
 	}
 	
@@ -145,7 +144,7 @@ public class GoodPilotBase : MonoBehaviour
 		_time = 0;
 		
 		_phase = GOOD_PILOT_PHASE.ESCAPE;
-		PlayAnim(0, _time);
+		PlayAnim((int)GOOD_PILOT_ANIM.MOVE, _time);
 	}
 
 	public TorreNor.Box GetCollider () {
@@ -154,7 +153,7 @@ public class GoodPilotBase : MonoBehaviour
 	}
 		
 	protected void SetRotation (Vector3 velocity) {
-		if (velocity.x * _side > (float)(0))
+		if (velocity.x * _side > 0)
 			return;
             
 		transform.eulerAngles = new Vector3(0, 0, 57.29578f * Mathf.Atan2(-velocity.y * _side, -velocity.x * _side));

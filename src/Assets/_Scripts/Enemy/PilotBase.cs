@@ -5,7 +5,7 @@ public class PilotBase : BaseEnemy
 	protected float _speed;
 	private bool wasView;
 	private int _descentCount;
-	private int d_num = 6;
+	private int _descentIndex = 6;
 	private bool[] descentPosition = new bool[6];
 	private Vector3 _startEscapePosition = Vector3.zero;
 	private Vector3 _startEscapeVelocity = Vector3.zero;
@@ -30,7 +30,7 @@ public class PilotBase : BaseEnemy
 				this.animLength[i] = 0f;
 		this._descentCount = GameLogic.descentParameter.count;
 		for( int i=0; i<GameLogic.descentParameter.count; i++ ) {
-			int j = Mathf.Min((int) (Random.value * this.d_num), this.d_num - 1);
+			int j = Mathf.Min((int) (Random.value * this._descentIndex), this._descentIndex - 1);
 			if( !this.descentPosition[j] ) {
 				this.descentPosition[j] = true;
 			} else {
@@ -61,9 +61,9 @@ public class PilotBase : BaseEnemy
 			this.transform.position -= this._speed * Time.deltaTime * CONST.CELL_SIZE.x * Vector3.right * this.GetCoef();
 			if( this.transform.position.x < PathClass.XToCellCenterX(-2f) )
 				Object.Destroy( this.gameObject );
-			if( this.transform.position.x < PathClass.XToCellCenterX( d_num+3.25f) )
-				if( this.transform.position.x > PathClass.XToCellCenterX( d_num+2.25f) && d_num > 0 )
-				if( this.descentPosition[d_num-=1] ) this.StartDescent( (byte) d_num );
+			if( this.transform.position.x < PathClass.XToCellCenterX( _descentIndex+3.25f) )
+				if( this.transform.position.x > PathClass.XToCellCenterX( _descentIndex+2.25f) && _descentIndex > 0 )
+				if( this.descentPosition[_descentIndex-=1] ) this.StartDescent( (byte) _descentIndex );
 			if( !this.wasView ) {
 				if( this.transform.position.x < PathClass.XToCellCenterX( 11f ) ) {
 					this.wasView = true;
@@ -81,7 +81,7 @@ public class PilotBase : BaseEnemy
 			break;
 			
 		case PILOT_PHASE.DESCENT:
-			if( this._time > this.animLength[1] ) {
+			if( this._time > this.animLength[(int)PILOT_ANIM.ATTACK] ) {
 				if( this._descentCount <= 0 )
 					StartEscape();
 				else
@@ -90,9 +90,9 @@ public class PilotBase : BaseEnemy
 			this.transform.position -= this._speed * Time.deltaTime * CONST.CELL_SIZE.x * Vector3.right * this.GetCoef();
 			if( this.transform.position.x < PathClass.XToCellCenterX(-2f) )
 				Object.Destroy( this.gameObject );
-			if( this.transform.position.x < PathClass.XToCellCenterX( d_num+3.25f) )
-				if( this.transform.position.x > PathClass.XToCellCenterX( d_num+2.25f) && d_num > 0 )
-				if( this.descentPosition[d_num-=1] ) this.StartDescent( (byte) d_num );
+			if( this.transform.position.x < PathClass.XToCellCenterX( _descentIndex+3.25f) )
+				if( this.transform.position.x > PathClass.XToCellCenterX( _descentIndex+2.25f) && _descentIndex > 0 )
+				if( this.descentPosition[_descentIndex-=1] ) this.StartDescent( (byte) _descentIndex );
 			if( !this.wasView ) {
 				if( this.transform.position.x < PathClass.XToCellCenterX( 11f ) ) {
 					this.wasView = true;
@@ -102,9 +102,9 @@ public class PilotBase : BaseEnemy
 			break;
 			
 		case PILOT_PHASE.DEATH_START:
-			if( this._time > this.animLength[2] ) {
+			if( this._time > this.animLength[(int)PILOT_ANIM.DEATH_START] ) {
 				this._phase = PILOT_PHASE.DEATH_LOOP;
-				this.PlayAnim( 3, 0f );
+				this.PlayAnim( (int)PILOT_ANIM.DEATH_LOOP, 0f );
 			}
 			goto case PILOT_PHASE.DEATH_LOOP;
 			
@@ -129,7 +129,7 @@ public class PilotBase : BaseEnemy
 	{
 		this._phase = PILOT_PHASE.MOVE;
 		this._time = 0f;
-		this.PlayAnim(0, this._time);
+		this.PlayAnim((int)PILOT_ANIM.MOVE, this._time);
 	}
 	
 	private void StartDescent( byte position )
@@ -137,7 +137,7 @@ public class PilotBase : BaseEnemy
 		JumpEnemy e = (JumpEnemy) Enemies.DescentEnemy( Random.value < GameLogic.descentParameter.infantryChanse ? ENEMY_TYPE.INFANTRY : ENEMY_TYPE.DESANT );
 		e.Appearance( true, position );
 		this._time = 0f;
-		this.PlayAnim( 1, _time );
+		this.PlayAnim( (int)PILOT_ANIM.ATTACK, _time );
 		this._phase = PILOT_PHASE.DESCENT;
 		this._descentCount--;
 	}
@@ -147,7 +147,7 @@ public class PilotBase : BaseEnemy
 		this._startEscapePosition = this.transform.position;
 		this._startEscapeVelocity = -1.5f*Vector3.right*this._speed*CONST.CELL_SIZE.x;
 		this._time = 0f;
-		this.PlayAnim(0, this._time);
+		this.PlayAnim((int)PILOT_ANIM.MOVE, this._time);
 		this._phase = PILOT_PHASE.ESCAPE;
 	}
 	
@@ -158,17 +158,17 @@ public class PilotBase : BaseEnemy
 		this._startDeathVelocity = -Vector3.right*this._speed*CONST.CELL_SIZE.x;
 		this._time = 0f;
 		this._phase = PILOT_PHASE.DEATH_START;
-		this.PlayAnim( 2, this._time );
+		this.PlayAnim( (int)PILOT_ANIM.DEATH_START, this._time );
 	}
 	
 	public override bool CanCollide()
 	{
-		return base.CanCollide() && ((int) this._phase < 2 || this._phase == PILOT_PHASE.ESCAPE);
+		return base.CanCollide() && (this._phase < PILOT_PHASE.DEATH_START || this._phase == PILOT_PHASE.ESCAPE);
 	}
 	
 	public override TorreNor.Box _GetCollider ()
 	{
-		if( (int) this._phase < 2 )
+		if( this._phase < PILOT_PHASE.DEATH_START )
 			return new TorreNor.Box( new Vector2( this.transform.position.x - 0.6f*CONST.CELL_RADIUS, this.transform.position.y-0.2f*CONST.CELL_RADIUS ), 
 									new Vector2( this.transform.position.x + 0.6f*CONST.CELL_RADIUS, this.transform.position.y + 0.9f*CONST.CELL_RADIUS ) );
 		else
@@ -178,19 +178,19 @@ public class PilotBase : BaseEnemy
 	
 	protected virtual TorreNor.IntersectResult IsCollisionCircleEnemy( TorreNor.Circle collider )
 	{
-		TorreNor.IntersectResult i = TorreNor.IntersectResult.noExist;
+		TorreNor.IntersectResult result = TorreNor.IntersectResult.noExist;
 		foreach( BaseEnemy e in JumpEnemy.all ) {
-			i = e.IsCollision( collider );
+			result = e.IsCollision( collider );
 			if( !((JumpEnemy)e).IsDescent() )
-			if( i.isExist ) return i;
+			if( result.isExist ) return result;
 		}
 		foreach( BaseEnemy e in PlateEnemy.all ) {
-			i = e.IsCollision( collider );
-			if( e.CanCollide() && i.isExist ) return i;
+			result = e.IsCollision( collider );
+			if( e.CanCollide() && result.isExist ) return result;
 		}
 		foreach( BaseEnemy e in PyrotechnistRocket.all ) {
-			i = e.IsCollision( collider );
-			if( e.CanCollide() && i.isExist ) return i;
+			result = e.IsCollision( collider );
+			if( e.CanCollide() && result.isExist ) return result;
 		}
 		return TorreNor.IntersectResult.noExist;
 	}
@@ -203,7 +203,7 @@ public class PilotBase : BaseEnemy
 	
 	public override void Slowdown (float time)
 	{
-		if( (int) this._phase < 2 )
+		if( this._phase < PILOT_PHASE.DEATH_START )
 			base.Slowdown(time);
 	}
 	
@@ -223,7 +223,7 @@ public class PilotBase : BaseEnemy
 	
 	public override void Poison (float time)
 	{
-		if( (int) this._phase < 2 )
+		if( this._phase < PILOT_PHASE.DEATH_START )
 			base.Poison(time);
 	}
 	
@@ -248,7 +248,7 @@ public class PilotBase : BaseEnemy
 
 	public override bool CanEat ()
 	{
-		return base.CanEat () && (int) this._phase < 2;
+		return base.CanEat () && this._phase < PILOT_PHASE.DEATH_START;
 	}
 	
 	public override void StartEat ()
