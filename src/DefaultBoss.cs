@@ -3,8 +3,8 @@ using UnityEngine;
 
 public class DefaultBoss : BaseEnemy
 {
-    private int _dmg_;
-    private float[] _percent_ = new float[]
+    private int _dmg;
+    private float[] _percent = new float[]
     {
         0.75f,
         0.5f,
@@ -29,9 +29,9 @@ public class DefaultBoss : BaseEnemy
         {
             return;
         }
-        if (this._dmg_ < this._percent_.Length && this._health / this._healthMax < this._percent_[this._dmg_])
+        if (this._dmg < this._percent.Length && this._health / this._healthMax < this._percent[this._dmg])
         {
-            this._dmg_++;
+            this._dmg++;
         }
         base.ApplyDamage(value, false);
         if (this._health <= 0f)
@@ -66,21 +66,21 @@ public class DefaultBoss : BaseEnemy
     }
     public virtual void HaveProblem()
     {
-        int num = -1;
+        int textIndex = -1;
         if (this is Captain || this is Zombopoleon || this is KingBoss)
         {
             if (!(this is KingBoss) && Localization_APvDZ.language == LANGUAGE.ENGLISH)
             {
-                num = Mathf.Min((int)(UnityEngine.Random.value * 4f), 3);
+                textIndex = Mathf.Min((int)(UnityEngine.Random.value * 4f), 3);
             }
             else
             {
-                num = Mathf.Min((int)(UnityEngine.Random.value * 3f), 2);
+                textIndex = Mathf.Min((int)(UnityEngine.Random.value * 3f), 2);
             }
         }
-        if (num >= 0)
+        if (textIndex >= 0)
         {
-            BubleText.Create(base.transform.position + new Vector3(-0.3f, 1f), DefaultBoss._problemText[num], false);
+            BubleText.Create(base.transform.position + new Vector3(-0.3f, 1f), DefaultBoss._problemText[textIndex], false);
         }
     }
     public override bool PumpkinCollide(Node node)

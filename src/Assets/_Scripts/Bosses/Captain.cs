@@ -4,7 +4,7 @@ public class Captain : DefaultBoss {
 
 	public AudioClip[] sounds;
 	private int _dmg;
-	private float _time_;
+	private float _animTimeLeft;
 	private float _timeIdle;
 	private const float step = 0.1f;
 	private float[] _percent = new float[] { 0.75f, 0.5f, 0.25f };
@@ -43,10 +43,10 @@ public class Captain : DefaultBoss {
 		base.ApplyDamage (value, false);
 		if( this._health <= 0 ) return;
 		int stepINext = Mathf.FloorToInt( this._health / this.healthMax / step );
-		if( stepI != stepINext ) if( this._time_ <= 0 ) {
+		if( stepI != stepINext ) if( this._animTimeLeft <= 0 ) {
 			this._audio.audio.clip = this.sounds[2];
 			this._audio.audio.Play();
-			this._time_ = this.PlayAnim( 1, 0f );
+			this._animTimeLeft = this.PlayAnim( 1, 0f );
 		}
 		if( this._dmg < this._percent.Length ) {
 			if( this._health / this._healthMax < this._percent[this._dmg] ) {
@@ -73,23 +73,23 @@ public class Captain : DefaultBoss {
 	protected override void Death ()
 	{
 		CameraDebug.Shake();
-		this._time_ = this.PlayAnim( 4, 0f );
+		this._animTimeLeft = this.PlayAnim( 4, 0f );
 	}
 	
 	protected override void PhaseUpdate ()
 	{
 		base.PhaseUpdate ();
 		if( this._health <= 0 ) {
-			this._time_ -= Time.deltaTime;
-			if( this._time_ <= 0 ) GameLogic.GameOver( true );
-		} else if( this._time_ > 0 ) {
-			this._time_ -= Time.deltaTime;
-			if( this._time_ <= 0 )
+			this._animTimeLeft -= Time.deltaTime;
+			if( this._animTimeLeft <= 0 ) GameLogic.GameOver( true );
+		} else if( this._animTimeLeft > 0 ) {
+			this._animTimeLeft -= Time.deltaTime;
+			if( this._animTimeLeft <= 0 )
 				this.PlayAnim(0, 0f);
 		} else {
 			this._timeIdle += Time.deltaTime;
 			if( this._timeIdle >= 15f ) {
-				this._time_ = this.PlayAnim( 3, 0f );
+				this._animTimeLeft = this.PlayAnim( 3, 0f );
 				this._timeIdle = 0f;
 				this._audio.audio.clip = this.sounds[1];
 				this._audio.audio.Play();
@@ -104,8 +104,8 @@ public class Captain : DefaultBoss {
 	
 	public static void AirHelp()
 	{
-		if( Captain._this != null ) if( Captain._this._time_ <= 0 )  {
-			Captain._this._time_ = Captain._this.PlayAnim( 2, 0f );
+		if( Captain._this != null ) if( Captain._this._animTimeLeft <= 0 )  {
+			Captain._this._animTimeLeft = Captain._this.PlayAnim( 2, 0f );
 			Captain._this._audio.audio.clip = Captain._this.sounds[0];
 			Captain._this._audio.audio.Play();
 		}

@@ -246,7 +246,7 @@ public class KingBoss : DefaultBoss {
 		else
 		if ((_prevHealth - _health) / _healthMax >= 0.15f) {
 			
-			if ((byte)_phase == (byte)KING_PHASE.IDLE) {
+			if (_phase == KING_PHASE.IDLE) {
 				_phase = KING_PHASE.WOUND;
 				_time = 0f;
 				PlayAnim((byte)_phase, _time);
