@@ -132,23 +132,23 @@ public class Enemies : MonoBehaviour
 		}
 		if(AllLevels.WasBoughtSecret())
 		{
-			Transform obj = (Transform)Instantiate(_this.secretBoxes);
-			obj.parent = _this.transform;
-			obj.localScale *= CONST.CHARACTER_SIZE_MULTIPLIER;
-			obj.position = new Vector3(PathClass.XToCellCenterX(10.75f), PathClass.YToCellBottomY(4f), 0.6f);
+			Transform boxes = (Transform)Instantiate(_this.secretBoxes);
+			boxes.parent = _this.transform;
+			boxes.localScale *= CONST.CHARACTER_SIZE_MULTIPLIER;
+			boxes.position = new Vector3(PathClass.XToCellCenterX(10.75f), PathClass.YToCellBottomY(4f), 0.6f);
 		}
 		_this.levelTime = 0f;
-		ArrayList arr = new ArrayList();
+		ArrayList waveTimes = new ArrayList();
 		foreach(EnemyAppearance ea in GameLogic.enemyAppearances)
 		{
 			_this.levelTime += ea.deltaTime;
 			if(ea.enemyType == ENEMY_TYPE.WAVE)
 			{
-				 arr.Add(_this.levelTime);
+				 waveTimes.Add(_this.levelTime);
 			}
 		}
-		arr.Add(_this.levelTime);
-		((InterfaceAPvDZ)InputManager.Interface).Init ((float[])arr.ToArray(typeof(float)));
+		waveTimes.Add(_this.levelTime);
+		((InterfaceAPvDZ)InputManager.Interface).Init ((float[])waveTimes.ToArray(typeof(float)));
 		_this.enabled = true;
 		_this._carrotCount = 0;
 		if(GameLogic.carrotKillCount > 0)

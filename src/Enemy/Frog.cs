@@ -68,8 +68,8 @@ public class Frog : InputElementBase
 
 	public void Init()
 	{
-		animLength = new float[12];
-		for(byte i = 0; i < 12; i ++)
+		animLength = new float[animName.Length];
+		for(byte i = 0; i < animName.Length; i ++)
 		{
 			if(anim[animName[i]])
 			{

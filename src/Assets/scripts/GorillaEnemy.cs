@@ -41,7 +41,7 @@ public class GorillaEnemy : BaseEnemy
 		
 		_health = _healthMax = _isBig ? 12 : 6;
 		
-		animLength[0] /= CONST.OTHER_SPEED_MUL[(int)APvDZ_Progress.complexity + 2];
+		animLength[0] /= CONST.OTHER_SPEED_MUL[APvDZ_Progress.complexity + 2];
 		anim[_animName[0]].speed = anim[_animName[0]].length / animLength[0];
 	}
 	
@@ -90,7 +90,7 @@ public class GorillaEnemy : BaseEnemy
 		switch (_phase) {
 		case GORILLA_PHASE.MOVE:
 			if (_isBig) {
-				normTime = ((float)_moveLoopCount - normTime) / 4;
+				normTime = (_moveLoopCount - normTime) / 4;
 				Vector3 moveDirection = (6 * normTime) * Vector3.up * CONST.CELL_SIZE.y;
 				
 				Vector3 pos = PathClass.XYToCellBottom(3, 4) + moveDirection;
@@ -98,7 +98,7 @@ public class GorillaEnemy : BaseEnemy
 				
 				transform.position = pos;
 			} else {
-				normTime = ((float)_moveLoopCount - normTime) / 4;
+				normTime = (_moveLoopCount - normTime) / 4;
 				float angle = normTime * Mathf.PI * 2 / 6;
 				Vector3 moveDirection = Mathf.Sin(angle) * Vector3.right + (1 - Mathf.Cos(angle)) * Vector3.up;
 				moveDirection *= 10 * CONST.CELL_RADIUS;
@@ -235,7 +235,7 @@ public class GorillaEnemy : BaseEnemy
 	{
 		base.StartDeath(burn);
 		
-		if (_phase == 0) {
+		if (_phase == GORILLA_PHASE.MOVE) {
 			_phase = GORILLA_PHASE.DEATH_START_2;
 		} else {
 			_phase = GORILLA_PHASE.DEATH_START;
@@ -259,7 +259,7 @@ public class GorillaEnemy : BaseEnemy
 	
 	public override TorreNor.Box _GetCollider ()
 	{
-		if (_phase == 0) {
+		if (_phase == GORILLA_PHASE.MOVE) {
 			return new TorreNor.Box(new Vector2(transform.position.x - 0.5f * CONST.CELL_RADIUS, transform.position.y),
 			                                new Vector2(transform.position.x + 0.5f * CONST.CELL_RADIUS, transform.position.y + 1.8f * CONST.CELL_RADIUS));
 		}
