@@ -17,7 +17,7 @@ public class IF_ButtonAchievement : IF_ButtonColor3x3
 	public float smallSize = 84.0f;
 	public int index = -1;
 	
-	private bool _wasYouPressMySmallButton2012 = true;
+	private bool _isSmall = true;
 	
 	public override void Init( Vector2 center, Vector2 size, int depth )
 	{
@@ -44,16 +44,16 @@ public class IF_ButtonAchievement : IF_ButtonColor3x3
 		SetSize(smallSize);
 		icon.SetIndex( AchievementDesc.list[index].iconIndex );
 		
-		string[] temp = AchievementDesc.list[index].description[(int)Localization_APvDZ.language].Split('\n');
-		caption.SetText(temp[0]);
+		string[] lines = AchievementDesc.list[index].description[(int)Localization_APvDZ.language].Split('\n');
+		caption.SetText(lines[0]);
 		SetColor(colorDisabled);
 		float t = 0.01f * APvDZ_Progress.GetAchievementProgress(index);
 		progress.SetFill(t);
 		if (t < 1.0f) icon.SetColor(new Color(0.6f, 0.592f, 0.608f));
-		if (t >= 1.0f && temp.Length > 3)
-			description.SetText(temp[3] + "\n" + temp[4]);
+		if (t >= 1.0f && lines.Length > 3)
+			description.SetText(lines[3] + "\n" + lines[4]);
 		else
-			description.SetText(temp[1] + "\n" + temp[2]);
+			description.SetText(lines[1] + "\n" + lines[2]);
 
 		SetRectUV(inactiveRect);
 		
@@ -86,7 +86,7 @@ public class IF_ButtonAchievement : IF_ButtonColor3x3
 	
 	public void SetupIcons()
 	{
-		if (!_wasYouPressMySmallButton2012 && APvDZ_Progress.GetAchievementProgress(index) >= 100.0f && APvDZ_Platform.social_link != String.Empty)
+		if (!_isSmall && APvDZ_Progress.GetAchievementProgress(index) >= 100.0f && APvDZ_Platform.social_link != String.Empty)
 		{
 			fButton.renderer.enabled = true;
 			if (APvDZ_Progress.WasPostedFacebook((ACHIEVEMENT)index))
@@ -119,11 +119,11 @@ public class IF_ButtonAchievement : IF_ButtonColor3x3
 		progress.SetFill(t);
 		if (t < 1.0f) icon.SetColor(new Color(0.6f, 0.592f, 0.608f));
 		else icon.SetColor(Color.white);
-		string[] temp = AchievementDesc.list[index].description[(int)Localization_APvDZ.language].Split('\n');
-		if (t >= 1.0f && temp.Length > 3)
-			description.SetText(temp[3] + "\n" + temp[4]);
+		string[] lines = AchievementDesc.list[index].description[(int)Localization_APvDZ.language].Split('\n');
+		if (t >= 1.0f && lines.Length > 3)
+			description.SetText(lines[3] + "\n" + lines[4]);
 		else
-			description.SetText(temp[1] + "\n" + temp[2]);
+			description.SetText(lines[1] + "\n" + lines[2]);
 		SetupIcons();
 	}
 	
@@ -143,9 +143,9 @@ public class IF_ButtonAchievement : IF_ButtonColor3x3
 	
 	public override void Click()
 	{
-		if( _wasYouPressMySmallButton2012 )
+		if( _isSmall )
 		{
-			_wasYouPressMySmallButton2012 = false;
+			_isSmall = false;
 			description.renderer.enabled = true;
 			SetupIcons();
 			arrow.SetIndex( 1 );
@@ -155,7 +155,7 @@ public class IF_ButtonAchievement : IF_ButtonColor3x3
 		}
 		else
 		{
-			_wasYouPressMySmallButton2012 = true;
+			_isSmall = true;
 			description.renderer.enabled = false;
 			if (APvDZ_Platform.social_link != String.Empty)
 			{
@@ -178,18 +178,18 @@ public class IF_ButtonAchievement : IF_ButtonColor3x3
 	{
 		Vector2 test = new Vector2(transform.position.x + _center.x, transform.position.y - _center.y) - position;
 		return test.x < size.x * 0.5f && test.x > -size.x * 0.5f && 
-			   test.y < size.y * 0.5f - (_wasYouPressMySmallButton2012 ? (size.y - smallSize) : 0.0f) && test.y > -size.y * 0.5f;
+			   test.y < size.y * 0.5f - (_isSmall ? (size.y - smallSize) : 0.0f) && test.y > -size.y * 0.5f;
 	}
 	
 	public InputElementBase PressIn( Vector2 position )
 	{
-		foreach( Transform i in transform )
+		foreach( Transform child in transform )
 		{
-			InputElementBase temp = i.GetComponent<InputElementBase>();
-			if( temp != null )
+			InputElementBase element = child.GetComponent<InputElementBase>();
+			if( element != null )
 			{
-				temp = temp.Press( position );
-				if( temp != null ) return temp;
+				element = element.Press( position );
+				if( element != null ) return element;
 			}
 		}
 		return null;

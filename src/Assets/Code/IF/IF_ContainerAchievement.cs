@@ -11,13 +11,13 @@ public class IF_ContainerAchievement : IF_Container
 	
 	public override void Init (Vector2 center, Vector2 size, int depth)
 	{
-		IF_ButtonAchievement offsetButton = list[0];
+		IF_ButtonAchievement firstButton = list[0];
 		list = new IF_ButtonAchievement[32];
-		list[0] = offsetButton;
+		list[0] = firstButton;
 		list[0].index = 0;
 		for (int i = 1; i < 32; ++i)
 		{
-			list[i] = (IF_ButtonAchievement)Instantiate(offsetButton);
+			list[i] = (IF_ButtonAchievement)Instantiate(firstButton);
 			list[i].transform.parent = transform;
 			list[i].index = CONST.ACHIEVEMENT_ORDER[i];
 		}
@@ -52,13 +52,13 @@ public class IF_ContainerAchievement : IF_Container
 		_isScrolling = false;
 		if( HitTest( position ) )
 		{
-			foreach( Transform i in transform )
+			foreach( Transform child in transform )
 			{
-				InputElementBase temp = i.GetComponent< InputElementBase >();
-				if( temp != null )
+				InputElementBase element = child.GetComponent< InputElementBase >();
+				if( element != null )
 				{
-					temp = ((IF_ButtonAchievement)temp).PressIn( position );
-					if( temp != null ) return temp;
+					element = ((IF_ButtonAchievement)element).PressIn( position );
+					if( element != null ) return element;
 				}
 			}
 			_oldPosition = position;
@@ -81,9 +81,9 @@ public class IF_ContainerAchievement : IF_Container
 		{
 			if( _isScrolling )
 			{
-				float oldOffsetList = - _scroller.GetCenter().y - position.y;
+				float delta = - _scroller.GetCenter().y - position.y;
 				float min = -(0.88f * (list.Length - 1) + (_old != null ? 1.40f : 0.84f) - 3.34f);
-				offsetList =  min / 2.22f * oldOffsetList;
+				offsetList =  min / 2.22f * delta;
 			}
 			else
 			{
