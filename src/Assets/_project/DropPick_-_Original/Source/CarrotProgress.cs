@@ -18,11 +18,11 @@ public class CarrotProgress : IF_ElementVisible {
     CreateMesh (4*count*2, 6*count*2);
 
     for (int i = 0; i < count; i++) {
-      Rect center = new Rect (_center.x - size.x*0.5f - i*0.72f, _center.y - size.y*0.5f, size.x, size.y);
-      Set1x1MeshPart (rectIcon, color, _depth, center, 4*i, 6*i);
+      Rect rect = new Rect (_center.x - size.x*0.5f - i*0.72f, _center.y - size.y*0.5f, size.x, size.y);
+      Set1x1MeshPart (rectIcon, color, _depth, rect, 4*i, 6*i);
 
-      center = new Rect (_center.x - 0.36f - i*0.72f, _center.y - 0.33f, 0.72f, 0.66f);
-      Set1x1MeshPart (rectCheck[0], color, _depth, center, 4*(i+count), 6*(i+count));
+      rect = new Rect (_center.x - 0.36f - i*0.72f, _center.y - 0.33f, 0.72f, 0.66f);
+      Set1x1MeshPart (rectCheck[0], color, _depth, rect, 4*(i+count), 6*(i+count));
     }
     
     AssignMesh ();

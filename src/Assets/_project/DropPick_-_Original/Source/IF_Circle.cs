@@ -7,11 +7,11 @@ public class IF_Circle : IF_ElementVisible {
   public Color fillColor = Color.red;
 
   public Rect rect = new Rect ();
-  private float _d;
+  private float _depth;
   
   public override void Init (Vector2 center, Vector2 size, int depth) {
     base.Init (center, size, depth);
-    _d = (depth - offset)*0.1f;
+    _depth = (depth - offset)*0.1f;
 
     SetFill (fill);
   }
@@ -23,20 +23,20 @@ public class IF_Circle : IF_ElementVisible {
 
     Vector3[] pos = new Vector3 [7];
 
-    pos[0] = new Vector3 (_center.x, -_center.y, _d);
-    pos[1] = new Vector3 (_center.x, -_center.y + size.y*0.5f, _d);
-    pos[2] = new Vector3 (_center.x - size.x*0.5f, -_center.y + size.y*0.5f, _d);
-    pos[3] = new Vector3 (_center.x - size.x*0.5f, -_center.y - size.y*0.5f, _d);
-    pos[4] = new Vector3 (_center.x + size.x*0.5f, -_center.y - size.y*0.5f, _d);
-    pos[5] = new Vector3 (_center.x + size.x*0.5f, -_center.y + size.y*0.5f, _d);
-    pos[6] = new Vector3 (-Mathf.Sin (fill*2*Mathf.PI), Mathf.Cos (fill*2*Mathf.PI), _d);
+    pos[0] = new Vector3 (_center.x, -_center.y, _depth);
+    pos[1] = new Vector3 (_center.x, -_center.y + size.y*0.5f, _depth);
+    pos[2] = new Vector3 (_center.x - size.x*0.5f, -_center.y + size.y*0.5f, _depth);
+    pos[3] = new Vector3 (_center.x - size.x*0.5f, -_center.y - size.y*0.5f, _depth);
+    pos[4] = new Vector3 (_center.x + size.x*0.5f, -_center.y - size.y*0.5f, _depth);
+    pos[5] = new Vector3 (_center.x + size.x*0.5f, -_center.y + size.y*0.5f, _depth);
+    pos[6] = new Vector3 (-Mathf.Sin (fill*2*Mathf.PI), Mathf.Cos (fill*2*Mathf.PI), _depth);
 
     if (Mathf.Abs (pos[6].x)*size.y >= size.x*Mathf.Abs (pos[6].y)) pos[6]*= size.x*0.5f/Mathf.Abs (pos[6].x);
     else pos[6]*= size.y*0.5f/Mathf.Abs (pos[6].y);
 
     pos[6].x+= _center.x;
     pos[6].y-= _center.y;
-    pos[6].z = _d;
+    pos[6].z = _depth;
 
     int n = (int) Mathf.Ceil ((fill - 0.125f)*4);
 
@@ -95,8 +95,8 @@ public class IF_Circle : IF_ElementVisible {
     }
 
     for (int i = 0; i < 7; i++) {
-      bool b = i <= n;
-      _triangles[i*3] = b ? 1 : 0;
+      bool filled = i <= n;
+      _triangles[i*3] = filled ? 1 : 0;
       _triangles[i*3 + 1] = (int) list[i + 1];
       _triangles[i*3 + 2] = (int) list[i];
     }

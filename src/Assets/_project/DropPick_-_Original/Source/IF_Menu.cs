@@ -9,7 +9,7 @@ public class IF_Menu : MonoBehaviour {
   public Vector2 holeOffset = Vector2.zero;
   public Vector2 holeSize = Vector2.zero;
   public float backOffset;
-  private float _isPopup;
+  private float _popupTime;
   private MeshFilter _meshFilter;
   private Mesh _mesh;
 
@@ -73,7 +73,7 @@ public class IF_Menu : MonoBehaviour {
           foreach (Transform t in menu.transform)
             t.localScale = Vector3.zero;
           
-          menu._isPopup = 1;
+          menu._popupTime = 1;
              
         }
       }
@@ -89,7 +89,7 @@ public class IF_Menu : MonoBehaviour {
           
           menu.transform.localPosition = Vector3.zero;
           
-          menu._isPopup = 0;
+          menu._popupTime = 0;
           
         }
       }
@@ -103,10 +103,10 @@ public class IF_Menu : MonoBehaviour {
 
   public void Update () {
     
-    if (_isPopup <= 0) return;
+    if (_popupTime <= 0) return;
     
-    _isPopup = Mathf.Max (0, _isPopup - Time.deltaTime*4);
-    float t = 1-_isPopup;
+    _popupTime = Mathf.Max (0, _popupTime - Time.deltaTime*4);
+    float t = 1-_popupTime;
     t = 1.3f*t - 1;
     t = (1 - t*t)/0.91f;
     

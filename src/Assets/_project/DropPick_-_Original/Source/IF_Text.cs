@@ -24,10 +24,10 @@ public class IF_Text : IF_ElementVisible {
     SetText (text);
   }
 
-  private Vector2 _size_ = Vector2.zero;
+  private Vector2 _size = Vector2.zero;
 
   public Vector2 GetSize () {
-    return _size_;
+    return _size;
   }
 
   public Vector2 SetText (string text) {
@@ -43,14 +43,14 @@ public class IF_Text : IF_ElementVisible {
 
     text = InterfaceAPvDZ.isAsia ? IF_Char_asia.Replace (text) : (isBig ? IF_Char_big.Replace (text) : IF_Char_small.Replace (text));
 
-    string[] array = text.Split (new char[] {'\n'});
-    string[][] berryarray = new string[array.Length][];
+    string[] lines = text.Split (new char[] {'\n'});
+    string[][] words = new string[lines.Length][];
     
     int count = 0;
-    for (int i = 0; i < array.Length; i++) {
-      berryarray[i] = array[i].Split (new char[] {' '});
-      for (int j = 0; j < berryarray[i].Length; j++) 
-        count+= berryarray[i][j].Length;
+    for (int i = 0; i < lines.Length; i++) {
+      words[i] = lines[i].Split (new char[] {' '});
+      for (int j = 0; j < words[i].Length; j++) 
+        count+= words[i][j].Length;
     }
 
     CreateMesh (count*4, count*6);
@@ -58,58 +58,58 @@ public class IF_Text : IF_ElementVisible {
     int index = 0;
 
     float space;
-    space = array.Length*(InterfaceAPvDZ.isAsia ? IF_Char_asia.LINE_HEIGHT : isBig ? IF_Char_big.LINE_HEIGHT : IF_Char_small.LINE_HEIGHT);
+    space = lines.Length*(InterfaceAPvDZ.isAsia ? IF_Char_asia.LINE_HEIGHT : isBig ? IF_Char_big.LINE_HEIGHT : IF_Char_small.LINE_HEIGHT);
 
-    int a = ((int) align);
+    int alignIndex = ((int) align);
 
-    float top = Mathf.Floor (-(a/3)*0.5f*space);
+    float top = Mathf.Floor (-(alignIndex/3)*0.5f*space);
 
     float maxW = 0;
 
-    for (int y = 0; y < array.Length; y++) {
+    for (int y = 0; y < lines.Length; y++) {
 
-      IF_Char[][] symbols = new IF_Char[berryarray[y].Length] [];
+      IF_Char[][] symbols = new IF_Char[words[y].Length] [];
 
       // первым делом узнаем ширину строки
       float stringL = 0;
-      for (int i = 0; i < berryarray[y].Length; i++) {
-        string b = berryarray[y][i];
-        IF_Char[] symbolsString = new IF_Char [b.Length];
+      for (int i = 0; i < words[y].Length; i++) {
+        string word = words[y][i];
+        IF_Char[] symbolsString = new IF_Char [word.Length];
         symbols [i] = symbolsString;
-        for (int j = 0; j < b.Length; j++) {
-          symbols[i][j] = InterfaceAPvDZ.isAsia ? IF_Char_asia.GetItem (b[j]) : (isBig ? IF_Char_big.GetItem (b[j]) : IF_Char_small.GetItem (b[j]));
+        for (int j = 0; j < word.Length; j++) {
+          symbols[i][j] = InterfaceAPvDZ.isAsia ? IF_Char_asia.GetItem (word[j]) : (isBig ? IF_Char_big.GetItem (word[j]) : IF_Char_small.GetItem (word[j]));
           if (!symbols[i][j].isDiacritic) stringL += symbols[i][j].xAdvance + EXTRA_SPACE_BETWEEN_SYMBOLS;
         }
       }
-      stringL += (berryarray[y].Length-1)*(3 + EXTRA_SPACE_BETWEEN_SYMBOLS) - EXTRA_SPACE_BETWEEN_SYMBOLS;
+      stringL += (words[y].Length-1)*(3 + EXTRA_SPACE_BETWEEN_SYMBOLS) - EXTRA_SPACE_BETWEEN_SYMBOLS;
 
       if (stringL > maxW) maxW = stringL;
       
       float left;
       if (InterfaceAPvDZ.isAsia) {
         stringL += 2;
-        left = -(a%3)*0.5f*stringL + 1;
+        left = -(alignIndex%3)*0.5f*stringL + 1;
       }
       else
-        left = Mathf.Floor (-(a%3)*0.5f*stringL);
+        left = Mathf.Floor (-(alignIndex%3)*0.5f*stringL);
       
       // далее расставляем каждый символ
 
-      for (int i = 0; i < berryarray[y].Length; i++) {
+      for (int i = 0; i < words[y].Length; i++) {
         
-        for (int j = 0; j < berryarray[y][i].Length; j++) {
+        for (int j = 0; j < words[y][i].Length; j++) {
           
           IF_Char f = symbols[i][j];
           
-          Rect center;
+          Rect glyphRect;
           if (!APvDZ_Platform.isStandAlone) {
-            center = new Rect (
+            glyphRect = new Rect (
             _center.x + (left + f.offset.x - 0.5f)*IF_ElementSized.MAGIC_NUMBER*myscale, 
             _center.y + (-f.textureRect.height - f.offset.y + top + (InterfaceAPvDZ.isAsia ? IF_Char_asia.LINE_OFFSET : isBig ? IF_Char_big.LINE_OFFSET : IF_Char_small.LINE_OFFSET) - 0.5f)*IF_ElementSized.MAGIC_NUMBER*myscale, 
             (f.textureRect.width + 1)*IF_ElementSized.MAGIC_NUMBER*myscale, 
             (f.textureRect.height + 1)*IF_ElementSized.MAGIC_NUMBER*myscale);
           } else {
-            center = new Rect (
+            glyphRect = new Rect (
             _center.x + (left + f.offset.x - 0.3f)*IF_ElementSized.MAGIC_NUMBER*myscale, 
             _center.y + (-f.textureRect.height - f.offset.y + top + (InterfaceAPvDZ.isAsia ? IF_Char_asia.LINE_OFFSET : isBig ? IF_Char_big.LINE_OFFSET : IF_Char_small.LINE_OFFSET) - 0.3f)*IF_ElementSized.MAGIC_NUMBER*myscale, 
             (f.textureRect.width + 0.6f)*IF_ElementSized.MAGIC_NUMBER*myscale, 
@@ -117,9 +117,9 @@ public class IF_Text : IF_ElementVisible {
           }
 
           if (f.isDiacritic) {
-            IF_Char n = InterfaceAPvDZ.isAsia ? IF_Char_asia.GetItem (berryarray[y][i][j-1]) : (isBig ? IF_Char_big.GetItem (berryarray[y][i][j-1]) : IF_Char_small.GetItem (berryarray[y][i][j-1]));
-            center.x-= (n.xAdvance + EXTRA_SPACE_BETWEEN_SYMBOLS - (n.textureRect.width - f.textureRect.width)*0.5f)*IF_ElementSized.MAGIC_NUMBER*myscale;
-            center.y-=(n.textureRect.height)*IF_ElementSized.MAGIC_NUMBER*myscale;
+            IF_Char previous = InterfaceAPvDZ.isAsia ? IF_Char_asia.GetItem (words[y][i][j-1]) : (isBig ? IF_Char_big.GetItem (words[y][i][j-1]) : IF_Char_small.GetItem (words[y][i][j-1]));
+            glyphRect.x-= (previous.xAdvance + EXTRA_SPACE_BETWEEN_SYMBOLS - (previous.textureRect.width - f.textureRect.width)*0.5f)*IF_ElementSized.MAGIC_NUMBER*myscale;
+            glyphRect.y-=(previous.textureRect.height)*IF_ElementSized.MAGIC_NUMBER*myscale;
           }
           
           Rect uvRect;
@@ -133,7 +133,7 @@ public class IF_Text : IF_ElementVisible {
             uvRect = new Rect ((f.textureRect.x*0.75f - 0.3f)*8, (f.textureRect.y*0.75f - 0.3f)*8, (f.textureRect.width*0.75f + 0.6f)*8, (f.textureRect.height*0.75f + 0.6f)*8);            
           } 
           
-          Set1x1MeshPart (uvRect, color, (_depth - offset)*0.1f, center, index*4, index*6);
+          Set1x1MeshPart (uvRect, color, (_depth - offset)*0.1f, glyphRect, index*4, index*6);
           
           if (!f.isDiacritic) left+= f.xAdvance + EXTRA_SPACE_BETWEEN_SYMBOLS;
           
@@ -149,8 +149,8 @@ public class IF_Text : IF_ElementVisible {
     
     AssignMesh ();
     
-    _size_ = new Vector2 (maxW, space)*myscale*IF_ElementSized.MAGIC_NUMBER;
+    _size = new Vector2 (maxW, space)*myscale*IF_ElementSized.MAGIC_NUMBER;
     
-    return _size_;
+    return _size;
   }
 }
