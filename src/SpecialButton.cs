@@ -20,13 +20,13 @@ public class SpecialButton : IF_ImageMulti1x1 {
 	int _extra;
 
 	public override InputElementBase Press (Vector2 position) {
-		InputElementBase res = base.Press(position);
-		if (!_disabled && index > 0 && res == null && this.HitTest(position)) {
-			res = this;
+		InputElementBase element = base.Press(position);
+		if (!_disabled && index > 0 && element == null && this.HitTest(position)) {
+			element = this;
 			_over = true;
 			SetColor(colorOver);
 		}
-		return res;
+		return element;
 	}
 	
 	public override bool Move (Vector2 position) {
@@ -53,8 +53,8 @@ public class SpecialButton : IF_ImageMulti1x1 {
 	}
 
 	public void StartLevel () {
-		int len = GameLogic.curentLocationNumber * 15 + GameLogic.curentLevelNumber + 1;
-		if (len == 13 || len == 29 || len == 34 || len == 42 || id == (int)SPEC_TYPE.FERTILIZER && APvDZ_Progress.GetLevelPoints(0,5) <= 0 || id == (int)SPEC_TYPE.STREAM && APvDZ_Progress.GetLevelPoints(0,7) <= 0 || id ==  (int)SPEC_TYPE.ARMAGEDDON && APvDZ_Progress.GetLevelPoints(0,13) <= 0) _canUse = false;
+		int levelIndex = GameLogic.curentLocationNumber * 15 + GameLogic.curentLevelNumber + 1;
+		if (levelIndex == 13 || levelIndex == 29 || levelIndex == 34 || levelIndex == 42 || id == (int)SPEC_TYPE.FERTILIZER && APvDZ_Progress.GetLevelPoints(0,5) <= 0 || id == (int)SPEC_TYPE.STREAM && APvDZ_Progress.GetLevelPoints(0,7) <= 0 || id ==  (int)SPEC_TYPE.ARMAGEDDON && APvDZ_Progress.GetLevelPoints(0,13) <= 0) _canUse = false;
 		else _canUse = true;
 		if (! _canUse) {
 			specLabel.renderer.enabled = specDot.renderer.enabled = false;
@@ -85,37 +85,37 @@ public class SpecialButton : IF_ImageMulti1x1 {
 
 	public void Update () {
 		if (index > 0) {
-			int value = Upgrade.GetSpec(id) + Mathf.Max(_extra, 0);
-			if (_count != value) {
-				_count = value;
+			int charges = Upgrade.GetSpec(id) + Mathf.Max(_extra, 0);
+			if (_count != charges) {
+				_count = charges;
 				specLabel.SetText(Mathf.Min(99, _count).ToString());
 				specLabel.renderer.enabled = specDot.renderer.enabled = true;
 			}
-			bool cond = GameLogic.isEnd || GameLogic.isStartingLevel;
-			bool cond2 = BaseEnemy.all.Count >= 7;
+			bool disable = GameLogic.isEnd || GameLogic.isStartingLevel;
+			bool suggest = BaseEnemy.all.Count >= 7;
 			switch (id) {
 			case (int)SPEC_TYPE.FERTILIZER:
-				cond = cond || ! Fertilizer.CanRestore();
-				cond2 = !cond && Fertilizer.GetCount() <= 2;
+				disable = disable || ! Fertilizer.CanRestore();
+				suggest = !disable && Fertilizer.GetCount() <= 2;
 				break;
 			case (int)SPEC_TYPE.STREAM:
 				if (!GameLogic.isPause && _lockTime > 0) _lockTime -= Time.deltaTime;
-				cond = cond || _lockTime > 0;
-				cond2 = cond2 && Upgrade.GetSpec((int)SPEC_TYPE.ARMAGEDDON) < Upgrade.GetSpec((int)SPEC_TYPE.STREAM);
+				disable = disable || _lockTime > 0;
+				suggest = suggest && Upgrade.GetSpec((int)SPEC_TYPE.ARMAGEDDON) < Upgrade.GetSpec((int)SPEC_TYPE.STREAM);
 				break;
 			case (int)SPEC_TYPE.ARMAGEDDON:
-				cond = cond || ! GameLogic.CanAnnihilation();
-				cond2 = cond2 && ! (Upgrade.GetSpec((int)SPEC_TYPE.STREAM) > Upgrade.GetSpec((int)SPEC_TYPE.ARMAGEDDON));
+				disable = disable || ! GameLogic.CanAnnihilation();
+				suggest = suggest && ! (Upgrade.GetSpec((int)SPEC_TYPE.STREAM) > Upgrade.GetSpec((int)SPEC_TYPE.ARMAGEDDON));
 				break;
 			}
-			if (cond ^ _disabled) {
-				_disabled = cond;
+			if (disable ^ _disabled) {
+				_disabled = disable;
 				SetColor(_disabled ? disabledColor : color);
 				if (_disabled) _time = 0f;
 			}
 			if (!GameLogic.isPause) {
 				_time += Time.deltaTime;
-				if (_time > 12f && !_disabled && cond2) _time = -4f;
+				if (_time > 12f && !_disabled && suggest) _time = -4f;
 				if (_time < 0) SetIndex(Mathf.Repeat(_time, 0.5f) > 0.25f ? 1 : 2);
 				else SetIndex(1);
 			}

@@ -55,13 +55,13 @@ public class PlantControl : InputElementBase
 		foreach (PLANT_TYPE plant in plantTypes) {
 			Int32 plantIndex = (Int32)plant;
 			if (plantIndex > 0 && plantIndex < 10 && Prefabs.plantPrefabs[plantIndex] != null) {
-				BasePlant temp = (BasePlant)GameObject.Instantiate(Prefabs.plantPrefabs[plantIndex]);
+				BasePlant newPlant = (BasePlant)GameObject.Instantiate(Prefabs.plantPrefabs[plantIndex]);
 				
-				if (Upgrade.GetValue(temp.upgradeEntity) < 0) {
-					Upgrade.SetValue(temp.upgradeEntity, 0);
+				if (Upgrade.GetValue(newPlant.upgradeEntity) < 0) {
+					Upgrade.SetValue(newPlant.upgradeEntity, 0);
 				}
 				
-				this._plants[plantNumber] = temp;
+				this._plants[plantNumber] = newPlant;
 				
 				this._plants[plantNumber].transform.parent = this.transform;
 				this._plants[plantNumber].transform.position = PathClass.XYToCellCenter(0.5f, plantNumber * 2 + 2) + Vector3.forward * 0.8f + Vector3.up * CONST.CELL_SIZE.y * 8;
@@ -164,8 +164,8 @@ public class PlantControl : InputElementBase
 		{
 			this._time -= Time.deltaTime;
 			// времы показа прицела = 0.3 сек
-			Single _f = 1.0f - Mathf.Pow(this._time / 0.3f, 2.0f);
-			this.arrow.position = _f * (PathClass.XYToCellCenter(0.5f, this._activePlant * 2 + 2) + this._offset) + (1.0f - _f) * this._startArrowPosition;
+			Single f = 1.0f - Mathf.Pow(this._time / 0.3f, 2.0f);
+			this.arrow.position = f * (PathClass.XYToCellCenter(0.5f, this._activePlant * 2 + 2) + this._offset) + (1.0f - f) * this._startArrowPosition;
 		}
 		
 		if (this._quakeTime > 0)

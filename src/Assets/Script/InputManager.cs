@@ -179,10 +179,10 @@ public class InputManager : MonoBehaviour
 				{
 					if( (byte)element.priority == i )
 					{
-						InputElementBase peuk = element.Press(position);
-						if( peuk != null )
+						InputElementBase pressed = element.Press(position);
+						if( pressed != null )
 						{
-							_processingElement = peuk;
+							_processingElement = pressed;
 							_previousTouchPosition = position;
 							_latchedFingerId = fingerId;
 							return;

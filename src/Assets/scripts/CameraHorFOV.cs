@@ -28,16 +28,16 @@ public class CameraHorFOV : MonoBehaviour
 		Invoke("SkipActive", 10.0f);
 		IF_Interface.Click += _Click;
 		
-		fr = Application.targetFrameRate;
+		_frameRate = Application.targetFrameRate;
 		Application.targetFrameRate = 120;
 	}
 
-	private int fr;
+	private int _frameRate;
 
 	public void OnDestroy()
 	{
 		IF_Interface.Click -= _Click;
-		Application.targetFrameRate = fr;
+		Application.targetFrameRate = _frameRate;
 	}
 	
 	private void Load()
