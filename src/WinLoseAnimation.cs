@@ -20,8 +20,8 @@ public class WinLoseAnimation : MonoBehaviour {
 		_isHightScore = isHightScore;
 		_time = 0;
 		_phase = WIN_LOSE_PHASE.STAMP_START;
-		levelResultText[ (int)SCORE_TYPE.COINS ].SetText( LocalizedTexts.values[20].values[ (int)Localization_APvDZ.language ] + " : 0" );
-		levelResultText[ (int)SCORE_TYPE.POINTS ].SetText( LocalizedTexts.values[19].values[ (int)Localization_APvDZ.language ] + " : 0" );
+		levelResultText[ (int)SCORE_TYPE.COINS ].SetText( LocalizedTexts.values[(int)TEXT_ID.SCORE].values[ (int)Localization_APvDZ.language ] + " : 0" );
+		levelResultText[ (int)SCORE_TYPE.POINTS ].SetText( LocalizedTexts.values[(int)TEXT_ID.REWARD].values[ (int)Localization_APvDZ.language ] + " : 0" );
 		stamp.SetColor(Color.clear);
 	}
 	
@@ -37,8 +37,8 @@ public class WinLoseAnimation : MonoBehaviour {
 			}
 			break;
 		case WIN_LOSE_PHASE.COINS_START:
-			levelResultText[ (int)SCORE_TYPE.COINS ].SetText( LocalizedTexts.values[20].values[ (int)Localization_APvDZ.language ] + " : " + ((int)(_time * _points)).ToString() );
-			levelResultText[ (int)SCORE_TYPE.POINTS ].SetText( LocalizedTexts.values[19].values[ (int)Localization_APvDZ.language ] + " : " + ((int)(_time * _coins)).ToString() );
+			levelResultText[ (int)SCORE_TYPE.COINS ].SetText( LocalizedTexts.values[(int)TEXT_ID.SCORE].values[ (int)Localization_APvDZ.language ] + " : " + ((int)(_time * _points)).ToString() );
+			levelResultText[ (int)SCORE_TYPE.POINTS ].SetText( LocalizedTexts.values[(int)TEXT_ID.REWARD].values[ (int)Localization_APvDZ.language ] + " : " + ((int)(_time * _coins)).ToString() );
 			if (_time >= 1f) {
 				_time = 0;
 				if (_isHightScore && hsAnim != null) {
@@ -49,8 +49,8 @@ public class WinLoseAnimation : MonoBehaviour {
 				} else {
 					_phase = WIN_LOSE_PHASE.END;
 				}
-				levelResultText[ (int)SCORE_TYPE.COINS ].SetText( LocalizedTexts.values[20].values[ (int)Localization_APvDZ.language ] + " : " + _points);
-				levelResultText[ (int)SCORE_TYPE.POINTS ].SetText( LocalizedTexts.values[19].values[ (int)Localization_APvDZ.language ] + " : " + _coins );
+				levelResultText[ (int)SCORE_TYPE.COINS ].SetText( LocalizedTexts.values[(int)TEXT_ID.SCORE].values[ (int)Localization_APvDZ.language ] + " : " + _points);
+				levelResultText[ (int)SCORE_TYPE.POINTS ].SetText( LocalizedTexts.values[(int)TEXT_ID.REWARD].values[ (int)Localization_APvDZ.language ] + " : " + _coins );
 			}
 			break;
 		case WIN_LOSE_PHASE.STAR_START:
@@ -85,8 +85,8 @@ public class WinLoseAnimation : MonoBehaviour {
 	}
 
 	public void OnDisable () {
-		levelResultText[ (int)SCORE_TYPE.COINS ].SetText( LocalizedTexts.values[20].values[ (int)Localization_APvDZ.language ] + " : " + _points);
-		levelResultText[ (int)SCORE_TYPE.POINTS ].SetText( LocalizedTexts.values[19].values[ (int)Localization_APvDZ.language ] + " : " + _coins );
+		levelResultText[ (int)SCORE_TYPE.COINS ].SetText( LocalizedTexts.values[(int)TEXT_ID.SCORE].values[ (int)Localization_APvDZ.language ] + " : " + _points);
+		levelResultText[ (int)SCORE_TYPE.POINTS ].SetText( LocalizedTexts.values[(int)TEXT_ID.REWARD].values[ (int)Localization_APvDZ.language ] + " : " + _coins );
 		stamp.SetColor(Color.white);
 		if (stampAnim != null) stampAnim.gameObject.active = false;
 		_phase = WIN_LOSE_PHASE.END;

@@ -254,14 +254,14 @@ public class BriefingCamera : InputElementBase
 
 			if (AllLevels.WasBoughtSecret())
 			{
-				(InputManager.Interface as InterfaceAPvDZ).secretButtonText.SetText(LocalizedTexts.values[2].values[(int)Localization_APvDZ.language]);
+				(InputManager.Interface as InterfaceAPvDZ).secretButtonText.SetText(LocalizedTexts.values[(int)TEXT_ID.PLAY_BUTTON].values[(int)Localization_APvDZ.language]);
 				(InputManager.Interface as InterfaceAPvDZ).secretButton.value = 0;
 				(InputManager.Interface as InterfaceAPvDZ).secretTop[0].SetActiveRecursively(false);
 				(InputManager.Interface as InterfaceAPvDZ).secretTop[1].transform.renderer.enabled = true;
 			}
 			else
 			{
-				(InputManager.Interface as InterfaceAPvDZ).secretButtonText.SetText(LocalizedTexts.values[3].values[(int)Localization_APvDZ.language]);
+				(InputManager.Interface as InterfaceAPvDZ).secretButtonText.SetText(LocalizedTexts.values[(int)TEXT_ID.BUY_BUTTON].values[(int)Localization_APvDZ.language]);
 				(InputManager.Interface as InterfaceAPvDZ).secretButton.value = 1;
 				(InputManager.Interface as InterfaceAPvDZ).secretTop[1].transform.renderer.enabled = false;
 			}

@@ -12,10 +12,10 @@ public class IF_ContainerAchievement : IF_Container
 	public override void Init (Vector2 center, Vector2 size, int depth)
 	{
 		IF_ButtonAchievement firstButton = list[0];
-		list = new IF_ButtonAchievement[32];
+		list = new IF_ButtonAchievement[CONST.ACHIEVEMENT_ORDER.Length];
 		list[0] = firstButton;
 		list[0].index = 0;
-		for (int i = 1; i < 32; ++i)
+		for (int i = 1; i < CONST.ACHIEVEMENT_ORDER.Length; ++i)
 		{
 			list[i] = (IF_ButtonAchievement)Instantiate(firstButton);
 			list[i].transform.parent = transform;
@@ -33,7 +33,7 @@ public class IF_ContainerAchievement : IF_Container
 		offsetList = Mathf.Clamp( offsetList, min, 0.0f );
 		pos.localPosition = -2.22f * offsetList / min * Vector3.up;
 		float cur = offsetList;
-		for( int i=0; i<32; i++ )
+		for( int i=0; i<CONST.ACHIEVEMENT_ORDER.Length; i++ )
 		{
 			list[i].transform.localPosition = - Vector3.up * cur;
 			cur += 0.88f + list[i].isSmall * 0.56f;

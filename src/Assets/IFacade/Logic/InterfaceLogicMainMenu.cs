@@ -262,7 +262,7 @@ public class InterfaceLogicMainMenu : MonoBehaviour
 		fPosting = true;
 		
 		string[] strs = AchievementDesc.list[(int)id].description[(int)Localization_APvDZ.language].Split('\n');
-		string message = LocalizedTexts.values[64].values[(int)Localization_APvDZ.language];
+		string message = LocalizedTexts.values[(int)TEXT_ID.SOCIAL_DONE].values[(int)Localization_APvDZ.language];
 		message += (" "+strs[1]);
 		if (!string.IsNullOrEmpty(strs[2]))
 		{
@@ -324,7 +324,7 @@ public class InterfaceLogicMainMenu : MonoBehaviour
 		tPosting = true;
 
 		string[] strs = AchievementDesc.list[(int)id].description[(int)Localization_APvDZ.language].Split('\n');
-		string message = LocalizedTexts.values[64].values[(int)Localization_APvDZ.language];
+		string message = LocalizedTexts.values[(int)TEXT_ID.SOCIAL_DONE].values[(int)Localization_APvDZ.language];
 		message += (" "+strs[1]);
 		if (!string.IsNullOrEmpty(strs[2]))
 		{

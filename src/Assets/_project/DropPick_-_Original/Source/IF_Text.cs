@@ -13,7 +13,7 @@ public class IF_Text : IF_ElementVisible {
 
   public override void Init (Vector2 position, Vector2 size, int depth) {
     
-    if ((int) textID > -1 && (int) textID < 76) text = LocalizedTexts.values[(int) textID].values[(int)Localization_APvDZ.language];
+    if ((int) textID > -1 && (int) textID < (int) TEXT_ID.ALL) text = LocalizedTexts.values[(int) textID].values[(int)Localization_APvDZ.language];
 
     base.Init (position, size, depth);
     _center.x = Mathf.Floor (50*_center.x)/50;
