@@ -21,7 +21,7 @@ public class SpecialButton : IF_ImageMulti1x1 {
 
 	public override InputElementBase Press (Vector2 position) {
 		InputElementBase element = base.Press(position);
-		if (!_disabled && index > 0 && element == null && this.HitTest(position)) {
+		if (!_disabled && index > 0 && element == null && HitTest(position)) {
 			element = this;
 			_over = true;
 			SetColor(colorOver);
@@ -31,7 +31,7 @@ public class SpecialButton : IF_ImageMulti1x1 {
 	
 	public override bool Move (Vector2 position) {
 		if (base.Move(position)) {
-			if (this.HitTest(position) ^ _over) {
+			if (HitTest(position) ^ _over) {
 				_over = !_over;
 				SetColor(_over ? colorOver : color);
 			}

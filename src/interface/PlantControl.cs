@@ -208,7 +208,7 @@ public class PlantControl : InputElementBase
 					BaseAmmo rock = (BaseAmmo)GameObject.Instantiate(this.rockAmmo);
 					rock.transform.position = PathClass.XYToCellCenter(UnityEngine.Random.value * 7 + 3, -1);
 					rock.transform.parent = this.transform;
-					rock.Throw((Vector3)(-8.0f * (1.0f + (UnityEngine.Random.value * 2.0f - 1.0f) * 0.2f) * Vector3.up));
+					rock.Throw(-8.0f * (1.0f + (UnityEngine.Random.value * 2.0f - 1.0f) * 0.2f) * Vector3.up);
 					
 					CameraDebug.Shake();
 				}

@@ -36,10 +36,6 @@ public class IF_ButtonShop : IF_ButtonColor3x3
 
 	private bool _isSmall = true;
 
-	public IF_ButtonShop()
-	{
-	}
-
 	public override void Init(Vector2 center, Vector2 size, int depth)
 	{
 		if (index < 7)
@@ -76,7 +72,7 @@ public class IF_ButtonShop : IF_ButtonColor3x3
 			}
 			descriptionFull.text = fullText;
 			this.size.y -= 32 * (4 - lines.Length + 2);
-			base.stretchSize.y -= 32 * (4 - lines.Length + 2);
+			stretchSize.y -= 32 * (4 - lines.Length + 2);
 		}
 		else if (index < 26)
 		{
@@ -87,14 +83,14 @@ public class IF_ButtonShop : IF_ButtonColor3x3
 			if (descriptionFull != null)
 			{
 				string fullText = lines[2];
-				for (int j = 3; j < lines.Length; j++)
+				for (int i = 3; i < lines.Length; i++)
 				{
-					fullText = fullText + "\n" + lines[j];
+					fullText = fullText + "\n" + lines[i];
 				}
 				descriptionFull.text = fullText;
 			}
 			this.size.y -= 32 * (4 - lines.Length + 2);
-			base.stretchSize.y -= 32 * (4 - lines.Length + 2);
+			stretchSize.y -= 32 * (4 - lines.Length + 2);
 			if (index < 13)
 			{
 				locked.SetIndex((Upgrade.GetSpec(2 - (index - 7) / 2) >= 0) ? 1 : 0);
@@ -113,14 +109,14 @@ public class IF_ButtonShop : IF_ButtonColor3x3
 			if (descriptionFull != null)
 			{
 				string fullText = lines[2];
-				for (int k = 3; k < lines.Length; k++)
+				for (int i = 3; i < lines.Length; i++)
 				{
-					fullText = fullText + "\n" + lines[k];
+					fullText = fullText + "\n" + lines[i];
 				}
 				descriptionFull.text = fullText;
 			}
 			this.size.y -= 32 * (4 - lines.Length + 2);
-			base.stretchSize.y -= 32 * (4 - lines.Length + 2);
+			stretchSize.y -= 32 * (4 - lines.Length + 2);
 			if (index == 26)
 			{
 				if (APvDZ_Progress.GetLevelPoints(0, 2) <= 0)
@@ -131,9 +127,9 @@ public class IF_ButtonShop : IF_ButtonColor3x3
 				{
 					locked.SetIndex(1);
 					bool upgradeLeft = false;
-					for (int l = 0; l < 7; l++)
+					for (int i = 0; i < 7; i++)
 					{
-						if (Upgrade.GetValue((UPGRADE_ENTITY)l) < 2)
+						if (Upgrade.GetValue((UPGRADE_ENTITY)i) < 2)
 						{
 							upgradeLeft = true;
 							break;
@@ -287,9 +283,9 @@ public class IF_ButtonShop : IF_ButtonColor3x3
 			{
 				locked.SetIndex(1);
 				bool upgradeLeft = false;
-				for (int j = 0; j < 7; j++)
+				for (int i = 0; i < 7; i++)
 				{
-					if (Upgrade.GetValue((UPGRADE_ENTITY)j) < 2)
+					if (Upgrade.GetValue((UPGRADE_ENTITY)i) < 2)
 					{
 						upgradeLeft = true;
 						break;
@@ -381,7 +377,7 @@ public class IF_ButtonShop : IF_ButtonColor3x3
 
 	public override bool HitTest(Vector2 position)
 	{
-		Vector2 offset = new Vector2(base.transform.position.x + _center.x, base.transform.position.y - _center.y);
+		Vector2 offset = new Vector2(transform.position.x + _center.x, transform.position.y - _center.y);
 		offset -= position;
 		if (offset.x < size.x * 0.5f && offset.x > -size.x * 0.5f)
 		{
@@ -413,7 +409,7 @@ public class IF_ButtonShop : IF_ButtonColor3x3
 
 	public InputElementBase PressIn(Vector2 position)
 	{
-		foreach (Transform child in base.transform)
+		foreach (Transform child in transform)
 		{
 			InputElementBase element = child.GetComponent<InputElementBase>();
 			if (element != null)

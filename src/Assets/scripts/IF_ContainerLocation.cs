@@ -18,10 +18,6 @@ public class IF_ContainerLocation : IF_Container
 
 	private float _target = -100f;
 
-	public IF_ContainerLocation()
-	{
-	}
-
 	public void Start()
 	{
 		if(APvDZ_Platform.current == PLATFORM.android || APvDZ_Platform.current == PLATFORM.winStoreMetro) {
@@ -36,7 +32,7 @@ public class IF_ContainerLocation : IF_Container
         {
             return;
         }
-		base.transform.localPosition = new Vector3(-5.12f * Mathf.Min(GameLogic.curentLocationNumber, (APvDZ_Platform.current == PLATFORM.android || APvDZ_Platform.current == PLATFORM.winStoreMetro) ? 2 : 3), base.transform.localPosition.y, 0f);
+		transform.localPosition = new Vector3(-5.12f * Mathf.Min(GameLogic.curentLocationNumber, (APvDZ_Platform.current == PLATFORM.android || APvDZ_Platform.current == PLATFORM.winStoreMetro) ? 2 : 3), transform.localPosition.y, 0f);
 		if (APvDZ_Progress.GetLevelPoints(0, 14) > 0 || ((APvDZ_Progress.GetLevelPoints(0, 6) > 0) && (APvDZ_Platform.isLite && !Upgrade.WasUnlocked())))
 		{
 			locationLocks[1].SetIndex(0);
@@ -74,7 +70,7 @@ public class IF_ContainerLocation : IF_Container
 
 	public override bool HitTest(Vector2 position)
 	{
-		float offsetY = base.transform.position.y - _center.y - position.y;
+		float offsetY = transform.position.y - _center.y - position.y;
 		return offsetY < size.y * 0.5f && offsetY > -(size.y * 0.5f);
 	}
 
@@ -100,7 +96,7 @@ public class IF_ContainerLocation : IF_Container
 				{
 					_oldDir = Mathf.Sign(delta);
 				}
-                base.transform.localPosition = new Vector3(Mathf.Clamp(base.transform.localPosition.x - delta, -(APvDZ_Platform.current==PLATFORM.android || APvDZ_Platform.current == PLATFORM.winStoreMetro ? 10.24f : 15.36f), 0f), base.transform.localPosition.y, 0f);
+                transform.localPosition = new Vector3(Mathf.Clamp(transform.localPosition.x - delta, -(APvDZ_Platform.current==PLATFORM.android || APvDZ_Platform.current == PLATFORM.winStoreMetro ? 10.24f : 15.36f), 0f), transform.localPosition.y, 0f);
 				_oldPosition = position;
 				_wasMove = true;
 			}
@@ -115,7 +111,7 @@ public class IF_ContainerLocation : IF_Container
 		{
 			if (position.x > 3.32f)
 			{
-				_target = -(Mathf.Round(base.transform.localPosition.x / 5.12f) - 1f) * 5.12f;
+				_target = -(Mathf.Round(transform.localPosition.x / 5.12f) - 1f) * 5.12f;
                 if (_target > (APvDZ_Platform.current == PLATFORM.android || APvDZ_Platform.current == PLATFORM.winStoreMetro ? 10.24f : 15.36f))
                 {
 					_target = -100f;
@@ -123,7 +119,7 @@ public class IF_ContainerLocation : IF_Container
 			}
 			else if (position.x < -3.32f)
 			{
-				_target = -(Mathf.Round(base.transform.localPosition.x / 5.12f) + 1f) * 5.12f;
+				_target = -(Mathf.Round(transform.localPosition.x / 5.12f) + 1f) * 5.12f;
 				if (_target < 0f)
 				{
 					_target = -100f;
@@ -141,11 +137,11 @@ public class IF_ContainerLocation : IF_Container
 		}
 		else if (_oldDir < 0.0)
 		{
-			_target = -Mathf.Ceil(base.transform.localPosition.x / 5.12f) * 5.12f;
+			_target = -Mathf.Ceil(transform.localPosition.x / 5.12f) * 5.12f;
 		}
 		else
 		{
-			_target = -Mathf.Floor(base.transform.localPosition.x / 5.12f) * 5.12f;
+			_target = -Mathf.Floor(transform.localPosition.x / 5.12f) * 5.12f;
 		}
 		base.Release(position, speed);
 	}
@@ -154,8 +150,8 @@ public class IF_ContainerLocation : IF_Container
 	{
 		if (_target >= 0f)
 		{
-			float distance = base.transform.localPosition.x + _target;
-			float x = base.transform.localPosition.x;
+			float distance = transform.localPosition.x + _target;
+			float x = transform.localPosition.x;
 			if (distance > 0f)
 			{
 				x -= Time.deltaTime * 20f;
@@ -175,13 +171,13 @@ public class IF_ContainerLocation : IF_Container
 			else
 			{
 				_target = -100f;
-				GameLogic.curentLocationNumber = (int)(-base.transform.localPosition.x / 5.12f);
+				GameLogic.curentLocationNumber = (int)(-transform.localPosition.x / 5.12f);
 			}
-			base.transform.localPosition = new Vector3(x, base.transform.localPosition.y, 0f);
+			transform.localPosition = new Vector3(x, transform.localPosition.y, 0f);
 		}
 		for (int i = 0; i < ((APvDZ_Platform.current == PLATFORM.android || APvDZ_Platform.current == PLATFORM.winStoreMetro) ? 3 : 4); i++)
 		{
-			float value = Mathf.Max(1f - (i + base.transform.localPosition.x / 5.12f), 0f);
+			float value = Mathf.Max(1f - (i + transform.localPosition.x / 5.12f), 0f);
 			if (Mathf.Abs(value - 1f) >= 0.1f)
 			{
 				value = 0f;

@@ -22,10 +22,6 @@ public class IF_ContainerShop : IF_Container
 
 	public int clck = -1;
 
-	public IF_ContainerShop()
-	{
-	}
-
 	public override void Init(Vector2 center, Vector2 size, int depth)
 	{
 		base.Init(center, size, depth);
@@ -60,7 +56,7 @@ public class IF_ContainerShop : IF_Container
 		_isScrolling = false;
 		if (HitTest(position))
 		{
-			foreach (Transform child in base.transform)
+			foreach (Transform child in transform)
 			{
 				InputElementBase element = child.GetComponent<InputElementBase>();
 				if (element != null)
