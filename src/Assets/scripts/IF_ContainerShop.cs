@@ -16,7 +16,7 @@ public class IF_ContainerShop : IF_Container
 
 	private bool _wasMove;
 
-	private IF_ButtonShop _old;
+	private IF_ButtonShop _opened;
 
 	private Vector2 _oldPosition = Vector2.zero;
 
@@ -40,7 +40,7 @@ public class IF_ContainerShop : IF_Container
 	{
 		_speed *= 0.95f;
 		offsetList += _speed * Time.deltaTime;
-		float min = -(0.98f * (list.Length - 1) + (((_old != null) && _old.isSmall > 0.5) ? _old.size.y : 0.94f) - 3.34f);
+		float min = -(0.98f * (list.Length - 1) + (((_opened != null) && _opened.isSmall > 0.5) ? _opened.size.y : 0.94f) - 3.34f);
 		offsetList = Mathf.Clamp(offsetList, min, 0f);
 		pos.localPosition = -2.22f * offsetList / min * Vector3.up;
 		float y = offsetList;
@@ -93,7 +93,7 @@ public class IF_ContainerShop : IF_Container
 			if (_isScrolling)
 			{
 				float delta = -_scroller.GetCenter().y - position.y;
-				float min = -(0.98f * (list.Length - 1) + (((_old != null) && _old.isSmall > 0.5) ? _old.size.y : 0.94f) - 3.34f);
+				float min = -(0.98f * (list.Length - 1) + (((_opened != null) && _opened.isSmall > 0.5) ? _opened.size.y : 0.94f) - 3.34f);
 				offsetList = min / 2.22f * delta;
 				return true;
 			}
@@ -121,26 +121,26 @@ public class IF_ContainerShop : IF_Container
 			if (button != null)
 			{
 				button.Release(_oldPosition, Vector2.zero);
-				if (_old != null && _old != button && _old.isSmall > 0.5)
+				if (_opened != null && _opened != button && _opened.isSmall > 0.5)
 				{
-					_old.Click();
+					_opened.Click();
 				}
 				if (button.isSmall > 0.5)
 				{
-					_old = button;
+					_opened = button;
 					Update();
-					if (_old.transform.position.y > 0f)
+					if (_opened.transform.position.y > 0f)
 					{
-						offsetList += _old.transform.position.y;
+						offsetList += _opened.transform.position.y;
 					}
-					else if (_old.transform.position.y - _old.size.y + 3.34f < 0f)
+					else if (_opened.transform.position.y - _opened.size.y + 3.34f < 0f)
 					{
-						offsetList += _old.transform.position.y - _old.size.y + 3.34f;
+						offsetList += _opened.transform.position.y - _opened.size.y + 3.34f;
 					}
 				}
 				else
 				{
-					_old = null;
+					_opened = null;
 				}
 			}
 		}
@@ -154,23 +154,23 @@ public class IF_ContainerShop : IF_Container
 	public void OnEnable()
 	{
 		offsetList = 0f;
-		_old = null;
+		_opened = null;
 		for (int i = 0; i < list.Length; i++)
 		{
 			IF_ButtonShop button = list[i];
 			button.OnEnableM();
 			if (i == clck)
 			{
-				_old = button;
-				_old.Click();
+				_opened = button;
+				_opened.Click();
 				Update();
-				if (_old.transform.position.y > 0f)
+				if (_opened.transform.position.y > 0f)
 				{
-					offsetList += _old.transform.position.y;
+					offsetList += _opened.transform.position.y;
 				}
-				else if (_old.transform.position.y - _old.size.y + 3.34f < 0f)
+				else if (_opened.transform.position.y - _opened.size.y + 3.34f < 0f)
 				{
-					offsetList += _old.transform.position.y - _old.size.y + 3.34f;
+					offsetList += _opened.transform.position.y - _opened.size.y + 3.34f;
 				}
 			}
 		}

@@ -29,7 +29,7 @@ public class IF_ContainerAchievement : IF_Container
 	{
 		_speed *= 0.95f;
 		offsetList += _speed * Time.deltaTime;
-		float min = -(0.88f * (list.Length - 1) + (_old != null ? 1.40f : 0.84f) - 3.34f);
+		float min = -(0.88f * (list.Length - 1) + (_opened != null ? 1.40f : 0.84f) - 3.34f);
 		offsetList = Mathf.Clamp( offsetList, min, 0.0f );
 		pos.localPosition = -2.22f * offsetList / min * Vector3.up;
 		float cur = offsetList;
@@ -43,7 +43,7 @@ public class IF_ContainerAchievement : IF_Container
 	private bool _isScrolling;
 	private float _speed;
 	private bool _wasMove;
-	private IF_ButtonAchievement _old;
+	private IF_ButtonAchievement _opened;
 	
 	private Vector2 _oldPosition = Vector2.zero;
 	
@@ -82,7 +82,7 @@ public class IF_ContainerAchievement : IF_Container
 			if( _isScrolling )
 			{
 				float delta = - _scroller.GetCenter().y - position.y;
-				float min = -(0.88f * (list.Length - 1) + (_old != null ? 1.40f : 0.84f) - 3.34f);
+				float min = -(0.88f * (list.Length - 1) + (_opened != null ? 1.40f : 0.84f) - 3.34f);
 				offsetList =  min / 2.22f * delta;
 			}
 			else
@@ -101,7 +101,7 @@ public class IF_ContainerAchievement : IF_Container
 
 	public IF_ButtonAchievement currentOpen
 	{
-		get{return _old;}
+		get{return _opened;}
 	}
 	
 	public override void Release( Vector2 position, Vector2 speed )
@@ -116,18 +116,18 @@ public class IF_ContainerAchievement : IF_Container
 			if( b != null )
 			{
 				b.Release( _oldPosition, Vector2.zero );
-				if( _old != null && _old != b && _old.isSmall > 0.5f )
-					_old.Click();
+				if( _opened != null && _opened != b && _opened.isSmall > 0.5f )
+					_opened.Click();
 				if( b.isSmall > 0.5f )
 				{
-					_old = b;
+					_opened = b;
 					Update();
-					if( _old.transform.position.y > 0.0f )
-						offsetList += _old.transform.position.y;
-					else if( _old.transform.position.y - _old.size.y + 3.34f < 0.0f )
-						offsetList += _old.transform.position.y - _old.size.y + 3.34f;
+					if( _opened.transform.position.y > 0.0f )
+						offsetList += _opened.transform.position.y;
+					else if( _opened.transform.position.y - _opened.size.y + 3.34f < 0.0f )
+						offsetList += _opened.transform.position.y - _opened.size.y + 3.34f;
 				}
-				else _old = null;
+				else _opened = null;
 			}
 		}
 		else
@@ -141,7 +141,7 @@ public class IF_ContainerAchievement : IF_Container
 	{
 		_speed = 0.0f;
 		offsetList = 0.0f;
-		_old = null;
+		_opened = null;
 		for( int i=0; i < list.Length; i++) 
 		{
 			if( list[i].isSmall > 0.5f )
