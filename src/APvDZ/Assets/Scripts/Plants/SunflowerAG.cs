@@ -11,7 +11,7 @@ public class SunflowerAG : BasePlant {
 		var angle = head_.localRotation.eulerAngles;
 		var angleToAim = _aimPosition - (Vector2)mouth.transform.position;
 		var targetRot = Mathf.Atan2(angleToAim.y, angleToAim.x)*Mathf.Rad2Deg * 0.85f + 15;
-		// 3) add own part that plant should be rotated
+		// add own part that plant should be rotated
 		if ( this._phase == PLANT_PHASE.AIM_START  &&  param.phaseLength[1] > 0  )
 		{
 			// interpolate on [0; _patameter2
